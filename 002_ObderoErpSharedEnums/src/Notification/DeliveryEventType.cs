@@ -1,0 +1,12 @@
+namespace Obdero.ErpShared.Enums.Notification
+{
+    /// <summary>
+    /// Scheduled is zero, so an unset event reads as scheduled.
+    /// </summary>
+    public enum DeliveryEventType
+    {
+        Scheduled = 0,
+        NextInLine = 1,
+        Completed = 2
+    }
+}

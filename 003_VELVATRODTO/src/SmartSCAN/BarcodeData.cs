@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+
+namespace VELVATRO.DTO.SmartSCAN
+{
+	/// <summary>
+	/// Specifies the barcode data for SmartSCAN.
+	/// </summary>
+	public enum BarcodeData
+	{
+		/// <summary>
+		/// None.
+		/// </summary>
+		None,
+
+		/// <summary>
+		/// Pick / Put / Relocate (StorageBin, SystemStorageType.StorageBin, Receipt).
+		/// </summary>
+		StorageBin,
+
+		/// <summary>
+		/// Pick (ProductInstance, SystemStorageType.ProductInstance).
+		/// </summary>
+		Pick,
+
+		/// <summary>
+		/// Put (ProductInstance, SystemStorageType.ProductInstance).
+		/// </summary>
+		Put,
+
+		/// <summary>
+		/// Query by Product GTN (Product).
+		/// </summary>
+		ProductByGTIN,
+
+		/// <summary>
+		/// Query by Product Instance License Plate.
+		/// </summary>
+		ProductInstanceByLP,
+
+		/// <summary>
+		/// Manifest Number.
+		/// </summary>
+		Manifest,
+
+		/// <summary>
+		/// Manifest List.
+		/// </summary>
+		ManifestList,
+
+		/// <summary>
+		/// Consignment Number.
+		/// </summary>
+		Consignment,
+
+		/// <summary>
+		/// Local Vehicle No.
+		/// </summary>
+		LocalVehicle,
+
+		/// <summary>
+		/// Stock Take.
+		/// </summary>
+		StockTakeJob,
+
+		/// <summary>
+		/// Freight License Plate.
+		/// </summary>
+		FreightLicensePlate,
+
+		/// <summary>
+		/// Update Trailer No. of Local Freight Only vehicle.
+		/// </summary>
+		EmptyFleet,
+
+		/// <summary>
+		/// Dock Location.
+		/// </summary>
+		DockLocation,
+
+		/// <summary>
+		/// Error Message From Scanner.
+		/// </summary>
+		ErrorMessage,
+
+		/// <summary>
+		/// Trailer Load.
+		/// </summary>
+		TrailerLoad,
+
+		/// <summary>
+		/// TrailerLoadList.
+		/// </summary>
+		TrailerLoadList,
+
+		/// <summary>
+		/// The Cancelled warning indicator.
+		/// </summary>
+		CancelledDocket
+	}
+}
