@@ -2,15 +2,6 @@ using System.Runtime.Serialization;
 
 namespace VELVATRO.DTO
 {
-    public interface IContact
-    {
-        string LastName { get; set; }
-        string FirstName { get; set; }
-        string Mobile { get; set; }
-        bool IsDebtor { get; set; }
-        string Email { get; set; }
-        Address Address { get; set; }
-    }
 
     /// <summary>
     /// Contact record mapped by DataMember names; C# names differ from several wire names.

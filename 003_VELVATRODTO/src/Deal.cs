@@ -3,13 +3,6 @@ using System.Runtime.Serialization;
 
 namespace VELVATRO.DTO
 {
-    public interface IDeal
-    {
-        long? StageID { get; set; }
-        decimal Value { get; set; }
-
-        long? ParentID { get; set; }
-    }
 
     /// <summary>
     /// Deal record. ParentID is contact_id, which links it to a Contact ID.

@@ -2,12 +2,6 @@ using System;
 using System.Runtime.Serialization.Json;
 
 namespace VELVATRO.DTO.BaseCRM {
-    /// <summary>
-    /// Marker interface with no members of its own; it adds no members to IContact.
-    /// </summary>
-    public interface IBaseCRM_Contact : IContact {
-
-    }
 
 }
 
