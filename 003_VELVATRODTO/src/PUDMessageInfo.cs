@@ -41,7 +41,8 @@ namespace VELVATRO.DTO {
         /// the values on the wire.
         /// </summary>
         public enum UniqueIdType {
-            IMEI, MAC, VendorId
+            IMEI, MAC, VendorId,
+            AndroidId = VendorId
         }
     }
 }

@@ -13,6 +13,9 @@ namespace VELVATRO.DTO
         /// <summary>
         /// Remove=1.
         /// </summary>
-        Remove = 1
+        Remove = 1,
+
+        LoadIn = Load,
+        LoadOff = Remove
     }
 }

@@ -9,7 +9,6 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Obdero.ErpShared.Misc;
 using Obdero.WebAPI.DTO;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -219,7 +218,7 @@ namespace SmartSCAN
 
                     var builder = new AlertDialog.Builder(this);
                     builder.SetTitle($"Setup Application");
-                    string message = $"Are you sure you want to connect to:{Environment.NewLine}{Environment.NewLine}{destinationURL}";
+                    string message = $"Are you sure you want to connect to:{System.Environment.NewLine}{System.Environment.NewLine}{destinationURL}";
                     builder.SetMessage(message);
                     builder.SetNegativeButton("No", (senderALert, args) =>
 					{

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using SmartSCAN.Helpers;
 using VELVATRO.DTO.SmartSCAN.Freight;
 
 namespace SmartSCAN

@@ -7,6 +7,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Obdero.Client.Infrastructure.Services.Api.Stock.DTClasses;
+using Obdero.ErpShared.Enums.Inventory.Product;
 using SmartSCAN.Misc;
 using SmartSCAN.UIClasses;
 

@@ -14,8 +14,6 @@ using Obdero.Client.Infrastructure.Services.Api.PickAllocations;
 using Obdero.Client.Infrastructure.Services.Api.Stock;
 using Obdero.Client.Infrastructure.Wrapper;
 using Obdero.Contracts.Frontend.PickAllocations.GetSubstitutableStock;
-using Obdero.Contracts.Frontend.PickAllocations.GetSubstitutableStock.ApiRequestTypes;
-using Obdero.WebAPI.DTO.Contracts.Frontend.Stock;
 using VELVATRO.DTO.SmartSCAN.WMS;
 using Microsoft.Extensions.DependencyInjection;
 using SmartSCAN.Activities.DTClasses;
@@ -207,7 +205,7 @@ namespace SmartSCAN
         {
             if (result.HasSucceeded == false)
             {
-                string message = string.Join(Environment.NewLine, result.Errors);
+                string message = string.Join(System.Environment.NewLine, result.Errors);
 
                 PlaySound.PlayNotification(this, Resource.Raw.beepbeepbeep, false);
                 string logMessage = $"Available stock for Product:{_productCode} Server Error - {message}";
@@ -291,12 +289,12 @@ namespace SmartSCAN
         private async Task ProcessSelectProductScanAsync(string barcode)
         {
             DebugLogWriter.Instance.WriteLog($"{nameof(AvailableStockOnHandActivity)}.{"QueryBarcode"} - [{barcode}]. ");
-            var result = await HelperFunctions.SearchStockAsync(_stockService, barcode, licensePlateId: null);
+            var result = await HelperFunctions.SearchStockAsync(_stockService, barcode);
             if (result.HasSucceeded == false)
             {
                 PlaySound.PlayNotification(this, Resource.Raw.beepbeepbeep, false);
                 DebugLogWriter.Instance.WriteLog($"{nameof(AvailableStockOnHandActivity)}.{"QueryBarcode"} - Stock search failed");
-                _queryResponse.Text = string.Join(Environment.NewLine, result.Errors.Prepend("Stock search failed."));
+                _queryResponse.Text = string.Join(System.Environment.NewLine, result.Errors.Prepend("Stock search failed."));
                 HelperFunctions.SetTextColor(_queryResponse, Resource.Color.fieldEntryRedTextColor);
                 _barcodeEntry.Text = string.Empty;
                 EnableScanner();

@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using SmartSCAN.Helpers;
 using VELVATRO.DTO.SmartSCAN.Freight;
 
 namespace SmartSCAN
@@ -174,7 +173,7 @@ namespace SmartSCAN
                     DebugLogWriter.Instance.WriteLog(resp);
 
                     ShowResponseError(
-                        $"Response Code:{rest.LastResponseCode}{Environment.NewLine}Reason:{rest.LastResponseReason}");
+                        $"Response Code:{rest.LastResponseCode}{System.Environment.NewLine}Reason:{rest.LastResponseReason}");
                     return;
                 }
 

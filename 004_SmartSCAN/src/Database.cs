@@ -15,7 +15,6 @@ using Java.Net;
 using System.Text;
 using Java.Util;
 using static SmartSCAN.UIClasses.UIPickJob;
-using SmartSCAN.DTClasses;
 using static VELVATRO.DTO.SmartSCAN.SSMessageInfo;
 
 namespace SmartSCAN

@@ -212,7 +212,7 @@ namespace SmartSCAN
                 if (result == null)
                 {
                     _responseText.Text = "Query Error";
-                    HelperFunctions.ShowInfoDialog(this, "Response Error", $"Response Code:{rest.LastResponseCode}{Environment.NewLine}Reason:{rest.LastResponseReason}", null);
+                    HelperFunctions.ShowInfoDialog(this, "Response Error", $"Response Code:{rest.LastResponseCode}{System.Environment.NewLine}Reason:{rest.LastResponseReason}", null);
                     return;
                 }
                 _responseText.Text = $"{result.Count} un-confirmed dockets";

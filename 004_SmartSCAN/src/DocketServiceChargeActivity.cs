@@ -99,10 +99,10 @@ namespace SmartSCAN
                 else
                 {
                     HelperFunctions.ShowInfoDialog(this, "Error Getting Service Charges",
-                    string.Join(Environment.NewLine, response.Errors), null);
+                    string.Join(System.Environment.NewLine, response.Errors), null);
 
                     DebugLogWriter.Instance.WriteLog("Error in Getting Service Charges: "
-                     + string.Join(Environment.NewLine, response.Errors));
+                     + string.Join(System.Environment.NewLine, response.Errors));
                 }
             }
             catch (Exception ex)

@@ -6,8 +6,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using Obdero.Client.Infrastructure.Services.Api.Dockets;
-using Obdero.Client.Infrastructure.Services.Api.WMS;
-using Obdero.Client.Infrastructure.Services.Api.WMS.MoveProduct;
 using Obdero.Client.Infrastructure.Wrapper;
 using Obdero.ErpShared;
 using VELVATRO.DTO;
@@ -186,13 +184,13 @@ namespace SmartSCAN
                     // thread), so dialog and text changes are posted to the UI thread.
                     _context.RunOnUiThread(() =>
                     {
-                        HelperFunctions.ShowInfoDialog(_context, "Update Error", String.Join(Environment.NewLine, result.Errors));
+                        HelperFunctions.ShowInfoDialog(_context, "Update Error", String.Join(System.Environment.NewLine, result.Errors));
                         // Restoring the text re-enters the change handler, setting the item's
                         // quantity back to its saved value.
                         _holder.QuantityField.Text = item.OriginalQuantity.ToString();
                     });
 
-                    DebugLogWriter.Instance.WriteLog("Error updating Service Charges" + String.Join(Environment.NewLine, result.Errors));
+                    DebugLogWriter.Instance.WriteLog("Error updating Service Charges" + String.Join(System.Environment.NewLine, result.Errors));
                 }
                 else
                 {

@@ -170,7 +170,7 @@ namespace SmartSCAN
 				}
 				catch (ResponseFailedException e)
 				{
-					string logMessage = $"At:{e.RequestFunction}{Environment.NewLine}Error:{e.StatusCode}{Environment.NewLine}{e.Message}";
+					string logMessage = $"At:{e.RequestFunction}{System.Environment.NewLine}Error:{e.StatusCode}{System.Environment.NewLine}{e.Message}";
 					DebugLogWriter.Instance.WriteLog($"DownloadUpdateActivity.StartDownload ResponseFailedException: {logMessage}");
 					RunOnUiThread(new Action(() => HelperFunctions.ShowInfoDialog(this, "Api Request Failure", logMessage)));
 				}

@@ -463,7 +463,7 @@ namespace SmartSCAN
 							HelperFunctions.ShowInfoDialog(
 									activityInstance: this,
 									title: "Login Error",
-									messge: string.Join(Environment.NewLine, wmsSettingsResult.Errors.Prepend("Failed to load Entity-level WMS settings")),
+									messge: string.Join(System.Environment.NewLine, wmsSettingsResult.Errors.Prepend("Failed to load Entity-level WMS settings")),
 									onClickListenerHandler: null);
 							EnableScanner();
 						}

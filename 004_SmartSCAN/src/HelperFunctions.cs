@@ -70,7 +70,14 @@ namespace SmartSCAN
             OutwardsSerialCaptureListActivity = 10,
             InwardsSerialCaptureActivity = 11,
             ReplenishmentSourceUpdated = 12,
-            RecordTemperature = 13
+            RecordTemperature = 13,
+            PickByLocation = 14,
+            // PickDocketActivity's names (ActivityRequestCode)
+            SelectLicence = SelectLicencePlate,
+            ScanGtinForPick = AllGtinsScanned,
+            GS1128Barcode = GS1128BarcodeScanned,
+            CustomPickWorkflow = Relocate,
+            OutwardsSerialCapture = OutwardsSerialCaptureListActivity
         }
 
         #endregion
@@ -84,7 +91,15 @@ namespace SmartSCAN
             [Display(Name = "Trailer Load", ShortName = "TL")]
             TrailerLoad,
             [Display(Name = "Container Load", ShortName = "CL")]
-            ContainerLoad
+            ContainerLoad,
+            [Display(Name = "Trailer", ShortName = "TR")]
+            Trailer,
+            [Display(Name = "Trailer Bag", ShortName = "TB")]
+            TrailerBag,
+            [Display(Name = "Delivery Load", ShortName = "DL")]
+            LoadingDelivery,
+            [Display(Name = "Transfer Load", ShortName = "TF")]
+            LoadingTransfer
         }
 
         public const string DESTINATION_WARNING_TITLE = "Destination Warning";
@@ -118,19 +133,19 @@ namespace SmartSCAN
         /// Marshals to the UI thread, so it can be called from background threads. Builder or show
         /// failures are reported to App Center, not thrown.
         /// </summary>
-        public static void ShowInfoDialog(Activity activity, string title, string message,
-            EventHandler<DialogClickEventArgs> okHandler = null)
+        public static void ShowInfoDialog(Activity activityInstance, string title, string messge,
+            EventHandler<DialogClickEventArgs> onClickListenerHandler = null)
         {
-            activity.RunOnUiThread(() =>
+            activityInstance.RunOnUiThread(() =>
             {
                 try
                 {
-                    Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(activity);
+                    Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(activityInstance);
                     alert.SetTitle(title);
-                    alert.SetMessage(message);
-                    if (okHandler != null)
+                    alert.SetMessage(messge);
+                    if (onClickListenerHandler != null)
                     {
-                        alert.SetPositiveButton("ok", okHandler);
+                        alert.SetPositiveButton("ok", onClickListenerHandler);
                     }
                     else
                     {

@@ -414,7 +414,7 @@ namespace SmartSCAN
                     else if (wmsQueryResult.Errors?.Any() == true)
                     {
                         DismissSeachDialog();
-                        ShowErrorResponse(string.Join(Environment.NewLine, wmsQueryResult.Errors));
+                        ShowErrorResponse(string.Join(System.Environment.NewLine, wmsQueryResult.Errors));
                     }
                     else if (wmsQueryResult.ScannedBarcodeType != VELVATRO.DTO.SmartSCAN.BarcodeData.NotFound)
                     {
@@ -606,7 +606,7 @@ namespace SmartSCAN
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorResponse($"RemoveExistingFragmemt Exception:{Environment.NewLine}{ex.Message}");
+                    ShowErrorResponse($"RemoveExistingFragmemt Exception:{System.Environment.NewLine}{ex.Message}");
                     HandleGeneralException($"{nameof(HomeFragment)}.{nameof(RemoveExistingFragmemt)}", ex);
                 }
             }
@@ -642,7 +642,7 @@ namespace SmartSCAN
         private void HandleUnknownSmartSCANResponse(VELVATRO.DTO.SmartSCAN.BarcodeData dataType)
         {
             DismissSeachDialog();
-            ShowErrorResponse($"No result for barcode. {Environment.NewLine}{dataType} is not supported.");
+            ShowErrorResponse($"No result for barcode. {System.Environment.NewLine}{dataType} is not supported.");
         }
 
         /// <summary>
@@ -785,11 +785,11 @@ namespace SmartSCAN
                 if (Database.Instance.LastScannedBin != null)
                     DisplayFragment(new StorageBinFragment());
                 else
-                    ShowErrorResponse($"BinQueryResponse{Environment.NewLine}No Bin DTO object returned");
+                    ShowErrorResponse($"BinQueryResponse{System.Environment.NewLine}No Bin DTO object returned");
             }
             catch (Exception ex)
             {
-                ShowErrorResponse($"HandleBinQueryResponse{Environment.NewLine}{ex.Message}");
+                ShowErrorResponse($"HandleBinQueryResponse{System.Environment.NewLine}{ex.Message}");
                 HandleGeneralException($"{nameof(HomeFragment)}.{nameof(HandleBinQueryResponse)}", ex);
             }
 
@@ -818,9 +818,9 @@ namespace SmartSCAN
             return HelperFunctions.GetPickPutQuantitySummary(
                 totalBaseQuantity,
                 measureUomName: smartestProductPackaging.MeasureUom?.Name,
-                measureUomBaseFactor: smartestProductPackaging.MeasureUom?.BaseFactor,
-                pickPutUomName: smartestProductPackaging.PickPutProductUom.Name,
-                pickPutUomBaseConversion: smartestProductPackaging.PickPutProductUom.BaseConversion
+                measureUomBaseConversion: smartestProductPackaging.MeasureUom?.BaseFactor,
+                pickPutProductUomName: smartestProductPackaging.PickPutProductUom.Name,
+                pickPutProductUomBaseConversion: smartestProductPackaging.PickPutProductUom.BaseConversion
             );
         }
 
@@ -903,7 +903,7 @@ namespace SmartSCAN
         private void HandleDockLocationResult(string payload)
         {
             var dtoResult = RestServiceFunctions.DeserialisePayload<VELVATRO.DTO.SmartSCAN.Freight.DTODockLocation>(payload);
-            var msg = $"Dock Location: '{dtoResult.name}'{Environment.NewLine}Please scan Freight label first, then dock location";
+            var msg = $"Dock Location: '{dtoResult.name}'{System.Environment.NewLine}Please scan Freight label first, then dock location";
             ShowErrorResponse(msg);
             DismissSeachDialog();
             EnableScanner();

@@ -226,7 +226,7 @@ namespace SmartSCAN
             }
             else
             {
-                ShowError(string.Join(Environment.NewLine, errors));
+                ShowError(string.Join(System.Environment.NewLine, errors));
             }
         }
 

@@ -13,8 +13,6 @@ using Android.Views;
 using Android.Widget;
 using VELVATRO.DTO.SmartSCAN.Freight;
 using VELVATRO.DTO.SmartSCAN;
-using VELVATRO.WebAPI.Client;
-using VELVATRO.Contracts.ERP;
 
 
 
@@ -958,7 +956,7 @@ namespace SmartSCAN
                         Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, 23);
                     }
 
-                    ShowScanSucess(string.Format("Scanned into Location:{0}'{1}' - {2}", Environment.NewLine, response.dockLocation, response.DockLocationName));
+                    ShowScanSucess(string.Format("Scanned into Location:{0}'{1}' - {2}", System.Environment.NewLine, response.dockLocation, response.DockLocationName));
 
 					StartScreenClearTimer();
 					UpdateState(DataEntryState.FreightLabel);

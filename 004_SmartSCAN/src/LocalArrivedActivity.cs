@@ -264,7 +264,7 @@ namespace SmartSCAN
             {
                 string ErrSource = String.Format("Local Arrived Scan Error:{0} - RESEPOSNE IS NULL", barcode);
                 DebugLogWriter.Instance.WriteLog(ErrSource);
-                ShowResponseError(String.Format("Response Code:{0}{1}Reason:{2}", rest.LastResponseCode,Environment.NewLine, rest.LastResponseReason));
+                ShowResponseError(String.Format("Response Code:{0}{1}Reason:{2}", rest.LastResponseCode,System.Environment.NewLine, rest.LastResponseReason));
                 ResetConsignmentDetails();
             }
             else if (!String.IsNullOrWhiteSpace(_lastResponse.errMsg))

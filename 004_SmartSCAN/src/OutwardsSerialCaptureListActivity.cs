@@ -226,7 +226,7 @@ namespace SmartSCAN
                             // The header line is added before all error lines from every failed
                             // call, so the dialog shows one heading followed by the server
                             // messages.
-                            errors = string.Join(Environment.NewLine, results.Where(x => !x.HasSucceeded).SelectMany(x => x.Errors).Prepend("Failed to update serials for Pick Allocations."));
+                            errors = string.Join(System.Environment.NewLine, results.Where(x => !x.HasSucceeded).SelectMany(x => x.Errors).Prepend("Failed to update serials for Pick Allocations."));
                     }
                 }
 

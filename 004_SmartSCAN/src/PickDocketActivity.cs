@@ -19,6 +19,7 @@ using ZXing;
 using Microsoft.Extensions.DependencyInjection;
 
 using Environment = System.Environment;
+using ActivityRequestCode = SmartSCAN.HelperFunctions.ActivityRequestCodes;
 using VELVATRO.DTO.SmartSCAN.WMS;
 using SmartSCAN.Activities.DTClasses;
 using VELVATRO.DTO.SmartSCAN;
@@ -1705,12 +1706,12 @@ namespace SmartSCAN
         }
         #endregion Back
 
-        public async Task HandleActivityResultAsync(int requestCode, Result resultCode, Intent data)
+        public async Task HandleActivityResultAsync(int requestCode, Android.App.Result resultCode, Intent data)
         {
             // Activity results are forwarded from the tabbed parent, which starts these child
             // activities. That is why results arrive here rather than in an override.
             base.OnActivityResult(requestCode, resultCode, data);
-            if (resultCode == Result.Ok)
+            if (resultCode == Android.App.Result.Ok)
             {
                 switch ((ActivityRequestCode)requestCode)
                 {

@@ -90,7 +90,7 @@ namespace SmartSCAN
         {
             //If all dockets are already picked couriers have started scanning and should move the screen on to the items tab.
 
-            if(e.All(docket => docket.Status >= JobStatus.Released))
+            if(e.All(docket => docket.Status >= VELVATRO.DTO.SmartSCAN.DocketStatus.Picked))
             {
                 //The 2nd item in the tab is its title.
                 var tabWidget = _tabHost.FindViewById<TabWidget>(Android.Resource.Id.Tabs);

@@ -5,7 +5,6 @@ using Obdero.Client.Infrastructure.Services.Api.Dockets;
 using Android.Views;
 using VELVATRO.DTO;
 using Android.Widget;
-using Obdero.Client.Infrastructure.Services.Api.WMS;
 using Microsoft.Extensions.DependencyInjection;
 using VELVATRO.DTO.SmartSCAN.WMS;
 using VELVATRO.DTO.SmartSCAN.Freight;

@@ -4,7 +4,7 @@ using Android.Views;
 using Android.Widget;
 using System.Collections.ObjectModel;
 using System.Linq;
-using static SmartSCAN.UIClasses;
+using SmartSCAN.UIClasses;
 
 namespace SmartSCAN
 {

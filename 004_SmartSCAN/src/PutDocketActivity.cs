@@ -11,7 +11,6 @@ using Android.Content;
 using Android.Graphics;
 using System.Threading.Tasks;
 using Java.Util;
-using SmartSCAN.Helpers;
 using Obdero.Client.Infrastructure.Wrapper;
 using System.Collections.Generic;
 using Obdero.Client.Infrastructure.Services.Api.Dockets.DTClasses.PutAllocations;
@@ -720,7 +719,7 @@ namespace SmartSCAN
                                         if (!allocateResult.HasSucceeded)
                                         {
                                             var errors = allocateResult.Errors.Prepend("Failed to unallocate put docket item from storage bin that failed validation.");
-                                            ShowResponseError(string.Join(Environment.NewLine, errors));
+                                            ShowResponseError(string.Join(System.Environment.NewLine, errors));
                                         }
                                     }
                                 }
@@ -777,7 +776,7 @@ namespace SmartSCAN
 
                 if (!patchDocketItemResult.HasSucceeded)
                 {
-                    patchDocketItemError = string.Join(Environment.NewLine, patchDocketItemResult.Errors.Prepend("Failed to update Docket Item."));
+                    patchDocketItemError = string.Join(System.Environment.NewLine, patchDocketItemResult.Errors.Prepend("Failed to update Docket Item."));
                 }
             }
 
@@ -814,7 +813,7 @@ namespace SmartSCAN
                     // is returned even when other outcomes passed.
                     if (outcomes.Any(outcome => !outcome.ValidationSuccessful))
                     {
-                        ShowResponseError(string.Join(Environment.NewLine, outcomes.SelectMany(outcome => outcome.ErrorMessages)));
+                        ShowResponseError(string.Join(System.Environment.NewLine, outcomes.SelectMany(outcome => outcome.ErrorMessages)));
                     }
                     else if (allocatedStorageBinIds.Count() > 1)
                     {
@@ -836,7 +835,7 @@ namespace SmartSCAN
             }
             else
             {
-                ShowResponseError(string.Join(Environment.NewLine, allocateDocketItemResult.Errors));
+                ShowResponseError(string.Join(System.Environment.NewLine, allocateDocketItemResult.Errors));
             }
 
             return allocatedStorageBinId;
@@ -857,7 +856,7 @@ namespace SmartSCAN
             }
             else
             {
-                ShowResponseError(string.Join(Environment.NewLine, confirmDocketItemResult.Errors.Prepend("Failed to confirm Docket Item.")));
+                ShowResponseError(string.Join(System.Environment.NewLine, confirmDocketItemResult.Errors.Prepend("Failed to confirm Docket Item.")));
             }
 
             return confirmDocketItemResult.HasSucceeded;
@@ -928,7 +927,7 @@ namespace SmartSCAN
 
                 DebugLogWriter.Instance.WriteLog(errMsg);
 
-                ShowResponseError(string.Format("Response Code:{0}{2}Reason:{1}", rest.LastResponseCode, rest.LastResponseReason, Environment.NewLine));
+                ShowResponseError(string.Format("Response Code:{0}{2}Reason:{1}", rest.LastResponseCode, rest.LastResponseReason, System.Environment.NewLine));
             }
             else if (!string.IsNullOrWhiteSpace(_lastResponse.ErrorMessage) ||
                 (string.IsNullOrWhiteSpace(_lastResponse.PutStorageBinFullName) && _lastResponse.PutProduct == null && _lastResponse.Stock == null))
@@ -1080,7 +1079,7 @@ namespace SmartSCAN
         {
             PlaySound.PlayNotification(this, Resource.Raw.SmartSCAN1902_Notify_Completed_26509__soundbible_com__1_);
 
-            _responseText.Text += string.Format("{0}{0}Docket Completed", Environment.NewLine);
+            _responseText.Text += string.Format("{0}{0}Docket Completed", System.Environment.NewLine);
 
             IdentifyAndSetLastFieldID();
 

@@ -197,7 +197,7 @@ namespace SmartSCAN
                 // have we any details returned?
                 if (docket is null)
                 {
-                    _ = PlaySound.PlayNotification(this, Resource.Raw.beep47_short_temp_error, false);
+                    PlaySound.PlayNotification(this, Resource.Raw.beep47_short_temp_error, false);
 
                     HelperFunctions.ShowInfoDialog(this, "Response Error", $"Response Code:{rest.LastResponseCode}{System.Environment.NewLine}Reason:{rest.LastResponseReason}", OkDialogButtonClick);
 
@@ -220,7 +220,7 @@ namespace SmartSCAN
                 if (!customerSettings.HasSucceeded)
                 {
                     // The heading line comes first, followed by each server error on its own line.
-                    GoBack(string.Join(Environment.NewLine, customerSettings.Errors.Prepend("Failed to load customer settings.")));
+                    GoBack(string.Join(System.Environment.NewLine, customerSettings.Errors.Prepend("Failed to load customer settings.")));
                     return;
                 }
 
@@ -252,7 +252,7 @@ namespace SmartSCAN
             }
             catch (Exception exc)
             {
-                _ = PlaySound.PlayNotification(this, Resource.Raw.beep47_short_temp_error, false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep47_short_temp_error, false);
 
                 string s = $"PutDocketActivity.QueryJobDetails [{_docketNumber}]";
                 DebugLogWriter.Instance.WriteLog(s + " Exception:" + exc.Message);

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Obdero.WebAPI.DTO.SmartSCAN.WMS;
-using SmartSCAN.Utility;
 
 namespace SmartSCAN
 {

@@ -8,7 +8,6 @@ using Android.Text;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using SmartSCAN.Helpers;
 using VELVATRO.DTO.SmartSCAN.Freight;
 
 namespace SmartSCAN

@@ -459,7 +459,7 @@ namespace SmartSCAN
                 }
                 else
                 {
-                    DisplayResponseError(string.Join(Environment.NewLine, result.Errors.Prepend("Failed to split License Plate")));
+                    DisplayResponseError(string.Join(System.Environment.NewLine, result.Errors.Prepend("Failed to split License Plate")));
                 }
             }
             else
@@ -729,7 +729,7 @@ namespace SmartSCAN
                 // scan is again read as an item.
                 if (uomResult != null && !uomResult.HasSucceeded)
                 {
-                    DisplayResponseError(string.Join(Environment.NewLine, uomResult.Errors));
+                    DisplayResponseError(string.Join(System.Environment.NewLine, uomResult.Errors));
                 }
                 else
                 {

@@ -15,8 +15,8 @@ using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json;
 using SmartSCAN.Activities.DTClasses;
 using SmartSCAN.Misc;
-using static SmartSCAN.Misc.HelperFunctions;
-using DebugLogWriter = VELVATRO.Client.Infrastructure.DebugLogWriter;
+using static SmartSCAN.HelperFunctions;
+using DebugLogWriter = SmartSCAN.DebugLogWriter;
 
 namespace SmartSCAN
 {
@@ -2081,7 +2081,7 @@ namespace SmartSCAN
             HttpClient client = CreateBaseClient(useClientSecretAuth: true);
 
             t = DateTime.Now;
-            var zipDTO = new ZippedLogsFile();
+            var zipDTO = new VELVATRO.DTO.SmartSCAN.ZippedLogsFile();
             zipDTO.DeviceUniqueId = Database.DeviceUniqueID;
             zipDTO.MobilityDeviceId = Database.Instance.MobilityDeviceId;
             zipDTO.FileBytesString = fileString;

@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using Android.Support.V7.App;
-using Obdero.WebAPI.DTO.V1p13p0;
 using VELVATRO.DTO.SmartSCAN.Freight;
 using Android.Views;
 using VELVATRO.DTO.SmartSCAN;

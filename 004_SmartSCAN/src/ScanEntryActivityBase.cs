@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
-using Obdero.Frontend.Contracts;
 using Microsoft.AppCenter.Crashes;
 using System;
 using System.Threading.Tasks;

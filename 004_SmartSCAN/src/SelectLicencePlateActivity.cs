@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Widget;
 using Obdero.Client.Infrastructure.Services.Api.Stock.DTClasses;
 using VELVATRO.DTO.SmartSCAN.WMS;
-using VELVATRO.SmartSCAN.Services;
 
 namespace SmartSCAN
 {

@@ -5,7 +5,6 @@ using VELVATRO.DTO.SmartSCAN;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
-using SmartSCAN.Forms;
 using Symbol.XamarinEMDK;
 using System;
 using System.Globalization;

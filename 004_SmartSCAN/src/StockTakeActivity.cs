@@ -733,7 +733,7 @@ namespace SmartSCAN
                 else
                 {
                     // Server errors are listed below a fixed headline, one per line.
-                    var message = string.Join(Environment.NewLine, result.Errors.Prepend("Failed to observe stock."));
+                    var message = string.Join(System.Environment.NewLine, result.Errors.Prepend("Failed to observe stock."));
                     ShowErrorResponse(message);
                     DebugLogWriter.Instance.WriteLog($"StockTakeActivity.ConfirmStockDetails Err: {message}");
                 }
@@ -860,7 +860,7 @@ namespace SmartSCAN
                         {
                             ShowErrorResponse("SERVER ERROR");
 
-                            HelperFunctions.ShowInfoDialog(this, "Server Error", $"Response Code:{rest.LastResponseCode}{Environment.NewLine}Reason:{rest.LastResponseReason}");
+                            HelperFunctions.ShowInfoDialog(this, "Server Error", $"Response Code:{rest.LastResponseCode}{System.Environment.NewLine}Reason:{rest.LastResponseReason}");
                             return;
                         }
 
@@ -992,7 +992,7 @@ namespace SmartSCAN
                     else
                     {
                         ShowErrorResponse("RESPONSE ERROR");
-                        HelperFunctions.ShowInfoDialog(this, "Response Error", $"Response Code:{rest.LastResponseCode}{Environment.NewLine}Reason:{rest.LastResponseReason}");
+                        HelperFunctions.ShowInfoDialog(this, "Response Error", $"Response Code:{rest.LastResponseCode}{System.Environment.NewLine}Reason:{rest.LastResponseReason}");
                     }
                 }
                 else if(string.IsNullOrWhiteSpace(result.fullName))

@@ -403,7 +403,7 @@ namespace SmartSCAN
 					{
 						var log = $"Complete Location:{_scannedLocation.name} Error - RESEPOSNE IS NULL. ResponseCode:{rest.LastResponseCode}";
 						DebugLogWriter.Instance.WriteLog(log);
-						ShowErrorResponse($"Response Code:{rest.LastResponseCode}{Environment.NewLine}Reason:{rest.LastResponseReason}");
+						ShowErrorResponse($"Response Code:{rest.LastResponseCode}{System.Environment.NewLine}Reason:{rest.LastResponseReason}");
 					}
 				}
 				else if (!string.IsNullOrWhiteSpace(response.errMsg))
@@ -451,7 +451,7 @@ namespace SmartSCAN
 				IResult<DTStockSearchResult> stockSearchResult = await HelperFunctions.SearchStockAsync(_stockService, barcode: barcode);
 				if (!stockSearchResult.HasSucceeded)
 				{
-					var error = string.Join(Environment.NewLine, stockSearchResult.Errors.Prepend("Stock search failed."));
+					var error = string.Join(System.Environment.NewLine, stockSearchResult.Errors.Prepend("Stock search failed."));
 					DebugLogWriter.Instance.WriteLog($"{nameof(StockTakeJobActivity)}.{nameof(QueryLastKnownStock)} - {error}");
 					ShowErrorResponse(error);
 					EnableScanner();
@@ -477,7 +477,7 @@ namespace SmartSCAN
 						IResult<ILicensePlateCollection> getLicensePlatesResult = await _licensePlateService.SearchLicensePlatesAsync(searchLicensePlatesRequest);
 						if (!getLicensePlatesResult.HasSucceeded)
 						{
-							var error = string.Join(Environment.NewLine, getLicensePlatesResult.Errors.Prepend("License plate search failed."));
+							var error = string.Join(System.Environment.NewLine, getLicensePlatesResult.Errors.Prepend("License plate search failed."));
 							DebugLogWriter.Instance.WriteLog($"{nameof(StockTakeJobActivity)}.{nameof(QueryLastKnownStock)} - {error}");
 							ShowErrorResponse(error);
 							EnableScanner();
@@ -525,14 +525,14 @@ namespace SmartSCAN
 
 						if (!observableStockResult.HasSucceeded)
 						{
-							var error = string.Join(Environment.NewLine, observableStockResult.Errors.Prepend("Get last known stock failed."));
+							var error = string.Join(System.Environment.NewLine, observableStockResult.Errors.Prepend("Get last known stock failed."));
 							DebugLogWriter.Instance.WriteLog($"{nameof(StockTakeJobActivity)}.{nameof(QueryLastKnownStock)} - {error}");
 							ShowErrorResponse(error);
 							EnableScanner();
 						}
 						else if (!detailedStockOnHandResult.HasSucceeded)
 						{
-							var error = string.Join(Environment.NewLine, detailedStockOnHandResult.Errors.Prepend("Stock lookup failed."));
+							var error = string.Join(System.Environment.NewLine, detailedStockOnHandResult.Errors.Prepend("Stock lookup failed."));
 							DebugLogWriter.Instance.WriteLog($"{nameof(StockTakeJobActivity)}.{nameof(QueryLastKnownStock)} - {error}");
 							ShowErrorResponse(error);
 							EnableScanner();
@@ -546,7 +546,7 @@ namespace SmartSCAN
 							var searchResult = await _productService.GetProductUomsByConfigSetAsync(detailedStock.Product.Id, detailedStock.PickPutProductUom.ConfigSetId);
 							if (!searchResult.HasSucceeded)
 							{
-								var error = string.Join(Environment.NewLine, searchResult.Errors.Prepend("Failed to get possible Product UOMs for stock."));
+								var error = string.Join(System.Environment.NewLine, searchResult.Errors.Prepend("Failed to get possible Product UOMs for stock."));
 								DebugLogWriter.Instance.WriteLog($"{nameof(StockTakeJobActivity)}.{nameof(QueryLastKnownStock)} - {error}");
 								ShowErrorResponse(error);
 								EnableScanner();

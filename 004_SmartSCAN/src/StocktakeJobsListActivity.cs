@@ -95,7 +95,7 @@ namespace SmartSCAN
                                }
                                else
                                {
-                                   HelperFunctions.ShowInfoDialog(this, "Response Error", string.Format("Response Code:{0}{2}Reason:{1}", rest.LastResponseCode, rest.LastResponseReason, Environment.NewLine));
+                                   HelperFunctions.ShowInfoDialog(this, "Response Error", string.Format("Response Code:{0}{2}Reason:{1}", rest.LastResponseCode, rest.LastResponseReason, System.Environment.NewLine));
                                }
                            }
                            else

@@ -165,7 +165,7 @@ namespace SmartSCAN
 			if (list == null)
 			{
 				DebugLogWriter.Instance.WriteLog("TrailerLoadListActivity." + function + " - RESEPOSNE IS NULL");
-				string reason = string.Format("Response Code:{0}{2}Reason:{1}", rest.LastResponseCode, rest.LastResponseReason, Environment.NewLine);
+				string reason = string.Format("Response Code:{0}{2}Reason:{1}", rest.LastResponseCode, rest.LastResponseReason, System.Environment.NewLine);
 				HelperFunctions.ShowInfoDialog(this, "Query Error", reason, OkDialogButtonClick);
 
 				return;

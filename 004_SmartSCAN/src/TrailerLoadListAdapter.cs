@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using VELVATRO.ClientServices;
 using VELVATRO.DTO.SmartSCAN.Freight;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Widget;
 using Android.Views;
 using Android.Support.V7.App;
-using Obdero.WebAPI.DTO.V1p13p0;
 using VELVATRO.DTO.SmartSCAN.Freight;
 using VELVATRO.DTO.SmartSCAN;
 

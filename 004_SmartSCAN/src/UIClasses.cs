@@ -10,7 +10,6 @@ using System.Linq;
 using VELVATRO.DTO.SmartSCAN.Freight;
 using Android.Util;
 using Android.OS;
-using static SmartSCAN.UIClasses;
 using Android.App;
 
 namespace SmartSCAN

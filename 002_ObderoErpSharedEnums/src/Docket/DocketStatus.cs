@@ -11,5 +11,6 @@ namespace Obdero.ErpShared.Enums.Docket
         Confirmed = 100,
         Dispatched = 200,
         Complete = 300,
+        Pending = 400,
     }
 }

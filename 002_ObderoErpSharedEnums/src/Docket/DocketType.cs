@@ -7,5 +7,6 @@ namespace Obdero.ErpShared.Enums.Docket
     {
         Pick = 100,
         Put = 200,
+        IntraWarehouseTransfer = 300,
     }
 }

@@ -95,6 +95,30 @@ namespace VELVATRO.DTO.SmartSCAN
 		/// <summary>
 		/// The Cancelled warning indicator.
 		/// </summary>
-		CancelledDocket
+		CancelledDocket,
+
+		/// <summary>
+		/// Group pick label (WMS query).
+		/// </summary>
+		GroupPickLabel,
+
+		// The app's names for the members above.
+		NotFound = None,
+		binQuery = StorageBin,
+		pick_docket = Pick,
+		put_docket = Put,
+		ProductSearchQuery = ProductByGTIN,
+		ProductInstanceQueryByLP = ProductInstanceByLP,
+		manifestQuery = Manifest,
+		manifestSearchQuery = ManifestList,
+		connoteQuery = Consignment,
+		localVehicleQuery = LocalVehicle,
+		stock_take_job = StockTakeJob,
+		licensePlateQuery = FreightLicensePlate,
+		EmptyFleetQuery = EmptyFleet,
+		dockLocationQuery = DockLocation,
+		RetrieveError = ErrorMessage,
+		trailerLoadQuery = TrailerLoad,
+		DocketIsCancelled = CancelledDocket
 	}
 }

@@ -54,7 +54,12 @@ namespace VELVATRO.DTO.SmartSCAN
 		/// <summary>
 		/// Complete is the highest value, 300.
 		/// </summary>
-		Complete = 300		
+		Complete = 300,
+		Rejected = 400,
+		enumCancelled = 500,
+		Unpicked = New,
+		enumActive = New,
+		enumComplete = Complete
 	}
 
 	/// <summary>
@@ -70,7 +75,12 @@ namespace VELVATRO.DTO.SmartSCAN
 		/// <summary>
 		/// Removing. 
 		/// </summary>
-		Remove
+		Remove,
+
+		Conveyable,
+		Unconveyable,
+		Forklift,
+		Handunload
 	};
 
 	/// <summary>
@@ -97,6 +107,14 @@ namespace VELVATRO.DTO.SmartSCAN
 		/// TrailerLoad. 
 		/// </summary>
 		TrailerLoad,
+
+		Departure = Departing,
+		RunsheetScan = Runsheet,
+		/// <summary>
+		/// Departing loads travel to their destination, arriving ones came from their origin.
+		/// </summary>
+		To = Departing,
+		From = Arrival,
 	};
 
 	/// <summary>
@@ -113,5 +131,9 @@ namespace VELVATRO.DTO.SmartSCAN
 		/// Removing. 
 		/// </summary>
 		Arrival,
+
+		Departure = Departing,
+		To = Departing,
+		From = Arrival,
 	};
 }

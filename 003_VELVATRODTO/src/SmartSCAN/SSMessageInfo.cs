@@ -27,6 +27,10 @@ namespace VELVATRO.DTO.SmartSCAN {
             None,
             MAC,
             IMEI,
+            VendorId,
+            Unknown = None,
+            MacAddress = MAC,
+            ImeiNumber = IMEI,
         }
     }
 }

@@ -1,4 +1,3 @@
-using Obdero.Client.Infrastructure.Services.Serializers;
 using System;
 using System.Linq;
 

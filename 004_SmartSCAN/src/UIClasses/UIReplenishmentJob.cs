@@ -35,6 +35,8 @@ namespace SmartSCAN.UIClasses
         public int StorageBinId { get; set; }
         public string StorageBinFullName { get; set; }
 
+        public string LicensePlateNumber { get; set; }
+
         public UIReplenishmentJob()
         {
         }
@@ -59,6 +61,7 @@ namespace SmartSCAN.UIClasses
 
             StorageBinId = parcel.ReadInt();
             StorageBinFullName = parcel.ReadString();
+            LicensePlateNumber = parcel.ReadString();
         }
 
         /// <summary>
@@ -85,6 +88,7 @@ namespace SmartSCAN.UIClasses
 
             dest.WriteInt(StorageBinId);
             dest.WriteString(StorageBinFullName);
+            dest.WriteString(LicensePlateNumber);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ namespace Obdero.ErpShared.Enums.Inventory.Product
     {
         [Display(Name = "Not Required", ShortName = "Not Req.")]
         Not_Required = 0,
+        None = Not_Required,
         // Expiry
         [Display(Name = "Expiry Date", ShortName = "Exp. Date")]
         Expiry_Date = 10,

@@ -7,6 +7,7 @@ namespace Obdero.ErpShared.Enums.Inventory.ReplenishmentJobs
     {
         New = 0,
         Confirmed = 1,
-        Cancelled = 2
+        Cancelled = 2,
+        Pending = New
     }
 }

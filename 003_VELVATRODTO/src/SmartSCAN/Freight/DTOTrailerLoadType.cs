@@ -7,6 +7,9 @@ namespace VELVATRO.DTO.SmartSCAN.Freight {
         public enum LoadType {
             TrailerLoad,
             ContainerLoad,
+            Manual,
+            Delivery,
+            Trailer = TrailerLoad,
 
         }
     }

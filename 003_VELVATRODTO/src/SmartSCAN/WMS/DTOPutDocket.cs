@@ -12,6 +12,7 @@ namespace VELVATRO.DTO.SmartSCAN.WMS {
         public DocketStatus Status { get; set; }
         public string Instructions { get; set; }
         public bool EnableSscc { get; set; }
+        public bool Quarantined { get; set; }
         public string ErrorMessage { get; set; }
         /// <summary>
         /// Starts as an empty list, so a docket with no products gives an empty list rather than

@@ -34,5 +34,9 @@ namespace VELVATRO.DTO.SmartSCAN.WMS
 		/// Warehouse storage locations based on StorageType.
 		/// </summary>
 		Outwards = 6,
+
+		Quarantine = 7,
+
+		ConveyorDischarge = 8,
 	}
 }

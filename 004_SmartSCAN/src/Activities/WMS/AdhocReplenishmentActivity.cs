@@ -82,7 +82,7 @@ namespace SmartSCAN.Activities.WMS
 
             if (!licensePlateResult.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, launchOnUiThread: false);
+                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Failed to Create Job", string.Join(System.Environment.NewLine, licensePlateResult.Errors.Prepend("Failed to search license plates.")));
 
                 HelperFunctions.DismissProgressDialog(ref _progressDialog);
@@ -97,7 +97,7 @@ namespace SmartSCAN.Activities.WMS
 
             if (scannedLicensePlate == null)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, launchOnUiThread: false);
+                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Failed to Create Job", $"Scanned license plate '{barcode}' was not found.");
 
                 HelperFunctions.DismissProgressDialog(ref _progressDialog);
@@ -109,7 +109,7 @@ namespace SmartSCAN.Activities.WMS
             // Only plates flagged for replenishment may start a job.
             if (!scannedLicensePlate.Replenishment)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, launchOnUiThread: false);
+                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Failed to Create Job", $"Scanned license plate '{barcode}' is not marked as a Replenishment License Plate.");
 
                 HelperFunctions.DismissProgressDialog(ref _progressDialog);
@@ -126,7 +126,7 @@ namespace SmartSCAN.Activities.WMS
 
             if (!createJobResult.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, launchOnUiThread: false);
+                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Failed to Create Job", string.Join(System.Environment.NewLine, createJobResult.Errors.Prepend($"Failed to create Replenishment Job for RPLP '{barcode}'")));
 
                 HelperFunctions.DismissProgressDialog(ref _progressDialog);
@@ -141,7 +141,7 @@ namespace SmartSCAN.Activities.WMS
 
             if (!getJobResult.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, launchOnUiThread: false);
+                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Failed to Load Job", string.Join(System.Environment.NewLine, getJobResult.Errors.Prepend("A Replenishment Job was created, but the request to load it failed.")));
 
                 HelperFunctions.DismissProgressDialog(ref _progressDialog);

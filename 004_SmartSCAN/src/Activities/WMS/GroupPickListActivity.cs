@@ -92,11 +92,11 @@ namespace SmartSCAN.Activities.WMS
 
                 if (!groupPicksResult.HasSucceeded)
                 {
-                    PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                    PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                     HelperFunctions.ShowInfoDialog(
                         this,
                         "Failed to get Group Picks",
-                        string.Join(Environment.NewLine, groupPicksResult.Errors));
+                        string.Join(System.Environment.NewLine, groupPicksResult.Errors));
 
                     // On failure _groupPicks keeps its earlier value, so on a first load scans
                     // find nothing until a retry succeeds.
@@ -134,7 +134,7 @@ namespace SmartSCAN.Activities.WMS
             if (groupPick is not null) OpenGroupPick(groupPick);
             else
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                 HelperFunctions.ShowInfoDialog(
                     this,
                     "No Group Pick Found",

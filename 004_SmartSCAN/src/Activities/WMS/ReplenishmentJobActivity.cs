@@ -88,7 +88,7 @@ namespace SmartSCAN.Activities.WMS
                 // confirming and the scanner is re-enabled.
                 if (relocationResult.StorageBinId != _replenishmentJob.StorageBinId)
                 {
-                    PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                    PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                     HelperFunctions.ShowInfoDialog(
                         this,
                         "Failed to Confirm",
@@ -182,19 +182,19 @@ namespace SmartSCAN.Activities.WMS
             // re-enabled below.
             if (!availableStockResult.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                 HelperFunctions.ShowInfoDialog(
                     this,
                     "Response Error",
-                    string.Join(Environment.NewLine, new[] { "Failed to get available stock." }.Concat(availableStockResult.Errors)));
+                    string.Join(System.Environment.NewLine, new[] { "Failed to get available stock." }.Concat(availableStockResult.Errors)));
             }
             else if (!currentStockResult.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                 HelperFunctions.ShowInfoDialog(
                     this,
                     "Response Error",
-                    string.Join(Environment.NewLine, new[] { "Failed to get current stock." }.Concat(currentStockResult.Errors)));
+                    string.Join(System.Environment.NewLine, new[] { "Failed to get current stock." }.Concat(currentStockResult.Errors)));
             }
             else
             {
@@ -242,17 +242,17 @@ namespace SmartSCAN.Activities.WMS
 
             if (!result.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                 HelperFunctions.ShowInfoDialog(
                     this,
                     "Confirm Failed",
-                    string.Join(Environment.NewLine, new[] { "Failed to confirm Replenishment Job." }.Concat(result.Errors)));
+                    string.Join(System.Environment.NewLine, new[] { "Failed to confirm Replenishment Job." }.Concat(result.Errors)));
             
                 EnableScanner();
             }
             else
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_success, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_success, false);
 
                 _confirmed.Visibility = Android.Views.ViewStates.Visible;
                 // The scanner stays disabled after a successful confirm, because the timer moves
@@ -274,11 +274,11 @@ namespace SmartSCAN.Activities.WMS
 
             if (!stockResults.HasSucceeded)
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                 HelperFunctions.ShowInfoDialog(
                     this,
                     "Barcode Search Failed",
-                    string.Join(Environment.NewLine, new[] { "Failed to search for barcode." }.Concat(stockResults.Errors)));
+                    string.Join(System.Environment.NewLine, new[] { "Failed to search for barcode." }.Concat(stockResults.Errors)));
 
                 EnableScanner();
                 _barcodeEntry.Text = "";
@@ -310,7 +310,7 @@ namespace SmartSCAN.Activities.WMS
             }
             else
             {
-                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, repeat: false);
+                PlaySound.PlayNotification(this, Resource.Raw.beep_failed, false);
                 HelperFunctions.ShowInfoDialog(
                     this,
                     "Unknown Barcode",

@@ -168,7 +168,7 @@ namespace SmartSCAN.Activities.WMS
             }
             else
             {
-                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, launchOnUiThread: false);
+                PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Unknown Barcode", $"Scanned barcode '{barcode}' didn't match the RPLP, or the LPN of the source stock.");
             }
 

@@ -127,7 +127,7 @@ namespace SmartSCAN.Activities.WMS
 			{
 				PlaySound.PlayNotification(this, Resource.Raw.error, false);
 				// The generic message is put in front of the service errors, one per line.
-				HelperFunctions.ShowInfoDialog(this, "Failed to get Jobs", string.Join(Environment.NewLine, result.Errors.Prepend("Failed to get Replenishment Jobs.")));
+				HelperFunctions.ShowInfoDialog(this, "Failed to get Jobs", string.Join(System.Environment.NewLine, result.Errors.Prepend("Failed to get Replenishment Jobs.")));
 				HelperFunctions.DismissProgressDialog(ref _progressDialog);
 				// The progress dialog must be dismissed on this early return as well, or it would
 				// stay on screen.

@@ -37,6 +37,7 @@ namespace Obdero.WebAPI.DTO.SmartSCAN.WMS
         public string PutInstructions { get; set; }
         public int? HandlingUnitTypeId { get; set; }
         public bool IsSerialControlled { get; set; }
+        public bool Quarantined { get; set; }
         public string HandlingUnitName { get; set; }
         public bool HasChildItems { get; set; }
         /// <summary>
