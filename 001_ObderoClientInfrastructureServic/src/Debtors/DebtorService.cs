@@ -49,7 +49,7 @@ internal sealed class DebtorService : IDebtorService
         {
             if (debtorId > 0)
             {
-                var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = $"debtors/{debtorId}/wms-settings";
                 var response = await client.GetAsync(uri, cancelToken).ConfigureAwait(false);
                 // Deserializes into the concrete settings class, which stands in for the interface
@@ -82,7 +82,7 @@ internal sealed class DebtorService : IDebtorService
         {
             if (debtorId > 0)
             {
-                var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = $"debtors/{debtorId}/wms-freight-consolidation-settings";
                 var response = await client.GetAsync(uri, cancelToken).ConfigureAwait(false);
                 return await response.ToResultAsync<DTDebtorWmsFreightConsolidationSettings>().ConfigureAwait(false);
@@ -112,7 +112,7 @@ internal sealed class DebtorService : IDebtorService
         {
             if (debtorId > 0)
             {
-                var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = $"debtors/{debtorId}/wms-freight-consolidation-settings";
                 var response = await client.PutAsJsonAsync(uri, updatedSettings).ConfigureAwait(false);
                 // The untyped result only reflects the response status; any body is not read into
@@ -141,7 +141,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             // The bool is interpolated as "True" or "False", so the server must accept that casing
             // for the query value.
             var uri = $"debtors/{debtorId}/shipping-units?includeInactive={includeInactive}";
@@ -164,7 +164,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             var uri = string.Format(_SHIPPING_UNITS_ENDPOINT, debtorId);
             var response = await client.PostAsJsonAsync(uri, shippingUnits).ConfigureAwait(false);
             return await response.ToResultAsync<DTShippingUnits>().ConfigureAwait(false);
@@ -186,7 +186,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             var uri = string.Format(_SHIPPING_UNITS_ENDPOINT, debtorId);
             var response = await client.PutAsJsonAsync(uri, shippingUnits).ConfigureAwait(false);
             return await response.ToResultAsync().ConfigureAwait(false);
@@ -208,7 +208,7 @@ internal sealed class DebtorService : IDebtorService
         try
         {
             var uri = string.Format(_SHIPPING_UNITS_ENDPOINT, debtorId);
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             var message = new HttpRequestMessage(HttpMethod.Delete, uri)
             {
@@ -238,7 +238,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             var uri = string.Format(_WHARF_DEBTOR_SETTINGS_ENDPOINT, debtorId, branchId);
             var response = await client.GetAsync(uri, cancelToken).ConfigureAwait(false);
             return await response.ToResultAsync<DTWharfDebtorSettings>().ConfigureAwait(false);
@@ -258,7 +258,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             var uri = string.Format(_WHARF_DEBTOR_SETTINGS_ENDPOINT, debtorId, branchId);
             var response = await client.PutAsJsonAsync(uri, updateSettings).ConfigureAwait(false);
             return await response.ToResultAsync().ConfigureAwait(false);
@@ -281,7 +281,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             var uri = string.Format(_CREATE_USER_ENDPOINT, debtorId);
             var response = await client.PostAsJsonAsync(uri, createOnlineUserRequest).ConfigureAwait(false);
             return await response.ToResultAsync<int>().ConfigureAwait(false);
@@ -302,7 +302,7 @@ internal sealed class DebtorService : IDebtorService
     {
         try
         {
-            var client = _httpClientFactory.CreateClient(AppConstants.HttpClients.ERP_BACKEND);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
             var uri = string.Format(_UPDATE_USER_ENDPOINT, debtorId, userId);
             var response = await client.PutAsJsonAsync(uri, updateOnlineUserSettingsRequest).ConfigureAwait(false);
             return await response.ToResultAsync().ConfigureAwait(false);

@@ -77,7 +77,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
             {
                 // Every URI in this class is relative, so the named client must have a base
                 // address or HttpClient throws before sending.
-                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 var queryString = new NameValueCollection();
                 // A null or empty list adds nothing to the query.
@@ -175,7 +175,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
         {
             try
             {
-                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 var queryString = new System.Collections.Specialized.NameValueCollection();
                 // bool.ToString gives "True" or "False", and that capitalised form is what goes on
@@ -206,7 +206,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
         {
             try
             {
-                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // PutAsync needs a content object, so an empty body is sent and the quantity goes
                 // in the query string.
                 var content = new StringContent("");
@@ -233,7 +233,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
         {
             try
             {
-                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = string.Format(_PUT_ALLOCATE_ENDPOINT, docketId);
 
                 var request = new DTAllocatePutDocketItemsRequest
@@ -266,7 +266,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
                 // calls.
                 if (docketId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                     var uri = string.Format(_CONFIRM_DOCKET_ENDPOINT, docketId);
 
@@ -302,7 +302,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
             {
                 if (docketId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                     var uri = $"dockets/{docketId}/picked";
 
@@ -336,7 +336,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
             {
                 if (docketId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var uri = string.Format(_GET_PICK_ALLOCATIONS_ENDPOINT, docketId);
 
                     var response = await httpClient.GetAsync(uri, cancelToken)
@@ -367,7 +367,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
             {
                 if (docketId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var uri = string.Format(_PICK_ALLOCATE_ENDPOINT, docketId);
 
                     var response = await httpClient.PostAsJsonAsync(uri, request)
@@ -409,7 +409,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
 
                 if (!errors.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                     // Posting null content sends a request with no body; the ids in the route are
                     // all the server receives.
@@ -451,7 +451,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
 
                 if (!errors.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                     // The HttpClient shipped with .NET Standard 2.0 has no PatchAsync, so the
                     // PATCH verb is built by hand and sent through SendAsync.
@@ -495,7 +495,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
 
                 var uri = string.Format(_PICK_ALLOCATE_ENDPOINT, docketId);
 
-                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // DeleteAsync cannot carry a body, so the DELETE is built as a request message
                 // that holds the ids as JSON. ToList enumerates the ids once, when the request
                 // body is built.
@@ -530,7 +530,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
             {
                 if (docketId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var uri = string.Format(_PICK_AUTO_ALLOCATE_ITEMS_ENDPOINT, docketId);
 
                     var response = await httpClient.PostAsJsonAsync(uri, request)
@@ -560,7 +560,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
             {
                 if (docketId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var uri = string.Format(_PICK_AUTO_ALLOCATE_DOCKET_ENDPOINT, docketId);
 
                     var response = await httpClient.PostAsJsonAsync(uri, request)
@@ -601,7 +601,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
 
                 if (!errors.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                     // The call has no body; the route alone identifies the allocation to mark as
                     // picked.
@@ -634,7 +634,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
                 }
                 else
                 {
-                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.ERP);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                     var response = await httpClient.DeleteAsync($"dockets/{docketId}")
                         .ConfigureAwait(continueOnCapturedContext: false);

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Obdero.Client.Infrastructure.DTClasses;
 using Obdero.Client.Infrastructure.Extensions;
 using Obdero.Client.Infrastructure.Services.Api.DriverCustomPhotoRequiements.DTClasses;
-using Obdero.Client.Infrastructure.Services.Interfaces.DriverCustomPhotoRequirements;
 using Obdero.Client.Infrastructure.Wrapper;
 using Obdero.Contracts.Frontend.DriverCustomPhotoRequirements.GetDriverCustomPhotoRequirements;
 using Microsoft.Extensions.Logging;
@@ -49,7 +48,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.DriverCustomPhotoRequiements
 
             try
             {
-                var client = _httpClientFactory.CreateClient(nameof(ClientType.API));
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 // Both values are always sent, so includeInactive set to false is stated
                 // explicitly rather than left out.
@@ -85,7 +84,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.DriverCustomPhotoRequiements
 
             try
             {
-                var client = _httpClientFactory.CreateClient(nameof(ClientType.API));
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 // Create posts to the collection route with no id. Update and delete each target a
                 // single item by id.
@@ -112,7 +111,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.DriverCustomPhotoRequiements
 
             try
             {
-                var client = _httpClientFactory.CreateClient(nameof(ClientType.API));
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 // Update and delete share this id route; only the HTTP verb differs.
                 var route = string.Format(_MODIFY_DRIVER_CUSTOM_PHOTO_REQUIREMENTS, requirementId);
@@ -139,7 +138,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.DriverCustomPhotoRequiements
 
             try
             {
-                var client = _httpClientFactory.CreateClient(nameof(ClientType.API));
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 var route = string.Format(_MODIFY_DRIVER_CUSTOM_PHOTO_REQUIREMENTS, requirementId);
 

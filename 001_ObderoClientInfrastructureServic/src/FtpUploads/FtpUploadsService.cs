@@ -74,7 +74,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
                 {
                     // The named client must already carry the API base address, since the paths
                     // here are relative.
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var request = new DTCreateFtpFileMetaDataRequest
                     {
                         FileName = fileName,
@@ -121,7 +121,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
 
                 if (!errors.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var response = await httpClient.PostAsJsonAsync(_POST_FTP_UPLOAD, new DTCreateFtpUploadRequest
                                                    {
                                                        FtpSiteId = ftpSiteId,
@@ -147,7 +147,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
                 // Zero or negative ids never reach the server.
                 if (uploadId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var response = await httpClient.DeleteAsync(string.Format(_DELETE_FTP_UPLOAD_ERROR, uploadId)).ConfigureAwait(false);
                     return await response.ToResultAsync().ConfigureAwait(false);
                 }
@@ -166,7 +166,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
             {
                 if (uploadId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var response = await httpClient.DeleteAsync(string.Format(_DELETE_FTP_UPLOAD_HOLD, uploadId)).ConfigureAwait(false);
                     return await response.ToResultAsync().ConfigureAwait(false);
                 }
@@ -186,7 +186,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
                 // At least one entity is required; a null or empty list fails without a request.
                 if (getUploads.Entities?.Any() == true)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var queryString = new System.Collections.Specialized.NameValueCollection();
                     // Each entity becomes its own entityId pair, so three ids give three entityId
                     // entries in the query.
@@ -219,7 +219,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
             {
                 if (uploadId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var response = await httpClient.GetAsync(string.Format(_GET_FTP_UPLOADS_METADATA, uploadId), cancelToken).ConfigureAwait(false);
                     // Read as an array of the concrete type, which also satisfies the IEnumerable
                     // of the interface.
@@ -292,7 +292,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.FtpUploads
                     errors.Add("File ID must be valid.");
                 if (!errors.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(Constants.ApiClientName);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     // This header is added to the client from the factory on every call.
                     httpClient.DefaultRequestHeaders.Add("Accept", "*/*");
                     using (var form = new MultipartFormDataContent())

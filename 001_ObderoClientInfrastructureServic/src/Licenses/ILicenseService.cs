@@ -14,6 +14,6 @@ public interface ILicenseService
     /// Retrieves the entitlements and branch count for an entity and application inside a domain.
     /// </summary>
     /// <param name="branchId">The id of the branch that is currently signed In.</param>
-    Task<IResult<ITotalLicenses>> GetTotalLicensesAsync(int branchId, int entityId, ApplicationId applicationId,
+    Task<IResult<ITotalLicenses>> GetTotalLicensesAsync(int branchId, int entityId, Obdero.ErpShared.Enums.ApplicationId applicationId,
         CancellationToken cancelToken = default);
 }

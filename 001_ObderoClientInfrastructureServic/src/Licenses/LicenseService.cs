@@ -32,7 +32,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Licenses
         public async Task<IResult<Obdero.Contracts.Frontend.Licenses.GetTotalLicenses.ITotalLicenses>> GetTotalLicensesAsync(
             int branchId,
             int entityId,
-            ApplicationId applicationId,
+            Obdero.ErpShared.Enums.ApplicationId applicationId,
             CancellationToken cancelToken = default)
         {
             IResult<DTTotalLicenses> response;

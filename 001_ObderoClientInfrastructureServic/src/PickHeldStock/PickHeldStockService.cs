@@ -36,7 +36,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.PickHeldStock
                 {
                     return DTResult<DTPickHeldStockCollection>.Fail("Warehouse Id is required");
                 }
-                var client = _httpClientFactory.CreateClient(Domains.ObderoClient);
+                var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // Query keys use nameof, so renaming a parameter changes the query key the server
                 // sees.
                 var query = new NameValueCollection

@@ -57,7 +57,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Products
                 // is handled by ToResultAsync and does not throw here.
                 return errors.Any()
                     ? DTResult<DTProductWarehouseSettings>.Fail(errors)
-                    : await (await _httpClientFactory.CreateClient(Domains.ObderoClient).GetAsync($"products/{productId}/warehouse-settings/{warehouseId}", cancelToken).ConfigureAwait(false)).ToResultAsync<DTProductWarehouseSettings>().ConfigureAwait(false);
+                    : await (await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).GetAsync($"products/{productId}/warehouse-settings/{warehouseId}", cancelToken).ConfigureAwait(false)).ToResultAsync<DTProductWarehouseSettings>().ConfigureAwait(false);
             }
             catch (Exception ex)
             {
@@ -93,7 +93,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Products
 
                 // The body is read as a List and returned as IEnumerable, so callers should not
                 // rely on being able to add items.
-                return await (await _httpClientFactory.CreateClient(Domains.ObderoClient).GetAsync($"products/{productId}/uom-config-sets/{uomConfigSetId}/product-uoms", cancelToken).ConfigureAwait(false)).ToResultAsync<List<DTProductUom>>().ConfigureAwait(false);
+                return await (await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).GetAsync($"products/{productId}/uom-config-sets/{uomConfigSetId}/product-uoms", cancelToken).ConfigureAwait(false)).ToResultAsync<List<DTProductUom>>().ConfigureAwait(false);
 
             }
             catch (Exception ex)
@@ -146,7 +146,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Products
                     return DTResult<ISupplierProductCollection>.Fail(errors);
                 }
 
-                HttpResponseMessage resp = await _httpClientFactory.CreateClient(Domains.ObderoClient).PostAsJsonAsync(_SUPPLIER_PRODUCTS_SEARCH_ENDPOINT, new DTGetSupplierProductsRequest()
+                HttpResponseMessage resp = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).PostAsJsonAsync(_SUPPLIER_PRODUCTS_SEARCH_ENDPOINT, new DTGetSupplierProductsRequest()
                 {
                     MasterProductIds = masterProductIds,
                     WarehouseIds = warehouseIds,
@@ -178,7 +178,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Products
 
                 return errors.Any()
                     ? DTResult<IProductSettings>.Fail(errors)
-                    : await (await _httpClientFactory.CreateClient(Domains.ObderoClient).GetAsync($"products/{productId}/settings", cancelToken).ConfigureAwait(false)).ToResultAsync<DTProductSettings>().ConfigureAwait(false);
+                    : await (await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).GetAsync($"products/{productId}/settings", cancelToken).ConfigureAwait(false)).ToResultAsync<DTProductSettings>().ConfigureAwait(false);
             }
             catch (Exception ex)
             {

@@ -46,7 +46,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.PutDockets
         {
             try
             {
-                HttpResponseMessage resp = await _httpClientFactory.CreateClient(Domains.ObderoClient).PostAsJsonAsync(_CREATE_PUT_DOCKET_ENDPOINT, docketsToCreate).ConfigureAwait(false);
+                HttpResponseMessage resp = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).PostAsJsonAsync(_CREATE_PUT_DOCKET_ENDPOINT, docketsToCreate).ConfigureAwait(false);
                 // The body is read as the concrete DTCreatedPutDockets so it can be deserialized,
                 // and is handed back through the ICreatedPutDockets interface.
                 return await resp.ToResultAsync<DTCreatedPutDockets>().ConfigureAwait(false);
@@ -66,7 +66,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.PutDockets
         {
             try
             {
-                HttpResponseMessage resp = await _httpClientFactory.CreateClient(Domains.ObderoClient).PostAsJsonAsync(string.Format(_LINK_PUT_DOCKET_TO_CONSIGNMENTS_ENDPOINT, putDocketId), request).ConfigureAwait(false);
+                HttpResponseMessage resp = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).PostAsJsonAsync(string.Format(_LINK_PUT_DOCKET_TO_CONSIGNMENTS_ENDPOINT, putDocketId), request).ConfigureAwait(false);
                 // Only success or failure is returned; any response body is not read into a typed
                 // value.
                 return await resp.ToResultAsync().ConfigureAwait(false);

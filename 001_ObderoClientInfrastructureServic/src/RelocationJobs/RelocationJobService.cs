@@ -50,7 +50,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 {
                     // The named client supplies the base address, so the route here stays
                     // relative.
-                    var response = await _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME)
+                    var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                                                            .GetAsync($"relocation-jobs/{relocationJobId}",
                                                                      cancelToken)
                                                            .ConfigureAwait(false);
@@ -99,7 +99,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                     return DTResult<DTRelocationJobCollection>.Fail(msgs);
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // Both filters are always sent, because the checks above guarantee both are
                 // present.
                 var queryString = new NameValueCollection { { "jobNumber", jobNumber }, { "warehouseId", warehouseId.ToString() }};
@@ -125,7 +125,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                     return DTResult<DTRelocationJobDetails>.Fail(msg);
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var queryString = new NameValueCollection { { "warehouseId", warehouseId.ToString() } };
 
                 // Each date filter is added only when it has a value, so leaving both null sends
@@ -167,7 +167,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 // A non-positive ID fails without calling the API and without logging.
                 if (relocationJobId > 0)
                 {
-                    var response = await _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME)
+                    var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                                                            .GetAsync($"relocation-jobs/{relocationJobId}/details",
                                                                      cancelToken)
                                                            .ConfigureAwait(false);
@@ -193,7 +193,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 // There is no request body; the job to confirm is identified only by the route.
                 if (relocationJobId > 0)
                 {
-                    var response = await _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME)
+                    var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                                                            .PostAsync($"relocation-jobs/{relocationJobId}/confirm", null)
                                                            .ConfigureAwait(false);
                     // The non-generic result conversion is used because no payload is read back.
@@ -247,7 +247,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                     return DTResult<DTCreatedRelocationJob>.Fail(msgs);
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // The request is serialised as JSON through System.Text.Json by PostAsJsonAsync.
                 var requestObj = new DTCreateRelocationJobRequest { JobNumber = number, WarehouseId = warehouseId, MovementDate = movementDate};
                 var response = await httpClient.PostAsJsonAsync("relocation-jobs", requestObj).ConfigureAwait(false);
@@ -289,7 +289,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 }
 
                 // The whole request object is posted as given, including the job details list.
-                var response = await _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME)
+                var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                                                        .PostAsJsonAsync($"relocation-jobs/{relocationJobId}/details", jobDetailsToCreate)
                                                        .ConfigureAwait(false);
                 return await response.ToResultAsync<DTCreatedRelocationJobDetails>().ConfigureAwait(false);
@@ -310,7 +310,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 // Cancelling a job sends an HTTP DELETE to the job route.
                 if (relocationJobId > 0)
                 {
-                    var response = await _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME)
+                    var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                                                            .DeleteAsync($"relocation-jobs/{relocationJobId}")
                                                            .ConfigureAwait(false);
                     return await response.ToResultAsync().ConfigureAwait(false);
@@ -356,7 +356,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
 
                 // The detail is addressed under its parent job, so both IDs must be positive
                 // before the call is made.
-                var response = await _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME)
+                var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                                                        .DeleteAsync($"relocation-jobs/{relocationJobId}/details/{jobDetailId}")
                                                        .ConfigureAwait(false);
                 return await response.ToResultAsync().ConfigureAwait(false);
@@ -377,7 +377,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 // without being logged.
                 if (warehouseId > 0)
                 {
-                    var httpClient = _httpClientFactory.CreateClient(EndpointHelper.OBDERO_API_HTTP_CLIENT_NAME);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     var requestObj = new DTReserveRelocationNumberRequest { WarehouseId = warehouseId };
                     var response = await httpClient.PostAsJsonAsync("relocation-jobs/reserve-number", requestObj).ConfigureAwait(false);
                     // The concrete DTO is deserialised and returned as the contract interface,

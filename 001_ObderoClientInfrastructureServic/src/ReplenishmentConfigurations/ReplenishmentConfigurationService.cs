@@ -35,7 +35,7 @@ internal sealed class ReplenishmentConfigurationService : IReplenishmentConfigur
 
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNameResolver.ApiAnonymousClientName);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
             // The relative endpoint needs the named client to supply a base address; create posts
             // and update puts to the same path.
             HttpResponseMessage response = await httpClient.PostAsJsonAsync(_REPLENISHMENT_CONFIGURATION_ENDPOINT, request).ConfigureAwait(false);
@@ -72,7 +72,7 @@ internal sealed class ReplenishmentConfigurationService : IReplenishmentConfigur
         IResult<DTReplenishmentConfigurationCollection> result;
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNameResolver.ApiAnonymousClientName);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
 
             var requestModel = new DTSearchReplenishmentConfigurationsRequest()
             {
@@ -110,7 +110,7 @@ internal sealed class ReplenishmentConfigurationService : IReplenishmentConfigur
 
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNameResolver.ApiAnonymousClientName);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
             HttpResponseMessage response = await httpClient.PutAsJsonAsync(_REPLENISHMENT_CONFIGURATION_ENDPOINT, request).ConfigureAwait(false);
 
             result = await response.ToResultAsync().ConfigureAwait(false);
@@ -131,7 +131,7 @@ internal sealed class ReplenishmentConfigurationService : IReplenishmentConfigur
         IResult result;
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNameResolver.ApiAnonymousClientName);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
             // The id goes in the path, so deleting id 42 sends DELETE
             // replenishment-configurations/42.
             string url = $"{_REPLENISHMENT_CONFIGURATION_ENDPOINT}/{replenishmentConfigurationId}";

@@ -53,7 +53,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
         {
             try
             {
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var req = new DTSearchReplenishmentJobsRequest()
                 {
                     StorageBinIds = storageBinIds,
@@ -93,7 +93,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                     return DTResult<DTReserveReplenishmentNumberResponse>.Fail($"An invalid Warehouse Id was provided ({warehouseId}). If provided, it must be greater than 0.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // The warehouse id goes in the query string under the key "id", for example
                 // "replenishment-jobs/reserve-number?id=12" for warehouse 12.
                 var queryStrings = new NameValueCollection() { { "id", warehouseId.ToString() } };
@@ -117,7 +117,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
         {
             try
             {
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 // Force DateTime to be interpreted as UTC
                 movementDate = DateTime.SpecifyKind(movementDate, DateTimeKind.Utc);
@@ -161,7 +161,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                     return DTResult.Fail($"The provided Replenishment Job Id is invalid ({replenishmentJobId}). It must be greater than 0.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = $"{_REPLENISHMENT_JOBS_ENDPOINT}/{replenishmentJobId}";
                 var httpResponse = await httpClient.DeleteAsync(uri).ConfigureAwait(false);
 
@@ -204,7 +204,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                     return DTResult.Fail(validationErrors);
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = $"{_REPLENISHMENT_JOBS_ENDPOINT}/{replenishmentJobId}/source-license-plates";
                 var req = new DTAddSourceLicensePlatesToReplenishmentJobRequest()
                 {
@@ -241,7 +241,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                     return DTResult.Fail(validationErrors);
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var uri = $"{_REPLENISHMENT_JOBS_ENDPOINT}/{replenishmentJobId}/confirm";
                 var req = new DTConfirmReplenishmentJobRequest()
                 {
@@ -272,7 +272,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                     return DTResult<DTAllocatableStockCollection>.Fail($"The provided Replenishment Job Id is invalid ({replenishmentJobId}). It must be greater than 0.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var httpResponse = await httpClient.GetAsync($"replenishment-jobs/{replenishmentJobId}/allocatable-stock").ConfigureAwait(false);
 
                 return await httpResponse.ToResultAsync<DTAllocatableStockCollection>().ConfigureAwait(false);
@@ -298,7 +298,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                     return DTResult<DTDetailedReplenishmentJob>.Fail("An invalid Replenishment Job ID was provided whilst loading a Replenishment Job.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ApplicationConstants.ApiDefaultHttpClientName);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var httpResponse = await httpClient.GetAsync($"replenishment-jobs/{replenishmentJobId}").ConfigureAwait(false);
 
                 return await httpResponse.ToResultAsync<DTDetailedReplenishmentJob>().ConfigureAwait(false);

@@ -50,7 +50,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Runsheets
         {
             try {
                 // Relative URIs below depend on the base address configured for this named client.
-                var httpClient = _httpClientFactory.CreateClient(ClientApi.NAME);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 // A runsheet id of 42 gives "runsheets/42/driver-checklists".
                 var requestUri = string.Format(_DRIVER_CHECKLISTS, runsheetId);
                 var response = await httpClient.GetAsync(requestUri)
@@ -68,7 +68,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Runsheets
         public async Task<IResult<IEnumerable<DTDriverChecklistSelectionForRunsheetReturned>>> GetDriverChecklistSelectionsAsync(int runsheetId, int driverChecklistId)
         {
             try {
-                var httpClient = _httpClientFactory.CreateClient(ClientApi.NAME);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var requestUri = string.Format(_DRIVER_CHECKLIST_SELECTIONS, runsheetId, driverChecklistId);
                 var response = await httpClient.GetAsync(requestUri)
                     .ConfigureAwait(false);
@@ -88,7 +88,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Runsheets
                 var requestUri = string.Format(CREATE_DRIVER_CHECKLIST_AND_SELECTIONS, runsheetId, checklistType.ToString().ToLower());
                 // The request is serialized through its declared interface type, so only members
                 // visible on that interface are sent.
-                var response = await _httpClientFactory.CreateClient(ClientApi.NAME).PostAsJsonAsync(requestUri, request)
+                var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).PostAsJsonAsync(requestUri, request)
                     .ConfigureAwait(false);
                 return await response.ToResultAsync()
                     .ConfigureAwait(false);
@@ -105,7 +105,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Runsheets
             try {
                 var requestUri = string.Format(_OPTIMISE_RUNSHEET_URI, runsheetId);
                 // The POST has no body; only the runsheet id in the path identifies the work.
-                var response = await _httpClientFactory.CreateClient(ClientApi.NAME).PostAsync(requestUri, null, cancelToken)
+                var response = await _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP).PostAsync(requestUri, null, cancelToken)
                     .ConfigureAwait(false);
                 // The token is not passed on here, so cancellation only reaches the send, not the
                 // read of the response.

@@ -1,4 +1,5 @@
 using Obdero.Client.Infrastructure.Services.Api.SenderReceivers.DTClasses;
+using Obdero.Client.Infrastructure.Services.Api.Debtors.DTClasses;
 using Obdero.Client.Infrastructure.Wrapper;
 using Obdero.Contracts.Frontend.SenderReceivers.GetReceiverWmsFreightConsolidationSettings;
 using Obdero.Contracts.Frontend.SenderReceivers.GetSenderReceivers;

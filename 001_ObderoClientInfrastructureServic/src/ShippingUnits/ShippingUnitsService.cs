@@ -45,7 +45,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ShippingUnits
         {
             try
             {
-                var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
                 var queryStringParams = new System.Collections.Specialized.NameValueCollection();
                 // AddRange repeats the key per id, for example entity ids 3 and 7 give entityId

@@ -275,7 +275,7 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
             {
                 // Every other filter is repeated unchanged in each batch, so each request carries
                 // the full filter set; 70 plates give three requests with 30, 30 and 10 ids.
-                var detailedStockTasks = licensePlateIds.Chunk(30).Select(
+                var detailedStockTasks = EnumerableExtensions.Chunk(licensePlateIds, 30).Select(
                     ids => GetDetailedStockOnHandInternalAsync(
                         warehouseIds,
                         ids,

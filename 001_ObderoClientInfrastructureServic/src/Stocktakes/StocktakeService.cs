@@ -50,7 +50,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Stocktakes
 
                 if (!missingIds.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     // Ids are formatted into the path, for example job 12 and plate 345 give
                     // stocktakes/12/license-plates/345.
                     var response = await httpClient.GetAsync(string.Format(endpoint, stocktakeJobId, licensePlateId), cancelToken).ConfigureAwait(false);
@@ -90,7 +90,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Stocktakes
                     return DTResult<DTObservableStockCollection>.Fail("Stocktake Job ID must be provided.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var response = await httpClient.GetAsync(string.Format(endpoint, stocktakeJobId), cancelToken).ConfigureAwait(false);
                 return await response.ToResultAsync<DTObservableStockCollection>().ConfigureAwait(false);
             }
@@ -118,7 +118,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Stocktakes
 
                 if (!missingIds.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     // A PATCH message is built by hand because the HttpClient helpers on .NET
                     // Standard 2.0 offer no PatchAsync.
                     var patchRequest = new HttpRequestMessage(new HttpMethod("PATCH"), string.Format(endpoint, stocktakeJobId))
@@ -159,7 +159,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Stocktakes
                     return DTResult.Fail("Stocktake Job ID must be provided.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var response = await httpClient.PostAsync(string.Format(endpoint, stocktakeJobId), null).ConfigureAwait(false);
                 return await response.ToResultAsync().ConfigureAwait(false);
             }
@@ -185,7 +185,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Stocktakes
                     return DTResult.Fail("Stocktake Job ID must be provided.");
                 }
 
-                var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                 var response = await httpClient.PostAsync(string.Format(endpoint, stocktakeJobId), null).ConfigureAwait(false);
                 return await response.ToResultAsync().ConfigureAwait(false);
             }
@@ -222,7 +222,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Stocktakes
 
                 if (!missingParams.Any())
                 {
-                    var httpClient = _httpClientFactory.CreateClient(ServiceConstants.ApiHttpClient);
+                    var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
                     // DELETE normally has no body, so the message is built by hand to carry the
                     // JSON list of ids.
                     var httpRequest = new HttpRequestMessage(HttpMethod.Delete, string.Format(endpoint, stocktakeJobId))

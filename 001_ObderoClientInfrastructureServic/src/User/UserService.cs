@@ -46,7 +46,7 @@ internal sealed class UserService : IUserService
         try
         {
             // Requires the authenticated client, since this acts on another user's password.
-            HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.AUTHENTICATED_HTTP_CLIENT_NAME);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             // string.Format uses the current culture, but an int id formats as plain digits, e.g.
             // 7 gives "users/7/password".
@@ -73,7 +73,7 @@ internal sealed class UserService : IUserService
     {
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.AUTHENTICATED_HTTP_CLIENT_NAME);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             HttpResponseMessage response = await httpClient.PutAsJsonAsync(_CHANGE_CURRENT_USER_PASSWORD_ENDPOINT, changePasswordRequest).ConfigureAwait(false);
 
@@ -95,7 +95,7 @@ internal sealed class UserService : IUserService
     {
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.AUTHENTICATED_HTTP_CLIENT_NAME);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             string endpoint = string.Format(_FORCE_PASSWORD_RESET_ENDPOINT, userId);
 
@@ -116,7 +116,7 @@ internal sealed class UserService : IUserService
     {
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.AUTHENTICATED_HTTP_CLIENT_NAME);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             string endpoint = string.Format(_UPDATE_USER_ENDPOINT, userId);
 
@@ -141,7 +141,7 @@ internal sealed class UserService : IUserService
     {
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.UNAUTHENTICATED_HTTP_CLIENT_NAME);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
 
             HttpResponseMessage response = await httpClient.PostAsJsonAsync(_FORGOT_PASSWORD_ENDPOINT, onlineUserResetPasswordLinkRequest).ConfigureAwait(false);
 
@@ -163,7 +163,7 @@ internal sealed class UserService : IUserService
     {
         try
         {
-            HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.UNAUTHENTICATED_HTTP_CLIENT_NAME);
+            HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
 
             // Tokens may contain characters such as '+', '/' or '=' that would break the path;
             // UrlEncode escapes them, and spaces become '+'.

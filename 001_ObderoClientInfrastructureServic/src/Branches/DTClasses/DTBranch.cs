@@ -1,5 +1,4 @@
 using Obdero.Client.Infrastructure.Services.Api.Branches;
-using Obdero.Contracts.Frontend.Account;
 using Obdero.Contracts.Frontend.Branches;
 
 namespace Obdero.Client.Infrastructure.Services.Api.Branches.DTClasses

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Obdero.Contracts.Frontend.Account;
 using Obdero.Contracts.Frontend.Branches;
 
 namespace Obdero.Client.Infrastructure.Services.Api.Branches.DTClasses

@@ -1,4 +1,3 @@
-using Obdero.Contracts.Frontend.Account;
 using Obdero.Contracts.Frontend.Branches;
 
 namespace Obdero.Client.Infrastructure.Services.Api.Branches.DTClasses

@@ -87,7 +87,7 @@ internal sealed class EntityService : IEntityService
             // been awaited. Moving the await outside this scope would read content from a disposed
             // response.
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_NOTIFICATION_SETTINGS, entityId), cancelToken)
                 .ConfigureAwait(false);
 
@@ -114,7 +114,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             var client = _httpClientFactory
-                .CreateClient(ClientName.ERP);
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             var request = new DTUpdateNotificationSettingsRequest
             {
@@ -141,7 +141,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_NOTIFICATION_SMS_SETTINGS, entityId), cancelToken)
                 .ConfigureAwait(false);
 
@@ -159,7 +159,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PutAsJsonAsync(string.Format(_NOTIFICATION_SMS_SETTINGS, entityId), updateRequest, cancelToken)
                 .ConfigureAwait(false);
 
@@ -177,7 +177,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_GET_ENTITIES, includeInactive), cancelToken)
                 .ConfigureAwait(false);
 
@@ -195,7 +195,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PostAsJsonAsync(string.Format(_GENERATE_API_KEY, entityId), entityId)
                 .ConfigureAwait(false);
             
@@ -213,7 +213,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_GET_API_KEY, entityId))
                 .ConfigureAwait(false);
 
@@ -231,7 +231,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_ENTITY_SETTING, entityId))
                 .ConfigureAwait(false);
 
@@ -249,7 +249,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PutAsJsonAsync(string.Format(_ENTITY_SETTING, entityId), updateEntitySettingRequest)
                 .ConfigureAwait(false);
 
@@ -272,7 +272,7 @@ internal sealed class EntityService : IEntityService
             if (entityId > 0)
             {
                 using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_LICENSEPLATE_REFERENCES_ENDPOINT, entityId), cancelToken)
                 .ConfigureAwait(false);
 
@@ -307,7 +307,7 @@ internal sealed class EntityService : IEntityService
             if (entityId > 0)
             {
                 using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_ENTITY_WAREHOUSE_SETTING, entityId), cancelToken)
                 .ConfigureAwait(false);
 
@@ -339,7 +339,7 @@ internal sealed class EntityService : IEntityService
             if (entityId > 0)
             {
                 using var response = await _httpClientFactory
-                   .CreateClient(ClientName.ERP)
+                   .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                    .PutAsJsonAsync(string.Format(_ENTITY_WAREHOUSE_SETTING, entityId), updateWarehouseSettingsRequest)
                    .ConfigureAwait(false);
 
@@ -371,7 +371,7 @@ internal sealed class EntityService : IEntityService
             }
 
             var _ = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_SHIPPING_UNITS_ENDPOINT + "?includeInactive={1}", entityId, includeInactive), cancelToken)
                 .ConfigureAwait(false);
             return await _.ToResultAsync<DTShippingUnits>()
@@ -389,7 +389,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_WHARF_ENTITY_SETTING, entityId), cancelToken)
                 .ConfigureAwait(false);
 
@@ -407,7 +407,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PutAsJsonAsync(string.Format(_WHARF_ENTITY_SETTING, entityId), updateWharfEntitySettingsRequest)
                 .ConfigureAwait(false);
 
@@ -425,7 +425,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_PORTAL_ENTITY_SETTING, entityId), cancelToken)
                 .ConfigureAwait(false);
 
@@ -443,7 +443,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PutAsJsonAsync(string.Format(_PORTAL_ENTITY_SETTING, entityId), updatePortalEntitySettingsRequest)
                 .ConfigureAwait(false);
 
@@ -465,7 +465,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             var _ = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PostAsJsonAsync(string.Format(_SHIPPING_UNITS_ENDPOINT, entityId), shippingUnits)
                 .ConfigureAwait(false);
             
@@ -484,7 +484,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             var _ = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PutAsJsonAsync(string.Format(_SHIPPING_UNITS_ENDPOINT, entityId), shippingUnits)
                 .ConfigureAwait(false);
             
@@ -507,7 +507,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             var reqUri = string.Format(_SHIPPING_UNITS_ENDPOINT, entityId);
-            var client = _httpClientFactory.CreateClient(ClientName.ERP);
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             // HttpClient has no JSON helper for DELETE, so the request message is built by hand to
             // carry the ids in the body. ToArray enumerates the caller's sequence exactly once. An
@@ -536,7 +536,7 @@ internal sealed class EntityService : IEntityService
             // This path is written inline rather than held in a constant. Any change to the route
             // has to be made here directly.
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format("entities/{0}/storage-types", entityId), cancelToken)
                 .ConfigureAwait(false);
             return await response.ToResultAsync<DTStorageTypeCollection>().ConfigureAwait(false);
@@ -552,7 +552,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .GetAsync(string.Format(_ACCOUNTS_ENTITY_SETTING, entityId), cancelToken)
                 .ConfigureAwait(false);
             return await response.ToResultAsync<DTAccountsEntitySettings>().ConfigureAwait(false);
@@ -573,7 +573,7 @@ internal sealed class EntityService : IEntityService
         try
         {
             using var response = await _httpClientFactory
-                .CreateClient(ClientName.ERP)
+                .CreateClient(HttpClientNames.AUTHENTICATED_ERP)
                 .PutAsJsonAsync(string.Format(_ACCOUNTS_ENTITY_SETTING, entityId), updateAccountsEntitySettingsRequest)
                 .ConfigureAwait(false);
 

@@ -1,7 +1,6 @@
 using Obdero.Client.Infrastructure.DTClasses;
 using Obdero.Client.Infrastructure.Extensions;
 using Obdero.Client.Infrastructure.Services.Api.Entities.EntityFreight.DTClasses;
-using Obdero.Client.Infrastructure.Services.Interfaces.Entities;
 using Obdero.Client.Infrastructure.Wrapper;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -41,7 +40,7 @@ internal sealed class EntityFreightSettingsService : IEntityFreightSettingsServi
         {
             // A client is taken from the factory on each call, so the factory keeps control of
             // handler lifetimes.
-            var client = _httpClientFactory.CreateClient(nameof(ClientType.API));
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             var response = await client
                 .GetAsync($"entities/{entityId}/freight-settings", cancellationToken)
@@ -68,7 +67,7 @@ internal sealed class EntityFreightSettingsService : IEntityFreightSettingsServi
 
         try
         {
-            var client = _httpClientFactory.CreateClient(nameof(ClientType.API));
+            var client = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
 
             // The route id comes from settings.EntityId. If settings is null, the throw is caught
             // and returned as a failed result.

@@ -1,5 +1,4 @@
 using Obdero.Client.Infrastructure.Services.Api.Consignments.DTClasses;
-using Obdero.Client.Infrastructure.Services.Api.Locations.DTClasses;
 using Obdero.Contracts.Frontend.RepositoryFiles.GetRepositoryFilesMetadata;
 using Obdero.ErpShared.Enums.RepositoryFiles;
 using System;

@@ -26,7 +26,7 @@ internal sealed class ObderoDriverApiService : IObderoDriverApiService
 		{
 			// Uses the unauthenticated client, so no user credentials are attached to queued
 			// messages.
-			HttpClient httpClient = _httpClientFactory.CreateClient(IApiService.UNAUTHENTICATED_HTTP_CLIENT_NAME);
+			HttpClient httpClient = _httpClientFactory.CreateClient(HttpClientNames.UNAUTHENTICATED_ERP);
 
 			using HttpRequestMessage request = new(httpMethod, topic);
 

@@ -1,0 +1,7 @@
+using Obdero.Contracts.Frontend.Depots.GetDepots;
+
+namespace Obdero.Client.Infrastructure.Services.Api.Depots.DTClasses;
+
+internal class DTDepots : IDepots
+{
+}

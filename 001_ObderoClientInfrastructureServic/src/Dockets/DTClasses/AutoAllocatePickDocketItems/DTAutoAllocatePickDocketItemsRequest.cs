@@ -1,0 +1,5 @@
+namespace Obdero.Client.Infrastructure.Services.Api.Dockets.DTClasses.AutoAllocatePickDocketItems;
+
+public class DTAutoAllocatePickDocketItemsRequest
+{
+}

@@ -1,0 +1,7 @@
+using Obdero.Contracts.Frontend.GpsHistory;
+
+namespace Obdero.Client.Infrastructure.Services.Api.GpsHistory.DTClasses;
+
+internal class DTGpsHistoryCollection : IGpsHistoryCollection
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Client.Infrastructure.Services.Api.GpsHistory.DTClasses;
+
+public class DTSearchDeviceGpsPositionRequest
+{
+}

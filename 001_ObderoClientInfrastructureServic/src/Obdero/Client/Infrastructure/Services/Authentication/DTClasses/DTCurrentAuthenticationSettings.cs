@@ -1,0 +1,5 @@
+namespace Obdero.Client.Infrastructure.Services.Authentication.DTClasses;
+
+public class DTCurrentAuthenticationSettings
+{
+}

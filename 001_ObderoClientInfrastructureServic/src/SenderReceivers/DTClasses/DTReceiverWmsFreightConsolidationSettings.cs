@@ -1,0 +1,7 @@
+using Obdero.Contracts.Frontend.SenderReceivers.GetReceiverWmsFreightConsolidationSettings;
+
+namespace Obdero.Client.Infrastructure.Services.Api.SenderReceivers.DTClasses;
+
+internal class DTReceiverWmsFreightConsolidationSettings : IReceiverWmsFreightConsolidationSettings
+{
+}

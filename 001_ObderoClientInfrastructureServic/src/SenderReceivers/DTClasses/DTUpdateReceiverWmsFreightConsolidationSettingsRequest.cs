@@ -1,0 +1,5 @@
+namespace Obdero.Client.Infrastructure.Services.Api.SenderReceivers.DTClasses;
+
+public class DTUpdateReceiverWmsFreightConsolidationSettingsRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Client.Infrastructure.Services.Api.ShippingRecords.DTClasses.CreateShippingRecord;
+
+public class DTCreateShippingRecordRequest
+{
+}

@@ -1,0 +1,7 @@
+using Obdero.Contracts.Frontend.ShippingRecords.CreateShippingRecordUnits;
+
+namespace Obdero.Client.Infrastructure.Services.Api.ShippingRecords.DTClasses.CreateShippingRecordUnits;
+
+internal class DTCreatedShippingRecordUnits : ICreatedShippingRecordUnits
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Base;
+
+public interface IApiErrorResult
+{
+}

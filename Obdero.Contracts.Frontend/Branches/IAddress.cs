@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Branches;
+
+public interface IAddress
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Branches;
+
+public interface IBranches
+{
+    IReadOnlyCollection<IBranch> List { get; }
+}

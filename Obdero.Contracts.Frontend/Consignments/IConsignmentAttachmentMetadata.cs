@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Consignments;
+
+public interface IConsignmentAttachmentMetadata
+{
+}

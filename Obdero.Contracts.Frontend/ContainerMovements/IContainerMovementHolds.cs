@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ContainerMovements;
+
+public interface IContainerMovementHolds
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Debtors.GetWmsFreightConsolidationSettings;
+
+public interface IDebtorWmsFreightConsolidationSettings
+{
+}

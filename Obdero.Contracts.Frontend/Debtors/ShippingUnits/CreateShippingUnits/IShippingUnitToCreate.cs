@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Debtors.ShippingUnits.CreateShippingUnits;
+
+public interface IShippingUnitToCreate
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Debtors.ShippingUnits.DeleteShippingUnits;
+
+public interface IDeleteShippingUnitsRequest
+{
+    IReadOnlyCollection<int> ShippingUnitIds { get; }
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Debtors.ShippingUnits.GetShippingUnits;
+
+public interface IShippingUnit
+{
+}

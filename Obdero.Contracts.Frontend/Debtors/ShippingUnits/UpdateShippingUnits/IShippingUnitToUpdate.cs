@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Debtors.ShippingUnits.UpdateShippingUnits;
+
+public interface IShippingUnitToUpdate
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Debtors.UpdateWmsFreightConsolidationSettings;
+
+public interface IUpdateDebtorWmsFreightConsolidationSettingsRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Depots.GetDepots;
+
+public interface IDepots
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.AllocatePutDocketItems;
+
+public interface IPutAllocationOutcome
+{
+}

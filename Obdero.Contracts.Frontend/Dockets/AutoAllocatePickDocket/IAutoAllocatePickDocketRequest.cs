@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.AutoAllocatePickDocket;
+
+public interface IAutoAllocatePickDocketRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.ConfirmDocket;
+
+public interface IConfirmDocketRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.CreatePickAllocations;
+
+public interface IPickAllocation
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.GetDocketServiceCharges;
+
+public interface IDocketServiceCharge
+{
+}

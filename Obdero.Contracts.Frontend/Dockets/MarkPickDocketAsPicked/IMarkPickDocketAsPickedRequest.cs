@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.MarkPickDocketAsPicked;
+
+public interface IMarkPickDocketAsPickedRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Dockets.UnallocatePickAllocations;
+
+public interface IPickUnallocation
+{
+}

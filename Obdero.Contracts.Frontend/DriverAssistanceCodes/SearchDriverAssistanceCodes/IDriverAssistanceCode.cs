@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.DriverAssistanceCodes.SearchDriverAssistanceCodes;
+
+public interface IDriverAssistanceCode
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.DriverCustomPhotoRequirements.GetDriverCustomPhotoRequirements;
+
+public interface ICustomPhotoRequirement
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.DriverCustomPhotoRequirements.UpdateDriverCustomPhotoRequirement;
+
+public interface IUpdateCustomPhotoRequirementRequest
+{
+}

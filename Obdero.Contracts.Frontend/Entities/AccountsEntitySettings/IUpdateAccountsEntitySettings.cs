@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Entities.AccountsEntitySettings;
+
+public interface IUpdateAccountsEntitySettings
+{
+}

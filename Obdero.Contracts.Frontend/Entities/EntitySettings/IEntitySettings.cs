@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Entities.EntitySettings;
+
+public interface IEntitySettings
+{
+}

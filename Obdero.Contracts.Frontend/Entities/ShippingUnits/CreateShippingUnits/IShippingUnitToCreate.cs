@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Entities.ShippingUnits.CreateShippingUnits;
+
+public interface IShippingUnitToCreate
+{
+}

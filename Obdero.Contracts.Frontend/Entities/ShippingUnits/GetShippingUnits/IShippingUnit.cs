@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Entities.ShippingUnits.GetShippingUnits;
+
+public interface IShippingUnit
+{
+}

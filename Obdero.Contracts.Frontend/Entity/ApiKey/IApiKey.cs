@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Entity.ApiKey;
+
+public interface IApiKey
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Fleets.FleetRatePerHour;
+
+public interface IAddFleetRatePerHourRequest
+{
+}

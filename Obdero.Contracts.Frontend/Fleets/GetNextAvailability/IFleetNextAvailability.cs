@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Fleets.GetNextAvailability;
+
+public interface IFleetNextAvailability
+{
+}

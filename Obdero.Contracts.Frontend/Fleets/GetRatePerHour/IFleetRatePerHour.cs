@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Fleets.GetRatePerHour;
+
+public interface IFleetRatePerHour
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Fleets;
+
+public interface IFleetDetail
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Freight.LinehaulManifests.ForLinehaulDriver;
+
+public interface ILinehaulManifestsForDriver
+{
+    IEnumerable<ILinehaulManifestForDriver> MyLinehaulManifests { get; }
+}

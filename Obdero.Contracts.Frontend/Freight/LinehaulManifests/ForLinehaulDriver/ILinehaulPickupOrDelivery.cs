@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Freight.LinehaulManifests.ForLinehaulDriver;
+
+public interface ILinehaulPickupOrDelivery
+{
+}

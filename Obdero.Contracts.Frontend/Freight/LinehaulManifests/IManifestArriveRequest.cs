@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Freight.LinehaulManifests;
+
+public interface IManifestArriveRequest
+{
+}

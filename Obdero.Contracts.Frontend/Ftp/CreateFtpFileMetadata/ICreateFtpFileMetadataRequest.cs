@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Ftp.CreateFtpFileMetadata;
+
+public interface ICreateFtpFileMetadataRequest
+{
+}

@@ -1,0 +1,6 @@
+namespace Obdero.Contracts.Frontend.Ftp.CreateFtpFileMetadata;
+
+public interface ICreateFtpFileMetadataResponse
+{
+    int FileId { get; }
+}

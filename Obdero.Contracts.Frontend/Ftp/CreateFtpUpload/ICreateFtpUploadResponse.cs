@@ -1,0 +1,6 @@
+namespace Obdero.Contracts.Frontend.Ftp.CreateFtpUpload;
+
+public interface ICreateFtpUploadResponse
+{
+    int FtpUploadId { get; }
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Ftp.GetFtpSites;
+
+public interface IFtpSite
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Ftp.GetFtpUploadMetadata;
+
+public interface IFtpUploadMetadata
+{
+}

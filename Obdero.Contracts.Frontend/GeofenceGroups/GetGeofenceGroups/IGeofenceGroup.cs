@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.GeofenceGroups.GetGeofenceGroups;
+
+public interface IGeofenceGroup
+{
+}

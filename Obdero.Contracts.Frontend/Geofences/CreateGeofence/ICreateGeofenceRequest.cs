@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Geofences.CreateGeofence;
+
+public interface ICreateGeofenceRequest
+{
+}

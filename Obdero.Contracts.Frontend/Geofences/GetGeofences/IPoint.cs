@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Geofences.GetGeofences;
+
+public interface IPoint
+{
+}

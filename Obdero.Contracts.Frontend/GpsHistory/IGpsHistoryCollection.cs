@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.GpsHistory;
+
+public interface IGpsHistoryCollection
+{
+}

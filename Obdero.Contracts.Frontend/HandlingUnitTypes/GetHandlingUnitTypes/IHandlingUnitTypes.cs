@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.HandlingUnitTypes.GetHandlingUnitTypes;
+
+public interface IHandlingUnitTypes
+{
+}

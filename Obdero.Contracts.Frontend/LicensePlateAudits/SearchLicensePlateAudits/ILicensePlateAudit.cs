@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.LicensePlateAudits.SearchLicensePlateAudits;
+
+public interface ILicensePlateAudit
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.LicensePlateConsolidations.RelocateConsolidation;
+
+public interface IRelocateConsolidationRequest
+{
+}

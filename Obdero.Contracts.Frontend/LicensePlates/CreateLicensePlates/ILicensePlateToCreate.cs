@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.LicensePlates.CreateLicensePlates;
+
+public interface ILicensePlateToCreate
+{
+}

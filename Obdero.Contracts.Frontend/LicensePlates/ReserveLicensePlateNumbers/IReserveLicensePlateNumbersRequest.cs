@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.LicensePlates.ReserveLicensePlateNumbers;
+
+public interface IReserveLicensePlateNumbersRequest
+{
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Obdero.Contracts.Frontend.LicensePlates.SearchLicensePlates;
+
+public interface ILicensePlate
+{
+    DateTimeOffset? LastTransactionDateTime { get; }
+    int LicensePlateId { get; }
+    bool Replenishment { get; }
+}

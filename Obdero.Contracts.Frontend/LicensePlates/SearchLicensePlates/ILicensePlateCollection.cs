@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.LicensePlates.SearchLicensePlates;
+
+public interface ILicensePlateCollection
+{
+    IEnumerable<ILicensePlate> LicensePlates { get; }
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Licenses.GetTotalLicenses;
+
+public interface ITotalLicenses
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Locations;
+
+public interface IPoint
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.MasterProducts.GetSupplierProducts;
+
+public interface ISupplierProduct
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Notification.EnqueueSmsNotification;
+
+public interface IEnqueueSmsNotificationRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Notification.GetNotificationSettings;
+
+public interface INotificationSettings
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Notification.GetSmsSettings;
+
+public interface ISmsSettings
+{
+}

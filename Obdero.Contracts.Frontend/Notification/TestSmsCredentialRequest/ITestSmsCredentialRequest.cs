@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Notification.TestSmsCredentialRequest;
+
+public interface ITestSmsCredentialRequest
+{
+}

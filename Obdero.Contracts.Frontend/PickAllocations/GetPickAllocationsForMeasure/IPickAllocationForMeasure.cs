@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PickAllocations.GetPickAllocationsForMeasure;
+
+public interface IPickAllocationForMeasure
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.PickAllocations.SearchPickAllocations;
+
+public interface IDetailedPickAllocationSearchResults
+{
+    IEnumerable<IDetailedPickAllocationSearchResult> DetailedPickAllocations { get; }
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PickAllocations.UpdatePickAllocationSerial;
+
+public interface IUpdatePickAllocationSerial
+{
+}

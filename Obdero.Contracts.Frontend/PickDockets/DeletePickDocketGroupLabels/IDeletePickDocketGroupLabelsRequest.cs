@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PickDockets.DeletePickDocketGroupLabels;
+
+public interface IDeletePickDocketGroupLabelsRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PickDockets.GeneratePickDocketGroupLabels;
+
+public interface IDocketGroup
+{
+}

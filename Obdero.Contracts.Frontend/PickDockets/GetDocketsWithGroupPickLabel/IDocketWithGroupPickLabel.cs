@@ -1,0 +1,6 @@
+namespace Obdero.Contracts.Frontend.PickDockets.GetDocketsWithGroupPickLabel;
+
+public interface IDocketWithGroupPickLabel
+{
+    string Number { get; }
+}

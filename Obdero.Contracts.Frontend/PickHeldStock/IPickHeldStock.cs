@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PickHeldStock;
+
+public interface IPickHeldStock
+{
+}

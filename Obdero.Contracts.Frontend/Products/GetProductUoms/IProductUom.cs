@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Products.GetProductUoms;
+
+public interface IProductUom
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Products.GetProductWarehouseSetting;
+
+public interface IProductWarehouseSettings
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PurchaseOrder;
+
+public interface IUserRolePurchaseOrderApprovalLimit
+{
+}

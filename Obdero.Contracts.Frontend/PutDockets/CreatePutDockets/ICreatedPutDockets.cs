@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.PutDockets.CreatePutDockets;
+
+public interface ICreatedPutDockets
+{
+}

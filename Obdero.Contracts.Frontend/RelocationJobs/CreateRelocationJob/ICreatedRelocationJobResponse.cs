@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.RelocationJobs.CreateRelocationJob;
+
+public interface ICreatedRelocationJobResponse
+{
+}

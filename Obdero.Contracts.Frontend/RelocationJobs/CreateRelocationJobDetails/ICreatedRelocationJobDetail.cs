@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.RelocationJobs.CreateRelocationJobDetails;
+
+public interface ICreatedRelocationJobDetail
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.RelocationJobs.GetRelocationJobDetails;
+
+public interface IRelocationJobDetail
+{
+}

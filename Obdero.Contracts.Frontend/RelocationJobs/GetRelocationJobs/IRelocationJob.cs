@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.RelocationJobs.GetRelocationJobs;
+
+public interface IRelocationJob
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.RelocationJobs.ReserveRelocationNumber;
+
+public interface IReserveRelocationNumberResponse
+{
+}

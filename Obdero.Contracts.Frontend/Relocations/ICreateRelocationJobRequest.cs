@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Relocations;
+
+public interface ICreateRelocationJobRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ReplenishmentConfigurations.CreateReplenishmentConfiguration;
+
+public interface ICreateReplenishmentConfigurationRequest
+{
+}

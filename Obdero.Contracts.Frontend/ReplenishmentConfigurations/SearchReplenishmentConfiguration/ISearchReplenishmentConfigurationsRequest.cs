@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ReplenishmentConfigurations.SearchReplenishmentConfiguration;
+
+public interface ISearchReplenishmentConfigurationsRequest
+{
+}

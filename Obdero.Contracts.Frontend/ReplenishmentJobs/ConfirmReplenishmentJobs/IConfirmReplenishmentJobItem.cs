@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ReplenishmentJobs.ConfirmReplenishmentJobs;
+
+public interface IConfirmReplenishmentJobItem
+{
+}

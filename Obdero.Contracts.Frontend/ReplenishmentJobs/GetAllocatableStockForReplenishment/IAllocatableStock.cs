@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ReplenishmentJobs.GetAllocatableStockForReplenishment;
+
+public interface IAllocatableStock
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.RepositoryFiles.GetRepositoryFilesData;
+
+public interface IRepositoryFilesData
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.SenderReceivers.GetReceiverWmsFreightConsolidationSettings;
+
+public interface IReceiverWmsFreightConsolidationSettings
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.SenderReceivers.GetSenderReceivers;
+
+public interface ISenderReceiverCollection
+{
+}

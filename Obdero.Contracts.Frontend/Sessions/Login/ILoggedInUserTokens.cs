@@ -1,0 +1,7 @@
+namespace Obdero.Contracts.Frontend.Sessions.Login;
+
+public interface ILoggedInUserTokens
+{
+    string AccessToken { get; }
+    string RefreshToken { get; }
+}

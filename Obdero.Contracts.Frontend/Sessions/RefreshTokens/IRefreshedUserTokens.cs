@@ -1,0 +1,7 @@
+namespace Obdero.Contracts.Frontend.Sessions.RefreshTokens;
+
+public interface IRefreshedUserTokens
+{
+    string AccessToken { get; }
+    string RefreshToken { get; }
+}

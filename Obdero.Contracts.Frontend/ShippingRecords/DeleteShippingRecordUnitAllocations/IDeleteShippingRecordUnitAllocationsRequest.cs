@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingRecords.DeleteShippingRecordUnitAllocations;
+
+public interface IDeleteShippingRecordUnitAllocationsRequest
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.ShippingRecords.GetSelectedDockets;
+
+public interface IShippingRecordSelectedDocketCollection
+{
+    IReadOnlyCollection<IShippingRecordSelectedDocket> SelectedDockets { get; }
+}

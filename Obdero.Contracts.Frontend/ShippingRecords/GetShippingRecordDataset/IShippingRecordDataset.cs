@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingRecords.GetShippingRecordDataset;
+
+public interface IShippingRecordDataset
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingRecords.GetShippingRecordPickAllocations;
+
+public interface IShippingRecordPickAllocation
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.ShippingRecords.GetShippingRecordUnitAllocations;
+
+public interface IShippingRecordUnitAllocationCollection
+{
+    IReadOnlyCollection<IShippingRecordUnitAllocation> UnitAllocations { get; }
+}

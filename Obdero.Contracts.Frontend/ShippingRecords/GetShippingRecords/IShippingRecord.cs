@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingRecords.GetShippingRecords;
+
+public interface IShippingRecord
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingRecords.UpdateShippingRecord;
+
+public interface IUpdateShippingRecordRequest
+{
+}

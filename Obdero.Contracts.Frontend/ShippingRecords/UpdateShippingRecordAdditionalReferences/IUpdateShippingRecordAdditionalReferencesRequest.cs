@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingRecords.UpdateShippingRecordAdditionalReferences;
+
+public interface IUpdateShippingRecordAdditionalReferencesRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.ShippingUnits.SearchShippingUnits;
+
+public interface IShippingUnit
+{
+}

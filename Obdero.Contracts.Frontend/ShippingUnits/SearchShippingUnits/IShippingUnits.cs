@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.ShippingUnits.SearchShippingUnits;
+
+public interface IShippingUnits
+{
+    IReadOnlyCollection<IShippingUnit> ShippingUnits { get; }
+}

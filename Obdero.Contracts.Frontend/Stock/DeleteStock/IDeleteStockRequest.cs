@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stock.DeleteStock;
+
+public interface IDeleteStockRequest
+{
+}

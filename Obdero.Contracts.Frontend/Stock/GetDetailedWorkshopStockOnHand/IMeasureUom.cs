@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stock.GetDetailedWorkshopStockOnHand;
+
+public interface IMeasureUom
+{
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Stock.GetMeasuredStock;
+
+public interface IMeasuredStock
+{
+    IEnumerable<IMeasuredStockItem> MeasuredStock { get; }
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stock.GetMeasuredStock;
+
+public interface IMeasuredStockItem
+{
+}

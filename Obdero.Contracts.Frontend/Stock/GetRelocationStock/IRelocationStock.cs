@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Stock.GetRelocationStock;
+
+public interface IRelocationStock
+{
+    IEnumerable<IRelocationStockItem> RelocationStock { get; }
+}

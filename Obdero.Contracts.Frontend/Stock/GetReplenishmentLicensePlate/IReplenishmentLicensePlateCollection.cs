@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Stock.GetReplenishmentLicensePlate;
+
+public interface IReplenishmentLicensePlateCollection
+{
+    IEnumerable<IReplenishmentLicensePlate> LicensePlates { get; }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Stock.GetStockOnHandForAdjustment;
+
+public interface IStockOnHandForAdjustmentCollection
+{
+    IEnumerable<IStockOnHandForAdjustment> Stock { get; }
+}

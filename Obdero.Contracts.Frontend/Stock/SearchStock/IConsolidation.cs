@@ -1,0 +1,6 @@
+namespace Obdero.Contracts.Frontend.Stock.SearchStock;
+
+public interface IConsolidation
+{
+    string Number { get; }
+}

@@ -1,0 +1,6 @@
+namespace Obdero.Contracts.Frontend.Stock.SearchStock;
+
+public interface IStorageBin
+{
+    string FullName { get; }
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stock.SerialExists;
+
+public interface ISerialExists
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stock.SplitStock;
+
+public interface ISplitLicensePlate
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stocktakes.GetObservableStock;
+
+public interface IObservableStock
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Stocktakes.UnobserveStock;
+
+public interface IUnobserveStockRequest
+{
+}

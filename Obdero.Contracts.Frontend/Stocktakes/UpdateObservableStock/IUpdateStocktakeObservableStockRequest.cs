@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Obdero.Contracts.Frontend.Stocktakes.UpdateObservableStock;
+
+public interface IUpdateStocktakeObservableStockRequest
+{
+    IEnumerable<IObservableStockToUpdate> ObservationsToUpdate { get; }
+}

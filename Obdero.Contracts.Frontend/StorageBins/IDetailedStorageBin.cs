@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.StorageBins;
+
+public interface IDetailedStorageBin
+{
+}

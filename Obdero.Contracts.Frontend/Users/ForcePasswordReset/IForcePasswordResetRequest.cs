@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Users.ForcePasswordReset;
+
+public interface IForcePasswordResetRequest
+{
+}

@@ -1,0 +1,5 @@
+namespace Obdero.Contracts.Frontend.Users.UpdateOnlineUser;
+
+public interface IUpdateOnlineUserRequest
+{
+}
