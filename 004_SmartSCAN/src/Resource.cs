@@ -78,7 +78,7 @@ namespace SmartSCAN {
 
             public const int black = 2131034143;
 
-            public const int blue = 2131034144;
+            public const int Blue = 2131034144;
 
             public const int bright_foreground_disabled_material_dark = 2131034145;
 
@@ -329,6 +329,74 @@ namespace SmartSCAN {
             public const int trans = 2131034263;
 
             public const int white = 2131034264;
+
+            public const int Black = 2131034265;
+
+            public const int DarkGreen = 2131034266;
+
+            public const int LittleRed = 2131034267;
+
+            public const int Violet = 2131034268;
+
+            public const int app_theme_button_text_colour = 2131034269;
+
+            public const int app_theme_button_text_colour_red = 2131034270;
+
+            public const int colorBlack = 2131034271;
+
+            public const int colorPrimaryDark = 2131034272;
+
+            public const int colorTextOffBlack = 2131034273;
+
+            public const int colorWarning = 2131034274;
+
+            public const int dark_green = 2131034275;
+
+            public const int dataQueryGreenTextColor = 2131034276;
+
+            public const int error_message_color = 2131034277;
+
+            public const int error_notification = 2131034278;
+
+            public const int error_red = 2131034279;
+
+            public const int error_text_base = 2131034280;
+
+            public const int fieldEntryRedTextColor = 2131034281;
+
+            public const int green = 2131034282;
+
+            public const int green_check_Color = 2131034283;
+
+            public const int ibmmediumgrayblue = 2131034284;
+
+            public const int ibmorangered = 2131034285;
+
+            public const int light_red = 2131034286;
+
+            public const int lta_primary = 2131034287;
+
+            public const int material_red_500 = 2131034288;
+
+            public const int primaryColour = 2131034289;
+
+            public const int red = 2131034290;
+
+            public const int red_response_text = 2131034291;
+
+            public const int rowselectedstyle = 2131034292;
+
+            public const int smartscan_ink_green = 2131034293;
+
+            public const int smartscan_ink_red = 2131034294;
+
+            public const int smartsorter_blue = 2131034295;
+
+            public const int spinner_text_color = 2131034296;
+
+            public const int teal = 2131034297;
+
+            public const int textErrorResponse = 2131034298;
 
             /// <summary>
             /// A static constructor runs at most once per AppDomain, before the first access to a
