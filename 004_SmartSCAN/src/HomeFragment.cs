@@ -563,15 +563,14 @@ namespace SmartSCAN
                     errors.AddRange(groupPickLabelResult.Errors);
                 }
 
-                // Detailed stock is fetched only for the current warehouse and active products,
+                // Detailed stock is fetched only for the current warehouse,
                 // and it is skipped when a docket matched, since the docket screen does not use
                 // it.
                 if (licensePlateIds.Any() && result.Docket is null)
                 {
                     var detailedStockResult = await _stockService.GetDetailedStockOnHandAsync(
                         new[] { Database.Instance.WarehouseId },
-                        licensePlateIds,
-                        onlyActiveProducts: true
+                        licensePlateIds
                     );
                     if (detailedStockResult.HasSucceeded)
                     {

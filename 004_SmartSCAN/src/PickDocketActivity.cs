@@ -1803,7 +1803,7 @@ namespace SmartSCAN
                     var selectPickJob = new ParcelablePickJob { PickJob = _scannedPickJob };
                     var intent = new Intent(this, typeof(OutwardsSerialCaptureListActivity));
                     OutwardsSerialCaptureListActivity.PutIntentData(intent, docketId: _scannedPickJob.DocketId, pickJob: _scannedPickJob, substitutionActive: true,
-                        substituteLicensePlateId: substituteLicensePlateId, substituteLicensePlate: subsituteLicense, substituteSerial: subsituteSerial);
+                        selectedLicensePlateId: substituteLicensePlateId, selectedLicensePlateNumber: subsituteLicense, selectedSerialNumber: subsituteSerial);
                     Parent.StartActivityForResult(intent, (int)ActivityRequestCode.OutwardsSerialCapture);
                     return;
                 }

@@ -573,7 +573,7 @@ namespace SmartSCAN
                     var result = await _stockService.GetDetailedStockOnHandAsync(
                         warehouseIds: new[] { Database.Instance.WarehouseId },
                         licensePlateIds: licensePlateIdList,
-                        onHandAtPointInTime: DateTimeOffset.Now);
+                        asAtDate: DateTimeOffset.Now);
                     if (result.HasSucceeded)
                     {
                         // This branch leaves Stock null and Error empty. DisplayStockItemAsync

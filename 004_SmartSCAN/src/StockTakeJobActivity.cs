@@ -510,8 +510,7 @@ namespace SmartSCAN
 						Task<IResult<DTDetailedStockOnHandCollection>> fetchDetailedStockOnHand = _stockService.GetDetailedStockOnHandAsync(
 							warehouseIds: new[] { Database.Instance.WarehouseId },
 							licensePlateIds: new[] { licensePlateId.Value },
-							asAtDate: asAtDate,
-							freeStockOnly: true
+							asAtDate: asAtDate
 						);
 
 						Task<IResult<DTObservableStock>> fetchObservableStock = _stocktakeService.GetObservableStockAsync(_jobId, licensePlateId.Value);

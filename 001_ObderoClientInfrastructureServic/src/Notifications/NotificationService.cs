@@ -42,7 +42,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Notifications
                 // The unnamed client is used, so the relative route resolves against whatever base
                 // address that client is given.
                 var response = await _httpClientFactory.CreateClient()
-                    .PostAsJsonAsync(_POST_SMS, request, cancelToken)
+                    .PostAsJsonAsync(_POST_SMS, (object)request, cancelToken)
                     .ConfigureAwait(false);
 
                 return await response.ToResultAsync().ConfigureAwait(false);
@@ -63,7 +63,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Notifications
             try
             {
                 var response = await _httpClientFactory.CreateClient()
-                    .PostAsJsonAsync(_POST_SMS_TEST, request, cancelToken)
+                    .PostAsJsonAsync(_POST_SMS_TEST, (object)request, cancelToken)
                     .ConfigureAwait(false);
 
                 return await response.ToResultAsync().ConfigureAwait(false);

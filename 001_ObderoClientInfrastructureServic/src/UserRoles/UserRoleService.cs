@@ -50,10 +50,8 @@ namespace Obdero.Client.Infrastructure.Services.Api.UserRoles
                 var client = _httpClientFactory.CreateClient();
                 // The query key is the parameter name, so renaming the parameter changes the query
                 // string the server sees.
-                var queryParams = new System.Collections.Specialized.NameValueCollection
-                {
-                    { nameof(applicationIds), applicationIds },
-                };
+                var queryParams = new System.Collections.Specialized.NameValueCollection();
+                queryParams.AddRange(nameof(applicationIds), applicationIds);
 
                 // The response is disposed once it has been converted to a result.
                 using var response = await client.GetAsync(

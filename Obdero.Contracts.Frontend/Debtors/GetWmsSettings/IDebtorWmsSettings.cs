@@ -6,6 +6,7 @@ public interface IDebtorWmsSettings
     bool AllowManualSubstitution { get; }
     bool AllowSolteraSerialScanning { get; }
     bool AutoSelectLicensePlateOnPutaway { get; }
+    bool EnableSscc { get; }
     bool EnforceUniqueSerialScanning { get; }
     bool RequirePickedBeforeConfirmed { get; }
 }

@@ -8,6 +8,6 @@ namespace Obdero.Client.Infrastructure.Services.Api.PutDockets.DTClasses
     /// </summary>
     public class DTCreatePutDocketsRequest : ICreatePutDocketsRequest
     {
-        public IReadOnlyCollection<ICreatePutDocket> PutDockets { get; set; }
+        public IReadOnlyCollection<DTCreatePutDocketRequest> PutDockets { get; set; }
     }
 }

@@ -4,10 +4,9 @@ using System.Collections.Generic;
 namespace Obdero.Client.Infrastructure.Services.Api.Stock.DTClasses.SplitStock;
 
 /// <summary>
-/// Holds interface-typed items, so the elements are whatever ILicensePlateToSplit implementations
-/// the caller supplies.
+/// Holds the concrete items, so that each is written with its fields.
 /// </summary>
 class DTSplitStockRequest : ISplitStockRequest
 {
-    public IReadOnlyCollection<ILicensePlateToSplit> LicensePlatesToSplit { get; set; }
+    public IReadOnlyCollection<DTLicensePlateToSplit> LicensePlatesToSplit { get; set; }
 }
