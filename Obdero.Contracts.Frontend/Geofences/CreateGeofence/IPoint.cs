@@ -2,4 +2,6 @@ namespace Obdero.Contracts.Frontend.Geofences.CreateGeofence;
 
 public interface IPoint
 {
+    double Latitude { get; }
+    double Longitude { get; }
 }
