@@ -82,6 +82,8 @@ namespace Symbol.XamarinEMDK.Barcode
         public ScannerConfig GetConfig() => _config;
         public void SetConfig(ScannerConfig config) => _config = config;
 
+        internal void Reset() { Data = null; Disable(); _config = new ScannerConfig(); }
+
         internal bool Deliver(string barcode)
         {
             if (!IsEnabled || !IsReadPending) return false;

@@ -25,6 +25,7 @@ namespace Android.Host
         static readonly string[] _shown = { "toast", "sound", "crash", "scan", "intent", "layout", "host" };
         readonly List<string> _log = new List<string>();
         readonly List<string> _recent = new List<string>();
+        static readonly Dictionary<Assembly, List<(FieldInfo, object)>> _initial = new Dictionary<Assembly, List<(FieldInfo, object)>>();
         long _timersAtStart;
         int _busyThreadsAtStart;
 
@@ -61,6 +62,8 @@ namespace Android.Host
             Droid.Ui?.Stop();
             App = app;
             Droid.Reset(this, app, dataFolder);
+            if (_initial.TryGetValue(app, out var initial)) FreshStatics(app, initial);
+            else _initial[app] = Statics(app).Where(f => !f.IsInitOnly && !Singleton(f)).Select(f => (f, f.GetValue(null))).ToList();
             _ = HttpWatch.Instance;
             Begin();
             Droid.Ui.Call(() =>
@@ -77,6 +80,28 @@ namespace Android.Host
             });
             WaitIdle();
         }
+
+        /// <summary>Each start on a phone is a new process: a second start of the app here gives its statics back the values
+        /// they had at its first start, and each singleton (a static of its own type with a parameterless constructor)
+        /// is built again in place, so code holding it sees a new one.</summary>
+        static void FreshStatics(Assembly app, List<(FieldInfo f, object value)> initial)
+        {
+            foreach (var (f, value) in initial) f.SetValue(null, value);
+            foreach (var f in Statics(app).Where(Singleton))
+            {
+                var old = f.GetValue(null);
+                if (old == null) continue;
+                for (var t = f.FieldType; t.Assembly == app; t = t.BaseType)
+                    foreach (var i in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly | BindingFlags.Instance)) i.SetValue(old, null);
+                f.FieldType.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes).Invoke(old, null);
+            }
+        }
+
+        static bool Singleton(FieldInfo f) => f.FieldType == f.DeclaringType && f.FieldType.IsClass
+            && f.FieldType.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, Type.EmptyTypes) != null;
+
+        static IEnumerable<FieldInfo> Statics(Assembly app) => app.GetTypes().Where(t => !t.ContainsGenericParameters && !t.Name.Contains('<'))
+            .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly | BindingFlags.Static)).Where(f => !f.IsLiteral);
 
         /// <summary>Runs one input command, waits until the app is idle and returns the screen.</summary>
         public string Send(string command)

@@ -51,6 +51,7 @@ namespace Android.Host
             Prefs = new Dictionary<string, SharedPreferences>();
             Services = new Dictionary<string, Java.Lang.Object>();
             Ui = new UiLoop();
+            Symbol.XamarinEMDK.Barcode.Scanner.Device.Reset();
         }
 
         internal static void Note(string kind, string text) => Host?.Record(kind, text);
