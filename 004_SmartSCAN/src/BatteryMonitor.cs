@@ -181,8 +181,8 @@ namespace SmartSCAN
             {
                 var charge = CurrentBatteryLevel(Application.Context);
                 DebugLogWriter.Instance.WriteLog(string.Format("BatteryLowMonitor BATTERY IS LOW. Charge: {0}%",charge));
-                // Builds a message that is never used; only the log line above has any effect.
                 var msg = string.Format("battery LOW. Charge: {0}% ", charge);
+                Toast.MakeText(context, msg, ToastLength.Long).Show();
             }
         }
 

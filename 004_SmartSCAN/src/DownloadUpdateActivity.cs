@@ -108,6 +108,13 @@ namespace SmartSCAN
 			// do nothing. The user must select an option
 		}
 
+		protected override void OnDestroy()
+		{
+			_exitUpdate = true;
+			RestServiceFunctions.StopDownload();
+			base.OnDestroy();
+		}
+
 		void DontDownload(object sender, DialogClickEventArgs args)
 		{
 			Finish();

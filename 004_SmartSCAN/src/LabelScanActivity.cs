@@ -503,7 +503,7 @@ namespace SmartSCAN
 			// Flush the temperatures for the connote we just scanned off as we are leaving the app with an unloaded connote
 			if (_currentConsignment != null && _currentConsignment.id > 0)
 			{
-				Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, -1);
+				Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId, -1);
 			}
 
 			IdleLogoutMonitor.Instance.ResetAlarm();
@@ -822,9 +822,8 @@ namespace SmartSCAN
                 ResetLoadFields();
                 HideResponse();
                 ShowResponseError("Scanned LP is not linked to a consignment");
-                UpdateState(DataEntryState.FreightLabel);
-                // This has to come after UpdateState, because FreightLabel clears _currentLP.
-                // Keeping the plate here lets it be linked later.
+                UpdateState(DataEntryState.ConsignmentNumber);
+                // Keeping the plate here lets the next entry, a consignment number, link it.
                 _currentLP = barcode;
             }
             
@@ -953,7 +952,7 @@ namespace SmartSCAN
                 {
                     if (_currentConsignment != null && _currentConsignment.id > 0)
                     {
-                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, 23);
+                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId, 23);
                     }
 
                     ShowScanSucess(string.Format("Scanned into Location:{0}'{1}' - {2}", System.Environment.NewLine, response.dockLocation, response.DockLocationName));
@@ -1063,7 +1062,7 @@ namespace SmartSCAN
 					
                     if (_currentConsignment != null && _currentConsignment.id > 0)
                     {
-                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, (int)LoadTemperature.Temp.TakenAt.Runsheet);
+                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId, (int)LoadTemperature.Temp.TakenAt.Runsheet);
                     }
 					_loadLabel.Text = "Runsheet:";
 					_loadTypeField.Text = "";
@@ -1071,7 +1070,7 @@ namespace SmartSCAN
 				case ManifestScanType.Arrival:
 					if (_currentConsignment != null && _currentConsignment.id > 0)
 					{
-                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, 24);
+                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId, 24);
 					}
 					_loadLabel.Text = "Manifest:";
 					_loadTypeField.Text = "(ARRIVAL)";
@@ -1079,7 +1078,7 @@ namespace SmartSCAN
 				case ManifestScanType.Departure:
 					if (_currentConsignment != null && _currentConsignment.id > 0)
 					{
-                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, (int)LoadTemperature.Temp.TakenAt.Loading);
+                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId, (int)LoadTemperature.Temp.TakenAt.Loading);
 					}
 					_loadLabel.Text = "Manifest:";
 					_loadTypeField.Text = "(LOADING)";
@@ -1130,7 +1129,7 @@ namespace SmartSCAN
 				case TrailerLoadScanType.Departure:
 					if (_currentConsignment != null && _currentConsignment.id > 0)
 					{
-                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId.Value, (int)LoadTemperature.Temp.TakenAt.Loading);
+                        Database.Instance.FlushStoredTemperatures(_currentConsignment.id, _currentPackageId, (int)LoadTemperature.Temp.TakenAt.Loading);
 					}
 					_loadLabel.Text = "Load: ";
 					_loadTypeField.Text = "(LOADING)";

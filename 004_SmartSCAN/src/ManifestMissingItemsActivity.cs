@@ -15,9 +15,8 @@ namespace SmartSCAN
         public async Task QueryMissingItemsAsync()
         {
             var currentLoad = Database.Instance.CurrentLoad;
-            // Departing loads are labelled runsheets; all other types, or no load, are labelled
-            // manifests.
-            var loadType = currentLoad?.type == ManifestScanType.Departing ? "Runsheet" : "Manifest";
+            // Runsheets are labelled runsheets; all other types, or no load, are labelled manifests.
+            var loadType = currentLoad?.type == ManifestScanType.Runsheet ? "Runsheet" : "Manifest";
             await QueryMissingItemsAsync(currentLoad?.id,
                 currentLoad?.number,
                 currentLoad?.type,

@@ -1242,7 +1242,7 @@ namespace SmartSCAN
             }
             else
             {
-                _barcodeEntry.Hint = _scanDestinationHint;
+                _barcodeEntry.Hint = string.IsNullOrWhiteSpace(_lockedLocationFullName) ? _scanDestinationHint : "Scan Item again to Confirm";
                 _originRemainingQuantityLabel.Visibility = ViewStates.Invisible;
                 _originRemainingQuantityValue.Text = string.Empty;
             }

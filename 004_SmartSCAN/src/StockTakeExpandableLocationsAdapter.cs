@@ -97,8 +97,7 @@ namespace SmartSCAN
         }
 
         /// <summary>
-        /// Removes one matching entry; the list is refreshed only when the whole row empties, so a
-        /// row that keeps other locations shows a stale count until something else redraws it.
+        /// Removes one matching entry, and the row once it empties.
         /// </summary>
         public void RemoveLocation(string locationName)
         {
@@ -112,8 +111,8 @@ namespace SmartSCAN
                 if (rowName.Locations.Count == 0)
                 {
                     _rowList.Remove(row);
-                    this.NotifyDataSetChanged();
                 }
+                this.NotifyDataSetChanged();
             }
         }
 

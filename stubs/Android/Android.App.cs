@@ -92,7 +92,9 @@ namespace Android.App
         public void SetContentView(View view) { Window.Content.RemoveAllViews(); Window.Content.AddView(view); }
         public T FindViewById<T>(int id) where T : View => (T)Window.Decor.FindViewById(id);
         public View FindViewById(int id) => Window.Decor.FindViewById(id);
-        public void RunOnUiThread(Action action) => Droid.Ui.Run(action);
+        // The UI thread of the host start that made this activity: a stale one's work dies with its stopped loop.
+        readonly UiLoop _ui = Droid.Ui;
+        public void RunOnUiThread(Action action) => _ui.Run(action);
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         public void Finish()

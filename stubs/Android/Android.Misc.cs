@@ -122,18 +122,27 @@ namespace Android.Net
         public override string ToString() => _s;
     }
 
-    /// <summary>The device is on Wi-Fi.</summary>
+    /// <summary>The device is on Wi-Fi until the host broadcasts a connectivity change: noConnectivity=true (no network)
+    /// or networkType=0 (mobile) / 1 (Wi-Fi).</summary>
     public class ConnectivityManager : Java.Lang.Object
     {
         public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
-        public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
+        public NetworkInfo ActiveNetworkInfo
+        {
+            get
+            {
+                var last = Droid.Broadcasts.Sticky(ConnectivityAction);
+                if (last?.GetBooleanExtra("noConnectivity", false) == true) return null;
+                return new NetworkInfo { TypeName = last?.GetIntExtra("networkType", 1) == 0 ? "MOBILE" : "WIFI" };
+            }
+        }
     }
 
     public class NetworkInfo : Java.Lang.Object
     {
         public bool IsAvailable => true;
         public bool IsConnected => true;
-        public string TypeName => "WIFI";
+        public string TypeName { get; internal set; }
     }
 }
 

@@ -249,6 +249,13 @@ namespace Android.Widget
             else v.PerformClick();
         }
         internal virtual IEnumerable<(string label, View row)> Rows() => Kids.Select((v, i) => (i.ToString(), v));
+        internal virtual int FlatPosition(string row) => int.Parse(row);
+        internal void HoldRow(string row)
+        {
+            int p = FlatPosition(row);
+            if (p < 0 || p >= Kids.Count) throw new ArgumentException($"no row {row} shown");
+            ItemLongClick?.Invoke(this, new ItemLongClickEventArgs(true, this, Kids[p], p, p));
+        }
 
         public class ItemClickEventArgs : EventArgs
         {
@@ -339,6 +346,11 @@ namespace Android.Widget
         View Cached(int g, int c) => _views.TryGetValue((g, c), out var v) ? v : null;
         void Add(int g, int c, View v) { if (v == null) return; _views[(g, c)] = v; _positions.Add((g, c)); AddView(v); }
         internal override IEnumerable<(string label, View row)> Rows() => Kids.Select((v, i) => (_positions[i].c < 0 ? $"{_positions[i].g}" : $"  {_positions[i].g}/{_positions[i].c}", v));
+        internal override int FlatPosition(string row)
+        {
+            var parts = row.Split('/');
+            return _positions.IndexOf((int.Parse(parts[0]), parts.Length > 1 ? int.Parse(parts[1]) : -1));
+        }
         internal override void ClickRow(string row)
         {
             var parts = row.Split('/');

@@ -144,6 +144,12 @@ namespace Android.Host
                     });
                     break;
                 }
+                case "hold":
+                {
+                    var (id, row) = Split(arg);
+                    Act(() => Find(id) is AdapterView av ? () => av.HoldRow(row) : throw new InvalidOperationException($"{id} is not a list"));
+                    break;
+                }
                 case "scan":
                     if (!Task.Run(() => Symbol.XamarinEMDK.Barcode.Scanner.Device.Deliver(arg)).GetAwaiter().GetResult())
                         Record("scan", $"{arg} not read: the scanner is not reading");
@@ -234,7 +240,7 @@ namespace Android.Host
             int stable = 0;
             while (sw.Elapsed < Timeout)
             {
-                bool background = sw.Elapsed < BackgroundGrace && (Timer.ActiveCount > _timersAtStart || BusyThreads() > _busyThreadsAtStart);
+                bool background = sw.Elapsed < BackgroundGrace && (Timer.ActiveCount > _timersAtStart || BusyThreads() > _busyThreadsAtStart || ThreadPool.PendingWorkItemCount > 0);
                 bool busy = !Droid.Ui.Quiet || HttpWatch.Instance.Busy || (!Droid.Camera.Waiting && Droid.Ui.AsyncOps > 0) || background;
                 if (busy) stable = 0;
                 else if (++stable >= 5)

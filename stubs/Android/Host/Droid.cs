@@ -306,7 +306,7 @@ namespace Android.Host
         }
     }
 
-    /// <summary>Receivers registered with a filter, sticky broadcasts (the battery), and delivery of broadcasts on the UI thread.</summary>
+    /// <summary>Receivers registered with a filter, sticky broadcasts (the battery, connectivity), and delivery of broadcasts on the UI thread.</summary>
     internal sealed class Broadcasts
     {
         readonly List<(BroadcastReceiver receiver, IntentFilter filter)> _registered = new List<(BroadcastReceiver, IntentFilter)>();
@@ -331,13 +331,14 @@ namespace Android.Host
         }
 
         internal void Unregister(BroadcastReceiver receiver) { lock (_registered) _registered.RemoveAll(r => r.receiver == receiver); }
+        internal Intent Sticky(string action) { lock (_registered) return _sticky.TryGetValue(action, out var i) ? i : null; }
 
         internal int Send(Intent intent)
         {
             var receivers = new List<BroadcastReceiver>();
             lock (_registered)
             {
-                if (intent.Action == Intent.ActionBatteryChanged) _sticky[intent.Action] = intent;
+                if (intent.Action == Intent.ActionBatteryChanged || intent.Action == Net.ConnectivityManager.ConnectivityAction) _sticky[intent.Action] = intent;
                 if (intent.Component != null)
                 {
                     if (typeof(BroadcastReceiver).IsAssignableFrom(intent.Component))

@@ -105,6 +105,12 @@ namespace ApiServer
             Barcode = barcode;
         }
 
+        /// <summary>Puts an answer before the data's others, as the back end's data changes (e.g. once a pick is made).</summary>
+        public void Answer(string method, string path, string body, int status = 200)
+        {
+            lock (_requests) _answers.Insert(0, new Answer(method, path.TrimStart('/'), status, body));
+        }
+
         public Task WaitForShutdownAsync() => _app.WaitForShutdownAsync();
 
         public Task StopAsync() => _app.StopAsync();
@@ -129,7 +135,7 @@ namespace ApiServer
             lock (_requests)
             {
                 _requests.Add(new RecordedRequest(req.Method, full, body));
-                answer = Find(req.Method, path, Pairs(req.QueryString.Value));
+                answer = Find(req.Method, path, Pairs(req.QueryString.Value).Concat(BodyPairs(body)).ToArray());
                 if (answer == null && Keeping.Contains(req.Method.ToUpperInvariant()))
                 {
                     _kept.Add(new Answer("GET", path + req.QueryString.Value, 200, body));
@@ -155,8 +161,9 @@ namespace ApiServer
         }
 
         /// <summary>
-        /// Answers with a query first (the one with most parameters, each of which the request has:
-        /// so the login's app version need not be in the data), then answers without one; the
+        /// Answers with a query first (the one with most parameters, each of which the request has in
+        /// its query or as a top-level value of its JSON body: so the login's app version need not be
+        /// in the data, and a scan's answer can follow the barcode it sends), then answers without one; the
         /// latest kept body before the data's answers.
         /// </summary>
         Answer Find(string method, string path, string[] query)
@@ -167,6 +174,12 @@ namespace ApiServer
                 .Where(x => x.q.Length > 0 && x.q.All(p => query.Contains(p, StringComparer.OrdinalIgnoreCase)))
                 .OrderByDescending(x => x.q.Length).Select(x => x.a).FirstOrDefault()
                 ?? all.FirstOrDefault(a => !a.Path.Contains('?'));
+        }
+
+        static IEnumerable<string> BodyPairs(string body)
+        {
+            try { return body.StartsWith('{') && JsonNode.Parse(body) is JsonObject o ? o.Where(p => p.Value is JsonValue).Select(p => $"{p.Key}={p.Value}").ToList() : []; }
+            catch (JsonException) { return []; }
         }
 
         static string[] Pairs(string query) =>
