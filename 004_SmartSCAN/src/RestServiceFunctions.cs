@@ -1616,7 +1616,7 @@ namespace SmartSCAN
 
         /// <summary>
         /// Sent only to servers at 21.17 or later; older ones get nothing and nothing is logged
-        /// locally. The message goes in the query string unescaped. Exceptions are swallowed and
+        /// locally. The message goes in the query string, escaped. Exceptions are swallowed and
         /// reported to App Center.
         /// </summary>
         public async Task LogInformation(string message, bool writeToZentaniaMonitor = false)
@@ -1629,7 +1629,7 @@ namespace SmartSCAN
                 if (!Database.Instance.CurrentAPIVersionIsLessThan(Database.APIVersion21_17))
                 {
                     var response = await client.PostAsync(
-                        $"api/SmartSCAN/LogInformation?message={message}&writeToZentaniaMonitor={writeToZentaniaMonitor}",
+                        $"api/SmartSCAN/LogInformation?message={Uri.EscapeDataString(message)}&writeToZentaniaMonitor={writeToZentaniaMonitor}",
                         new StringContent(JsonConvert.SerializeObject(GenerateMessageBody()), Encoding.UTF8, "application/json"));
                     if (!response.IsSuccessStatusCode)
                     {
@@ -1653,7 +1653,7 @@ namespace SmartSCAN
                 if (!Database.Instance.CurrentAPIVersionIsLessThan(Database.APIVersion21_17))
                 {
                     var response = await client.PostAsync(
-                        $"api/SmartSCAN/LogDebug?message={message}&writeToZentaniaMonitor={writeToZentaniaMonitor}",
+                        $"api/SmartSCAN/LogDebug?message={Uri.EscapeDataString(message)}&writeToZentaniaMonitor={writeToZentaniaMonitor}",
                         new StringContent(JsonConvert.SerializeObject(GenerateMessageBody()), Encoding.UTF8, "application/json"));
                     if (!response.IsSuccessStatusCode)
                     {
@@ -1691,7 +1691,7 @@ namespace SmartSCAN
                 else
                 {
                     var response = await client.PostAsync(
-                        "api/SmartSCAN/LogError?message=" + message,
+                        "api/SmartSCAN/LogError?message=" + Uri.EscapeDataString(message),
                         new StringContent(JsonConvert.SerializeObject(GenerateMessageBody()), Encoding.UTF8,
                             "application/json"));
                     if (!response.IsSuccessStatusCode)

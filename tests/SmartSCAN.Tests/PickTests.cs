@@ -289,10 +289,14 @@ public class PickTests
         var services = app.Send("dialog Yes");
         Assert.Contains("tabs: scanning [services]", services);
         Assert.Contains("[1] SCCode=\"LABEL\" SCDescription=\"Labels\" quantityDecrementButton=\"-\" QuantityField=\"0\"", services);
+        // Each change is sent 500 ms later, and changes within that time go as one: wait for each.
+        bool Sent(int n) => SpinWait.SpinUntil(() => app.Requests.Count(r => r.Path.StartsWith("erp/dockets/501/service-charges/3/")) == n, 5000);
         app.Send("click quantityIncrementButton 1");
+        Sent(1);
         Assert.Contains("[1] SCCode=\"LABEL\" SCDescription=\"Labels\" quantityDecrementButton=\"-\" QuantityField=\"2\"", app.Send("click quantityIncrementButton 1"));
+        Sent(2);
         Assert.Contains("QuantityField=\"1\"", app.Send("click quantityDecrementButton 1").Split("[1]")[1]);
-        SpinWait.SpinUntil(() => app.Requests.Count(r => r.Path.StartsWith("erp/dockets/501/service-charges/3/")) == 3, 5000); // each change is sent 500 ms later
+        Sent(3);
         Assert.Equal(["quantity=1", "quantity=2", "quantity=1"], app.Requests.Where(r => r.Path.StartsWith("erp/dockets/501/service-charges/3/")).Select(r => r.Path.Split('?')[1]));
         Assert.Contains("dialog: \"Invalid Quantity\" \"This Service Charge is mandatory.\"", app.Send("type QuantityField 0"));
         Assert.Contains("[0] SCCode=\"WRAP\" SCDescription=\"Shrink wrap\" quantityDecrementButton=\"-\" QuantityField=\"1\"", app.Send("dialog ok"));
