@@ -240,7 +240,8 @@ namespace Android.Host
             int stable = 0;
             while (sw.Elapsed < Timeout)
             {
-                bool background = sw.Elapsed < BackgroundGrace && (Timer.ActiveCount > _timersAtStart || BusyThreads() > _busyThreadsAtStart || ThreadPool.PendingWorkItemCount > 0);
+                bool background = sw.Elapsed < BackgroundGrace && (Timer.ActiveCount > _timersAtStart || BusyThreads() > _busyThreadsAtStart || ThreadPool.PendingWorkItemCount > 0
+                    || AppTimerDueWithin(BackgroundGrace - sw.Elapsed));
                 bool busy = !Droid.Ui.Quiet || HttpWatch.Instance.Busy || (!Droid.Camera.Waiting && Droid.Ui.AsyncOps > 0) || background;
                 if (busy) stable = 0;
                 else if (++stable >= 5)
@@ -295,6 +296,32 @@ namespace Android.Host
         {
             _timersAtStart = Timer.ActiveCount;
             _busyThreadsAtStart = BusyThreads();
+        }
+
+        // The runtime's timer queues, read by reflection: a one-shot timer of the app's about to fire (its Task.Delay
+        // before a UI update) keeps the app busy, whatever timers of earlier starts or of the runtime do meanwhile.
+        static readonly Type _queueType = typeof(Timer).Assembly.GetType("System.Threading.TimerQueue");
+        static readonly BindingFlags _all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        bool AppTimerDueWithin(TimeSpan span)
+        {
+            try
+            {
+                long until = Environment.TickCount64 + (long)span.TotalMilliseconds;
+                foreach (var queue in (Array)_queueType.GetProperty("Instances", _all).GetValue(null))
+                    foreach (var list in new[] { "_shortTimers", "_longTimers" })
+                        for (var t = _queueType.GetField(list, _all).GetValue(queue); t != null; t = t.GetType().GetField("_next", _all).GetValue(t))
+                        {
+                            object Field(string name) => t.GetType().GetField(name, _all).GetValue(t);
+                            uint due = (uint)Field("_dueTime"), period = (uint)Field("_period");
+                            if (due == uint.MaxValue || period is not (0 or uint.MaxValue) || (long)Field("_startTicks") + due > until) continue;
+                            var owner = Field("_state") is Task delay ? typeof(Task).GetField("m_continuationObject", _all).GetValue(delay) : ((Delegate)Field("_timerCallback")).Target;
+                            owner = owner?.GetType().GetField("StateMachine", _all)?.GetValue(owner) ?? owner;
+                            if (owner?.GetType().Assembly == App) return true;
+                        }
+                return false;
+            }
+            catch (Exception) { return false; }
         }
 
         static int BusyThreads()
