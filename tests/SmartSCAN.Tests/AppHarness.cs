@@ -83,9 +83,10 @@ public sealed class AppHarness : IAsyncDisposable
         return Send("click buttonTryLogin");
     }
 
-    /// <summary>Puts the app in the state a licensed login leaves: the flags, the ids, and for WMS the entity's
-    /// WMS settings loaded through the app's own ERP client (Base answers entity 1).</summary>
-    public async Task LicenseAsync(bool wms = false, bool freight = false, int? warehouseId = null, int? depotId = null)
+    /// <summary>Puts the app in the state a licensed login leaves: the flags, the ids, for WMS the entity's WMS
+    /// settings loaded through the app's own ERP client (Base answers entity 1), and Home opened again as the login
+    /// opens it (the unlicensed Home turned scanning off); returns Home's screen.</summary>
+    public async Task<string> LicenseAsync(bool wms = false, bool freight = false, int? warehouseId = null, int? depotId = null)
     {
         var login = Database.Instance.LoginResponse ?? throw new InvalidOperationException("log in first");
         Obdero.Contracts.Frontend.Entities.GetWarehouseSettings.IWarehouseSettings settings = null;
@@ -104,6 +105,7 @@ public sealed class AppHarness : IAsyncDisposable
             login.depotId = depotId ?? login.depotId;
             Database.Instance.EntityLevelWmsSettings = settings;
         });
+        return Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop | ActivityFlags.ClearTask));
     }
 
     /// <summary>Starts an activity from the current one with an intent that fill may add extras to; returns the screen.</summary>

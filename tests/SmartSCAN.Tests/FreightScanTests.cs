@@ -60,7 +60,6 @@ public class FreightScanTests
     {
         var app = await AppHarness.LoggedInAsync(Data.Prepend(Login(login)).ToArray());
         await app.LicenseAsync(freight: true);
-        app.Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop | ActivityFlags.ClearTask));
         return app;
     }
 

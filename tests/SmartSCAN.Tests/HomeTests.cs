@@ -22,8 +22,7 @@ public class HomeTests
     static async Task<AppHarness> LicensedHomeAsync(params A[] answers)
     {
         var app = await AppHarness.LoggedInAsync([.. answers, .. NoStock]);
-        await app.LicenseAsync(wms: true, freight: true);
-        Assert.Contains("barcodeEntry EditText", app.Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop | ActivityFlags.ClearTask)));
+        Assert.Contains("barcodeEntry EditText", await app.LicenseAsync(wms: true, freight: true));
         return app;
     }
 

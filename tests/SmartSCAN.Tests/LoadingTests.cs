@@ -25,7 +25,6 @@ public class LoadingTests
     {
         var app = await AppHarness.LoggedInAsync([.. answers, .. Lists]);
         await app.LicenseAsync(freight: true);
-        app.Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop | ActivityFlags.ClearTask));
         app.Send("menu action_main_menu");
         return app;
     }

@@ -48,7 +48,6 @@ public class PickTests
     {
         var app = await AppHarness.LoggedInAsync(answers);
         await app.LicenseAsync(wms: true);
-        app.Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask));
         return app;
     }
 

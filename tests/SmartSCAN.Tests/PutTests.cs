@@ -37,7 +37,6 @@ public class PutTests
     {
         var app = await AppHarness.LoggedInAsync([.. answers, .. Data]);
         await app.LicenseAsync(wms: true);
-        app.Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask));
         Assert.StartsWith("PutDocketTabbedActivity", app.Send("scan " + scan));
         return app;
     }

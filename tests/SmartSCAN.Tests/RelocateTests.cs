@@ -34,12 +34,11 @@ public class RelocateTests(ITestOutputHelper o)
         Bin("A-02", "A-02-01", 14),
     ];
 
-    /// <summary>Logged in, with the state a licensed WMS login leaves (its Home turns scanning on).</summary>
+    /// <summary>Logged in, with the state a licensed WMS login leaves.</summary>
     internal static async Task<AppHarness> LicensedAsync(params A[] answers)
     {
         var app = await AppHarness.LoggedInAsync([.. answers, .. Stock]);
         await app.LicenseAsync(wms: true);
-        app.Host.Run(() => HelperFunctions.IsScanningAllowed = true);
         return app;
     }
 

@@ -32,7 +32,6 @@ public class StockTakeTests
     {
         var app = await AppHarness.LoggedInAsync([.. answers, .. Data]);
         await app.LicenseAsync(wms: true);
-        app.Start<HomeActivity>(i => i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop | ActivityFlags.ClearTask));
         app.Send("menu action_main_menu");
         return app;
     }
