@@ -230,6 +230,7 @@ namespace SmartSCAN
             if (currentLpnQty != 0 && currentLpnQty >= totalFreightQty)
             {
                 ShowResponseError("LP limit cannot exceed the total freight quantity");
+                EnableScanner();
                 return;
             }
 

@@ -357,6 +357,7 @@ namespace SmartSCAN
 
             if (_isPickQueued)
             {
+                _isPickQueued = false;
                 MarkPickJobsAsPickedInRetainedFragment();
             }
         }

@@ -278,6 +278,8 @@ public class FreightScanTests
         Assert.Contains("responseText TextView \"LP limit cannot exceed the total freight quantity\"", app.Send("scan LP9"));
         Assert.Equal(1, Count(app, F + "LinkLicence"));
         Assert.Contains("hint \"Scan Consignment Number\"", app.Send("click nextConsignmentButton"));
+        Assert.DoesNotContain("not read", app.Send("scan C5"));
+        Assert.Equal(2, Count(app, F + "QueryConNo?number=C5"));
     }
 
     [Fact]

@@ -138,6 +138,20 @@ public class PickTests
     }
 
     [Fact]
+    public async Task ACancelledGtinScreenAfterACountedPickSendsNoPick()
+    {
+        object first = Alloc(1002, 200, 8, 2, 1, Gtin), second = Alloc(1003, 300, 7, 3, 2, "9300000000002");
+        await using var app = await LicensedAsync([.. Docket(501, [first, second], gtinPerQty: true), Stock("barcode=" + Gtin, [8], 200), Stock("barcode=9300000000002", [7], 300)]);
+        OpenPick(app, 501);
+        Assert.StartsWith("ScanGtinActivity", app.Send("scan " + Gtin));
+        Now(app, Allocations(501, second));
+        Assert.Contains("Pick [LP200] (1 x Each) SUCCESSFUL", app.Send("scan " + Gtin));
+        Assert.StartsWith("ScanGtinActivity", app.Send("scan 9300000000002"));
+        Assert.StartsWith("PickDocketTabbedActivity", app.Send("back"));
+        Assert.False(app.Sent("POST", "erp/dockets/501/pick-allocations/1003/picked"));
+    }
+
+    [Fact]
     public async Task PickLocationChoosesTheLineInTheScannedLocation()
     {
         await using var app = await LicensedAsync([.. Docket(501, [Alloc(1001, 100, 7, 1, 2), Alloc(1002, 101, 7, 2, 2)]),
