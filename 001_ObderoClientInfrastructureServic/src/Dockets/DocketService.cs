@@ -211,7 +211,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
                 // in the query string.
                 var content = new StringContent("");
 
-                var response = await httpClient.PutAsync($"dockets/{docketId}/service-charges/{serviceChargeId}/quantity?quantity={quantity}", content)
+                var response = await httpClient.PutAsync($"dockets/{docketId}/service-charges/{serviceChargeId}/quantity?quantity={quantity.ToString(System.Globalization.CultureInfo.InvariantCulture)}", content)
                     .ConfigureAwait(continueOnCapturedContext: false);
 
                 return await response.ToResultAsync();
