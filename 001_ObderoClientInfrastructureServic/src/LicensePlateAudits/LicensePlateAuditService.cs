@@ -118,7 +118,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.LicensePlateAudits
                     result = DTResult<DTLicensePlateAudits>.Fail("At least one Warehouse Id is required.");
                 }
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 // Must stay above the general catch, or cancellation would be logged and returned
                 // as a failure.
