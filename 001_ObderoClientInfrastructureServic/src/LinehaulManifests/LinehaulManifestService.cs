@@ -88,7 +88,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.LinehaulManifests
             }
             catch (OperationCanceledException)
             {
-                result = DTResult<DTManifestDepartResult>.Succeed(new DTManifestDepartResult());
+                result = DTResult<DTManifestDepartResult>.Fail("The depart request was cancelled or timed out before the server answered.");
             }
             catch (Exception e)
             {
