@@ -110,7 +110,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.PickDockets
 					}
 				}
 				// The "?" is always appended, even when the query string is empty.
-				var httpResponse = await httpClient.GetAsync("pick-dockets/active-groups?" + queryString.ToQueryString()).ConfigureAwait(false);
+				var httpResponse = await httpClient.GetAsync("pick-dockets/active-groups?" + queryString.ToQueryString(), cancelToken).ConfigureAwait(false);
 				var result = await httpResponse.ToResultAsync<DTClasses.GetActivePickDocketGroups.DTActivePickGroupCollection>().ConfigureAwait(false);
 				return result;
 			}
