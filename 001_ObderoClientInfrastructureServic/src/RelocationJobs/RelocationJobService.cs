@@ -147,7 +147,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 var response = await httpClient.GetAsync(requestUri, cancelToken).ConfigureAwait(false);
                 return await response.ToResultAsync<DTRelocationJobDetails>().ConfigureAwait(false);
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 // The RelocationJobDetails list on this object is never assigned here.
                 return DTResult<DTRelocationJobDetails>.Succeed(new DTRelocationJobDetails());
