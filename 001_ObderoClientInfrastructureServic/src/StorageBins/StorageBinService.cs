@@ -73,10 +73,10 @@ namespace Obdero.Client.Infrastructure.Services.Api.StorageBins
                 var results = await httpResponse.ToResultAsync<DTDetailedStorageBinCollection>().ConfigureAwait(false);
                 return results;
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
-                // Cancellation is reported as success with an empty collection, so callers cannot
-                // tell it from a real result by its status.
+                // The caller's own cancellation is reported as success with an empty collection. A
+                // client timeout falls to the general catch and fails.
                 return DTResult<DTDetailedStorageBinCollection>.Succeed(new DTDetailedStorageBinCollection());
             }
             catch (Exception ex)
