@@ -11,6 +11,7 @@ namespace Obdero.ErpShared
         private string _group;
 
         static List<RecordType> _recordTypes;
+        private static readonly object _recordTypesLock = new object();
 
         /// <summary>
         /// Every instance adds itself to the shared registry, so creating a RecordType anywhere in
@@ -23,12 +24,15 @@ namespace Obdero.ErpShared
             _group = group;
             // The list has no field initialiser and is created by whichever kind is constructed
             // first.
-            if (_recordTypes == null)
+            lock (_recordTypesLock)
             {
-                _recordTypes = new List<RecordType>();
-            }
+                if (_recordTypes == null)
+                {
+                    _recordTypes = new List<RecordType>();
+                }
 
-            _recordTypes.Add(this);
+                _recordTypes.Add(this);
+            }
         }
 
         /// <summary>
