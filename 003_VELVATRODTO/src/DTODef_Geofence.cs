@@ -35,7 +35,7 @@ namespace VELVATRO.DTO
             res.Name = Name;
             res.CenterLat = CenterLat;
             res.CenterLong = CenterLong;
-            // CheckRadius is not copied, so a copy always has a radius of 0.
+            res.CheckRadius = CheckRadius;
             res.IsCircle = IsCircle;
             // A null Points stays null in the copy rather than becoming an empty list.
             if (Points != null)
