@@ -298,8 +298,8 @@ namespace VELVATRO.DTO {
             }
             // The |= makes every sub-check run, so each section is merged even after a change has
             // already been found.
-            hasChanged |= CheckSenderReceiverChanged(Sender, change.Sender);
-            hasChanged |= CheckSenderReceiverChanged(Receiver, change.Receiver);
+            hasChanged |= CheckSenderReceiverChanged(Sender, change.Sender, copy => Sender = copy);
+            hasChanged |= CheckSenderReceiverChanged(Receiver, change.Receiver, copy => Receiver = copy);
             hasChanged |= CheckReceiverLegsChanged(change.ReceiverLegs);
 
             if (ReadyAt != change.ReadyAt)
@@ -434,6 +434,10 @@ namespace VELVATRO.DTO {
                 JobDetailLines.Clear();
                 return true;
             }
+            if (JobDetailLines == null)
+            {
+                return false;
+            }
             if (JobDetailLines.Count != changedDetailLines.Count())
             {
                 JobDetailLines.Clear();
@@ -454,17 +458,21 @@ namespace VELVATRO.DTO {
         /// <summary>
         /// Compares one sender or receiver with its replacement.
         /// </summary>
-        private bool CheckSenderReceiverChanged(JobSenderReceiver original, JobSenderReceiver change)
+        private bool CheckSenderReceiverChanged(JobSenderReceiver original, JobSenderReceiver change, Action<JobSenderReceiver> replaceOriginal)
         {
             if (original != null && change == null)
             {
-                original = null;
+                replaceOriginal(null);
                 return true;
             }
             if (original == null && change != null)
             {
-                original = change.Copy();
+                replaceOriginal(change.Copy());
                 return true;
+            }
+            if (original == null)
+            {
+                return false;
             }
             return original.SenderReceiverDataChanged(change);
         }
@@ -503,7 +511,7 @@ namespace VELVATRO.DTO {
                 bool hasChanged = false;
                 for (var x = 0; x < ReceiverLegs.Count; x++)
                 {
-                    hasChanged |= CheckSenderReceiverChanged(ReceiverLegs[x], changeLegs[x]);
+                    hasChanged |= CheckSenderReceiverChanged(ReceiverLegs[x], changeLegs[x], copy => ReceiverLegs[x] = copy);
                 }
                 return hasChanged;
             }
