@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System.Runtime.Serialization;
 
 namespace VELVATRO.DTO {
     /// <summary>
@@ -71,41 +72,41 @@ namespace VELVATRO.DTO {
     /// represented.
     /// </summary>
     public enum ContainerDoorOrientation {
-        [JsonProperty("DoorIn")]
+        [EnumMember(Value = "DoorIn")]
         DoorsInside = 1,
-        [JsonProperty("DoorOut")]
+        [EnumMember(Value = "DoorOut")]
         DoorsOutside = 2
     }
 
     /// <summary>
-    /// The short codes are given as JsonProperty names on each member.
+    /// The short codes are given as EnumMember values on each member.
     /// </summary>
     public enum ContainerTypes {
-        [JsonProperty("LO")]
+        [EnumMember(Value = "LO")]
         LoadOnly = 1,
-        [JsonProperty("LO/RTS")]
+        [EnumMember(Value = "LO/RTS")]
         LoadOnlyRetainedToSender = 2,
-        [JsonProperty("LO/UCL")]
+        [EnumMember(Value = "LO/UCL")]
         LoadOnlyUnloadedCarrierLoaded = 3,
-        [JsonProperty("LO/UD")]
+        [EnumMember(Value = "LO/UD")]
         LoadOnlyUnloadSecondary = 4,
-        [JsonProperty("UO/CL")]
+        [EnumMember(Value = "UO/CL")]
         UnloadOnlyCarrierLoaded = 5,
-        [JsonProperty("UO/GSP")]
+        [EnumMember(Value = "UO/GSP")]
         UnloadOnlyGroupStuffPickUp = 6,
-        [JsonProperty("UO/LPC")]
+        [EnumMember(Value = "UO/LPC")]
         UnloadOnlyLoadPartConsume = 7,
-        [JsonProperty("UO/LUD")]
+        [EnumMember(Value = "UO/LUD")]
         UnloadOnlyLoadSecondary = 8,
-        [JsonProperty("UO/LUD-M")]
+        [EnumMember(Value = "UO/LUD-M")]
         UnloadOnlyLoadSecondaryMail = 9,
-        [JsonProperty("UO/AS")]
+        [EnumMember(Value = "UO/AS")]
         UnloadOnlySeaFreight = 10,
-        [JsonProperty("UO/CROSS")]
+        [EnumMember(Value = "UO/CROSS")]
         UnloadOnlyCross = 11,
-        [JsonProperty("UO/IX")]
+        [EnumMember(Value = "UO/IX")]
         UnloadOnlyInterExport = 12,
-        [JsonProperty("UO/REM")]
+        [EnumMember(Value = "UO/REM")]
         UnloadOnlyRemain = 13
     }
 }
