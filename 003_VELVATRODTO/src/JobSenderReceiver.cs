@@ -66,6 +66,8 @@ namespace VELVATRO.DTO {
             }
             output.IsArrived = this.IsArrived;
             output.IsCompleted = this.IsCompleted;
+            output.HasPhotoCaptured = this.HasPhotoCaptured;
+            output.FridgeTemp = this.FridgeTemp;
             output.LegNumber = this.LegNumber;
             output.ReturnOption = this.ReturnOption;
             output.ChepBalance = ChepBalance;
