@@ -289,7 +289,7 @@ namespace SmartSCAN
                     var builder = new AlertDialog.Builder(this);
                     builder.SetTitle($"App Setup");
 
-                    string message = string.Format(initialSettings.Error);
+                    string message = initialSettings.Error;
                     builder.SetMessage(message);
                     builder.SetNegativeButton("Ok", (senderALert, args) =>
                     {
