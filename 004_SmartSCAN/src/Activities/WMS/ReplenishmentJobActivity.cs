@@ -287,8 +287,8 @@ namespace SmartSCAN.Activities.WMS
 
             // Check which LPNS the returned stock is on
             var returnedLicensePlateIds = stockResults.Value.Stock.Select(s => s.LicensePlateId).ToHashSet();
-            // _availableStock is null if loading failed, so a scan at that point would throw here.
-            var stockMatch = _availableStock
+            // _availableStock is null if loading failed, so a scan at that point finds no match.
+            var stockMatch = _availableStock?
                 .Where(s => returnedLicensePlateIds.Contains(s.LicensePlateId))
                 .FirstOrDefault();
 
