@@ -170,6 +170,7 @@ namespace SmartSCAN.Activities.WMS
             {
                 PlaySound.PlayNotification(this, Resource.Raw.err_tone_hi_lo, false);
                 HelperFunctions.ShowInfoDialog(this, "Unknown Barcode", $"Scanned barcode '{barcode}' didn't match the RPLP, or the LPN of the source stock.");
+                _barcodeEntry.Text = "";
             }
 
             //Enable the control adapter once the barcode has been completely processed
