@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -223,8 +224,10 @@ namespace SmartSCAN
 
             // Unparsable or empty fields become 0. With no consignment loaded, currentLpnQty is 0
             // and the check is skipped.
-            int.TryParse(_lpnQtyField.Text, out var currentLpnQty);
-            int.TryParse(_totalQtyField.Text, out var totalFreightQty);
+            int.TryParse(_lpnQtyField.Text, NumberStyles.Integer | NumberStyles.AllowThousands,
+                CultureInfo.CurrentCulture, out var currentLpnQty);
+            int.TryParse(_totalQtyField.Text, NumberStyles.Integer | NumberStyles.AllowThousands,
+                CultureInfo.CurrentCulture, out var totalFreightQty);
             // Example: with 5 plates already linked and a total of 5, the scan is refused before
             // any request is made. A total of 0 blocks any consignment whose count is not 0.
             if (currentLpnQty != 0 && currentLpnQty >= totalFreightQty)
