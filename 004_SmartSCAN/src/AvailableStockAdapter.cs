@@ -273,9 +273,9 @@ namespace SmartSCAN
 
                 var paramLabel = (RelativeLayout.LayoutParams)holder.SSCCLabel.LayoutParameters;
 
-                if (Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr1)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.JellyBeanMr1)
                 {
-                    // Clears the old Below anchor on older API levels before setting the new one.
+                    // Clears the old Below anchor on API 17 and later before setting the new one.
                     paramLabel.RemoveRule(LayoutRules.Below);
                 }
                 paramLabel.AddRule(LayoutRules.Below, lastView);
