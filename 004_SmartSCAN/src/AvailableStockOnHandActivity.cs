@@ -39,8 +39,8 @@ namespace SmartSCAN
         private string _pickQuantitySummary = null;
         private AvailableStockAdapter _stockListAdapter = null;
         /// <summary>
-        /// Starts at zero so a scan waits until the first stock list has loaded; each successful
-        /// load releases one slot.
+        /// Starts at zero so a scan waits until the first stock list has loaded; each completed
+        /// load attempt releases one slot.
         /// </summary>
         private readonly SemaphoreSlim _scanStockLoadSemaphore = new SemaphoreSlim(0);
         private IServiceScope _scope;
@@ -117,22 +117,17 @@ namespace SmartSCAN
             _barcodeEntry.Hint = "Scan Item or Location";
             _pickQuantityValue.Text = _pickQuantitySummary;
 
-            // Loads stock only on a first start, not when the activity is being recreated from
-            // saved state.
-            if (savedInstanceState == null)
+            // Loads stock on every start, including when the activity is being recreated from
+            // saved state. Waits half a second on a worker thread, then goes back to the UI
+            // thread, because the query touches views and dialogs.
+            Task.Run(() =>
             {
-                // Waits half a second on a worker thread, then goes back to the UI thread, because
-                // the query touches views and dialogs.
-                Task.Run(() =>
+                Thread.Sleep(500);
+                RunOnUiThread(async () =>
                 {
-                    Thread.Sleep(500);
-                    RunOnUiThread(async () =>
-                    {
-                        await QueryAvailableStockAsync();
-                    });
+                    await QueryAvailableStockAsync();
                 });
-
-            }
+            });
         }
 
         private void CreateControlObjects()
@@ -177,6 +172,7 @@ namespace SmartSCAN
             }
             catch (Exception ex)
             {
+                _scanStockLoadSemaphore.Release();
                 HandleQueryException(ex, "QueryAvailableStock");
             }
         }
