@@ -109,7 +109,7 @@ namespace SmartSCAN
 
         public void Unregister()
         {
-            // _isRegistered is never reset here, so a second Unregister call would unregister the
+            // _isRegistered is reset here, so a second Unregister call does not unregister the
             // same receivers again.
             if (_isRegistered)
             {
@@ -120,6 +120,8 @@ namespace SmartSCAN
                 // The periodic logging alarm is cancelled together with the receivers, so it has
                 // to be set again after registering.
                 _bcl.CancelAlarm(_ctx);
+
+                _isRegistered = false;
             }
         }
 
@@ -363,7 +365,7 @@ namespace SmartSCAN
             {
                 try
                 {
-                    using (var refIntent = new Intent(ctx, this.Class))
+                    using (var refIntent = new Intent(ctx, this.Class).SetAction("BatteryChargeLogging"))
                     using (var pending = PendingIntent.GetBroadcast(ctx, 0, refIntent, PendingIntentFlags.Immutable))
                     using (AlarmManager manager = (AlarmManager)ctx.GetSystemService(Context.AlarmService))
                     {
