@@ -250,9 +250,9 @@ namespace SmartSCAN
 
                 var paramLabel = (RelativeLayout.LayoutParams)holder.ssccLabel.LayoutParameters;
 
-                if (Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr1)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.JellyBeanMr1)
                 {
-                    // On older API levels the previous Below rule is dropped before adding the new
+                    // On API 17 and later the previous Below rule is dropped before adding the new
                     // one.
                     paramLabel.RemoveRule(LayoutRules.Below);
                 }
