@@ -19,6 +19,10 @@ namespace SmartSCAN
 		private DateTime _defaultDisplayValue;
 		private Action<DateTime> _dateSelectedHandler = delegate { };
 
+		public DatePickerFragment()
+		{
+		}
+
 		public DatePickerFragment(DateTime currentValue)
 		{
 			_defaultDisplayValue = currentValue;
