@@ -102,7 +102,7 @@ namespace SmartSCAN
             _senderAddress.Text = "";
             _receiverName.Text = "";
             _receiverAddress.Text = "";
-            _barcodeEntry.Hint = "Scan Freight Label";
+            _barcodeEntry.Hint = String.IsNullOrWhiteSpace(_freightBarcode) ? "Scan Freight Label" : "Scan Dock Location";
             _cnLayout.Visibility = ViewStates.Invisible;
         }
 
