@@ -273,7 +273,7 @@ namespace SmartSCAN
             }
         }
         /// <summary>
-        /// Opens the tapped docket using the type currently selected, not necessarily the type that
+        /// Opens the tapped docket using the type currently selected, which is the type that
         /// produced the list.
         /// </summary>
         void OnListItemClick(object sender, AdapterView.ItemClickEventArgs e)
@@ -299,16 +299,26 @@ namespace SmartSCAN
         }
 
         /// <summary>
-        /// Changing the type does not clear the list, so the next tap uses the new type until a new
-        /// search is run.
+        /// Changing the type clears the list, so a tap never uses a type other than the one that
+        /// produced the list.
         /// </summary>
         void OnPickClick(object sender, EventArgs e)
         {
+            if (_searchDocketType != DocketType.Pick)
+            {
+                _responseText.Text = "";
+                _adapter.ClearList();
+            }
             _searchDocketType = DocketType.Pick;
         }
 
         void OnPutClick(object sender, EventArgs e)
         {
+            if (_searchDocketType != DocketType.Put)
+            {
+                _responseText.Text = "";
+                _adapter.ClearList();
+            }
             _searchDocketType = DocketType.Put;
         }
 
