@@ -20,6 +20,7 @@ namespace SmartSCAN
         ProgressBar _progress;
         string _donwloadFilePath;
 		bool _exitUpdate;
+		bool _downloading;
 
 		protected override void OnCreate(Bundle savedInstanceState)
 		{
@@ -45,6 +46,9 @@ namespace SmartSCAN
 		protected override void OnResume()
 		{
 			base.OnResume();
+
+			if (_downloading)
+				return;
 
 			var nonMarketAppsEnabled = Settings.Secure.GetInt(ContentResolver, Settings.Secure.InstallNonMarketApps) == 1;
 			if (nonMarketAppsEnabled == false)
@@ -140,6 +144,7 @@ namespace SmartSCAN
 
 		void StartDownload()
 		{
+			_downloading = true;
 			Task.Run(async () =>
 			{
 				try
@@ -168,6 +173,20 @@ namespace SmartSCAN
 						catch (Exception)
 						{
 						}
+
+						if (!_exitUpdate)
+						{
+							RunOnUiThread(new Action(() =>
+							{
+								var builder = new AlertDialog.Builder(this);
+								builder.SetTitle($"Install Update");
+								builder.SetMessage("The software update could not be downloaded.");
+								builder.SetCancelable(false);
+								builder.SetPositiveButton("OK", new EventHandler<DialogClickEventArgs>(DontDownload));
+								Dialog dialog = builder.Create();
+								dialog.Show();
+							}));
+						}
 					}
 
 					if (success && !_exitUpdate)
@@ -186,6 +205,10 @@ namespace SmartSCAN
 					DebugLogWriter.Instance.WriteLog($"DownloadUpdateActivity.StartDownload Exception: {ex.Message}");
 					DebugLogWriter.Instance.WriteExceptionLog("DownloadUpdateActivity.StartDownload", ex);
 					RunOnUiThread(new Action(() => HelperFunctions.ShowInfoDialog(this, "DownloadUpdateActivity.StartDownload", ex.ToString())));
+				}
+				finally
+				{
+					_downloading = false;
 				}
 			});
 		}
