@@ -140,6 +140,7 @@ namespace SmartSCAN
 		/// <returns></returns>
 		/// 
 		private bool _wasEnabled = false;
+		private bool _isResumed = false;
 		/// <summary>
 		/// Marks the scanner for enabling on first creation only; after a recreate, _wasEnabled
 		/// keeps whatever value OnPause last recorded.
@@ -151,12 +152,18 @@ namespace SmartSCAN
 			if (hasScanner && savedInstanceState == null)
 			{
 				_wasEnabled = true;
+
+				// The probe may finish after OnResume has already run, so enable now if the
+				// screen is in the foreground.
+				if (_isResumed)
+					EnableScanner();
 			}
 		}
 
 		protected override void OnResume()
 		{
 			base.OnResume();
+			_isResumed = true;
 
 			// Registered here and unregistered in OnPause, so network callbacks only reach this
 			// screen while it is in the foreground.
@@ -178,6 +185,7 @@ namespace SmartSCAN
 		protected override void OnPause()
 		{
 			base.OnPause();
+			_isResumed = false;
 
 			NetworkStateReceiver.Instance.UnregisterConnectionChange();
 
