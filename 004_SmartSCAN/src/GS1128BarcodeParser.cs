@@ -169,7 +169,7 @@ namespace SmartSCAN
                     case "31":
                         if(barcode.Length >= 3)
                         {
-                            if (barcode.Substring(0, 3) == "311")
+                            if (barcode.Substring(0, 3) == "310" || barcode.Substring(0, 3) == "311")
                             {
                                 // This branch skips a fixed 10 characters: the 4-digit AI plus 6
                                 // digits. The weight is not recorded. With 10 or fewer characters
@@ -428,7 +428,7 @@ namespace SmartSCAN
 
                     case 3:
                         // Build the regex to find a match 
-                        string reg = @gs1Instruction.AICode + Convert.ToString(@"\d{") + gs1Instruction.MinLength + "," + gs1Instruction.MaxLength + @"}";
+                        string reg = @"^" + @gs1Instruction.AICode + Convert.ToString(@"\d{") + gs1Instruction.MinLength + "," + gs1Instruction.MaxLength + @"}";
                         aiMatch = Regex.Match(barcode, reg).ToString();
                         break;
                 }
