@@ -357,9 +357,9 @@ namespace SmartSCAN
                 {
                     _backgroundLayout.Visibility = ViewStates.Gone;
 
-                    // A non-null freight result always wins, even when it is NotFound. In that
-                    // case a WMS match for the same barcode is never shown.
-                    if (apiResult != null)
+                    // A non-null freight result wins, except when it is NotFound and WMS found
+                    // a match for the same barcode.
+                    if (apiResult != null && (apiResult.dataType != VELVATRO.DTO.SmartSCAN.BarcodeData.NotFound || wmsQueryResult.ScannedBarcodeType == VELVATRO.DTO.SmartSCAN.BarcodeData.NotFound))
                     {
                         switch (apiResult.dataType)
                         {
@@ -452,7 +452,7 @@ namespace SmartSCAN
             catch (Exception ex)
             {
                 HandleQueryBarcodeException(ex);
-                EnableScanner();
+                Activity.RunOnUiThread(() => EnableScanner());
             }
         }
 
