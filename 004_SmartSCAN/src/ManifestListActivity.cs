@@ -170,7 +170,7 @@ namespace SmartSCAN
             }
             catch (Exception ex)
             {
-                HandleQueryListException(ex, function);
+                RunOnUiThread(() => HandleQueryListException(ex, function));
             }
         }
 
