@@ -263,7 +263,7 @@ namespace SmartSCAN
             }
             catch (Exception ex)
             {
-                HandleQueryConsignmentException(ex, barcode);
+                RunOnUiThread(() => HandleQueryConsignmentException(ex, barcode));
             }
             finally
             {
@@ -319,6 +319,7 @@ namespace SmartSCAN
             _barcodeEntry.Text = "";
             _transhipApprovalGranted = false;
             DismissSearchDialog();
+            _tempButton.Visibility = ViewStates.Gone;
             // The checks run in order: no response, a licence plate with no consignment link, an
             // unknown consignment, then a destination mismatch needing confirmation, and only then
             // a normal result.
