@@ -93,11 +93,10 @@ namespace SmartSCAN
             convertView = inflater.Inflate(Resource.Layout.ExpandableListChild_MissingItems, null);
             convertView.SetMinimumWidth(parent.Width);
             
-            if (_extraDetailsProvided)
+            if (_extraDetailsProvided && _consignmentMissingItems[groupPosition].MissingItemDetails != null)
             {
-                // In detailed mode each group must have MissingItemDetails. A group with only
-                // plain items would throw here, even though GetChildrenCount counted its plain
-                // items.
+                // Detailed rows need MissingItemDetails. A group with only plain items uses the
+                // plain layout below, matching the plain items that GetChildrenCount counted.
                 var details = _consignmentMissingItems[groupPosition].MissingItemDetails.ElementAt(childPosition);
                 convertView.FindViewById<TextView>(Resource.Id.txtListChild_MissingItems).Text = details.Barcode;
 
