@@ -437,9 +437,9 @@ namespace SmartSCAN
 
                 //Bind to Serial Control
                 layoutParams = (RelativeLayout.LayoutParams)holder.SSCCLabel.LayoutParameters;
-                // Below older API levels, Below is removed before being added again, so the anchor
+                // From API 17, Below is removed before being added again, so the anchor
                 // from a recycled row does not stay.
-                if ((int)Android.OS.Build.VERSION.SdkInt < 17)
+                if ((int)Android.OS.Build.VERSION.SdkInt >= 17)
                 {
                     layoutParams.RemoveRule(LayoutRules.Below);
                 }
