@@ -186,8 +186,8 @@ namespace SmartSCAN
             base.OnSaveInstanceState(outState);
             DebugLogWriter.Instance.WritePickDocketLog("OnSaveInstanceState");
 
-            // Docket data is saved as JSON so a recreated activity can redraw its picks without
-            // querying again.
+            // Docket data is saved as JSON, so a recreated activity that had dockets loads them and
+            // their picks again.
             outState.PutStringArray("_docketNumbers", _docketNumbers);
 
             if (_responseText.Visibility == ViewStates.Visible)
@@ -246,7 +246,7 @@ namespace SmartSCAN
             {
                 _docketsById = JsonConvert.DeserializeObject<Dictionary<int, DTOPickDocket>>(savedInstanceState.GetString("_docketsById"));
 
-                DisplayPickJobs();
+                _firstDisplay = true;
             }
         }
 
@@ -320,8 +320,8 @@ namespace SmartSCAN
         protected override void OnStart()
         {
             base.OnStart();
-            // The first load only runs for a new instance. Restored instances clear _firstDisplay
-            // and reuse saved dockets.
+            // The first load runs for a new instance and for a restored instance with saved
+            // dockets. Other restored instances clear _firstDisplay.
             if (_firstDisplay)
             {
                 IdleLogoutMonitor.Instance.ResetAlarm();
