@@ -168,12 +168,13 @@ namespace SmartSCAN
         }
 
         /// <summary>
-        /// No DispatchDestroy is sent, unlike the other tab fragments, so hosted activities get no
+        /// Sends DispatchDestroy, like the other tab fragments, so hosted activities get a
         /// destroy call from here.
         /// </summary>
         public override void OnDestroy()
         {
             base.OnDestroy();
+            _localActivityManager.DispatchDestroy(false);
         }
     }
 }
