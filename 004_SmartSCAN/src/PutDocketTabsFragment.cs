@@ -110,6 +110,15 @@ namespace SmartSCAN
 
 			this._rootView = inflater.Inflate(Resource.Layout.DockedTabsLayout, container, false);
 
+			if (this._localActivityManager != null)
+			{
+				this._localActivityManager.DispatchDestroy(false);
+				this._putDocketActivity = null;
+				this._optionsActivity = null;
+				this._itemsActivity = null;
+				this._docketServiceChargeActivity = null;
+			}
+
 			this._localActivityManager = new LocalActivityManager((Activity)this.Activity, true);
 			this._localActivityManager.DispatchCreate(savedInstanceState);
 
