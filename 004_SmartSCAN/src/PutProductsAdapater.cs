@@ -273,8 +273,8 @@ namespace SmartSCAN
                 holder.ssccLabel.Visibility = ViewStates.Visible;
                 holder.ssccValue.Visibility = ViewStates.Visible;
                 var ssccLabelLayoutParams = (RelativeLayout.LayoutParams)holder.ssccLabel.LayoutParameters;
-                // This runs only below API 17, where RemoveRule is not available.
-                if ((int)Build.VERSION.SdkInt < 17)
+                // This runs only on API 17 or later, where RemoveRule is available.
+                if ((int)Build.VERSION.SdkInt >= 17)
                     ssccLabelLayoutParams.RemoveRule(LayoutRules.Below);
                 ssccLabelLayoutParams.AddRule(LayoutRules.Below, lastID);
                 lastID = Resource.Id.ssccLabel;
