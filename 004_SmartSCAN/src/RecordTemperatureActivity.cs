@@ -212,21 +212,18 @@ namespace SmartSCAN
         private void OnDoneButtonClick(object sender, EventArgs e)
         {
             // Text still in the fields is captured as a reading, so pressing Done without Add does
-            // not lose it. On failure the text remains and the screen still finishes.
+            // not lose it. On failure the text remains and the screen stays open.
             if (!string.IsNullOrWhiteSpace(_fromTempText.Text) || !string.IsNullOrWhiteSpace(_toTempText.Text))
             {
                 CaptureTemps();
+                if (!string.IsNullOrWhiteSpace(_fromTempText.Text) || !string.IsNullOrWhiteSpace(_toTempText.Text))
+                {
+                    return;
+                }
             }
 
             if (_saveOnDone)
             {
-                // After a successful capture the fields are empty, so this second check only fires
-                // if the first capture failed and left text behind.
-                if (!string.IsNullOrWhiteSpace(_fromTempText.Text) || !string.IsNullOrWhiteSpace(_toTempText.Text))
-                {
-                    CaptureTemps();
-                }
-
                 // Writes the stored readings for this consignment, package and TakenAt. Without
                 // SaveOnDone they stay in the store for the caller to handle.
                 Database.Instance.FlushStoredTemperatures(_consignmentID, _barcodedPackageID, _takenAt);
