@@ -318,6 +318,19 @@ namespace SmartSCAN
         }
 
         /// <summary>
+        /// Run on its own, this screen receives the plate chosen on RelocateLocationActivity; in
+        /// the tabs, the parent activity receives it.
+        /// </summary>
+        protected override async void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            if (requestCode == 1 && resultCode == Result.Ok)
+            {
+                await SetSelectedLicensePlateAsync(data.GetStringExtra("licensePlate"));
+            }
+        }
+
+        /// <summary>
         /// Entry point for a plate picked from a stock list. An empty number is ignored.
         /// </summary>
         public async Task SetSelectedLicensePlateAsync(string licensePlateNumber)
@@ -588,7 +601,7 @@ namespace SmartSCAN
                             RelocateLocationActivity.PutIntentData(intent, barcode, matchedProduct.Code,
                                 matchedProduct.Description, matchedProduct.Gtin8, matchedProduct.Gtin13,
                                 matchedProduct.Gtin14);
-                            Parent.StartActivityForResult(intent, 1);
+                            (Parent ?? this).StartActivityForResult(intent, 1);
                             OverridePendingTransition(Resource.Animation.pop_in, Resource.Animation.pop_out);
                         }
                         else if (stockSearchResult.Value.MatchedConsolidations?.Any() == true
@@ -597,9 +610,9 @@ namespace SmartSCAN
                             // We have a consolidation number or location match, thus groupable for relocation.
                             detailedStock = result.Value.DetailedStockOnHand;
                             // One of these two collections may be null, since the condition only
-                            // proves one has items. Both are dereferenced.
-                            consolidation = stockSearchResult.Value.MatchedConsolidations.FirstOrDefault();
-                            storageBin = stockSearchResult.Value.MatchedStorageBins.FirstOrDefault();
+                            // proves one has items. Both are read null-safely.
+                            consolidation = stockSearchResult.Value.MatchedConsolidations?.FirstOrDefault();
+                            storageBin = stockSearchResult.Value.MatchedStorageBins?.FirstOrDefault();
                         }
                         else
                         {
