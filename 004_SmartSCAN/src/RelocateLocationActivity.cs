@@ -79,7 +79,7 @@ namespace SmartSCAN
             DisplayGTINValue();
 
             // Get our data
-            _stockList = Database.Instance.StockList;
+            _stockList = Database.Instance.StockList?.ToList();
             UpdateDisplayedStock();
 
             DebugLogWriter.Instance.WriteLog("RelocateScanLocation.OnCreate");
@@ -144,7 +144,7 @@ namespace SmartSCAN
             }
 
             // Clear empties whichever list the field points to at this moment. Before any location
-            // filter, that is the shared Database.Instance.StockList itself.
+            // filter, that is this screen's own copy of Database.Instance.StockList.
             if (_stockList != null)
             {
                 _stockList.Clear();
