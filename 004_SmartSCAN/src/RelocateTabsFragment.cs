@@ -59,9 +59,16 @@ namespace SmartSCAN
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			// Kept across configuration changes, so the tab host and the activity references
-			// survive a rotation instead of being rebuilt.
+			// Kept across configuration changes, so this fragment and its event subscribers
+			// survive a rotation; the tab host and its activities are rebuilt.
 			this.RetainInstance = true;
+
+			if (this._localActivityManager != null)
+			{
+				this._localActivityManager.DispatchDestroy(false);
+				this._relocateActivity = null;
+				this._optionsActivity = null;
+			}
 
 			View tabView = inflater.Inflate(Resource.Layout.DockedTabsLayout, container, false);
 
