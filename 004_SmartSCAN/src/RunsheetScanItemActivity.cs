@@ -224,7 +224,7 @@ namespace SmartSCAN
             {
                 // Exceptions from the REST call land here; the searching dialog is dismissed
                 // inside the handler.
-                HandleQueryConsignmentException(ex, barcode);
+                RunOnUiThread(() => HandleQueryConsignmentException(ex, barcode));
             }
             finally
             {
