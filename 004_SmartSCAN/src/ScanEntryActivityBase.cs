@@ -31,6 +31,7 @@ namespace SmartSCAN
         /// Whether OnResume should switch the built-in scanner on, carried from the last OnPause.
         /// </summary>
         bool _wasEnabled = false;
+		const string WasEnabledKey = "ScanEntryActivityBase.WasEnabled";
 		ProgressDialog _searchingDialog;
         string _searchDate = "";
 
@@ -92,6 +93,10 @@ namespace SmartSCAN
 				{
 					_wasEnabled = true;
 				}
+				else if (savedInstanceState != null)
+				{
+					_wasEnabled = savedInstanceState.GetBoolean(WasEnabledKey, false);
+				}
 			}
 			else
 			{
@@ -147,6 +152,12 @@ namespace SmartSCAN
 					HelperFunctions.DisableScannerAsync("ScanEntryActivityBase.OnPause");
 				}
 			}
+		}
+
+		protected override void OnSaveInstanceState(Bundle outState)
+		{
+			base.OnSaveInstanceState(outState);
+			outState.PutBoolean(WasEnabledKey, _wasEnabled);
 		}
 
 		public override void OnBackPressed()

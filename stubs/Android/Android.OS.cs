@@ -18,6 +18,8 @@ namespace Android.OS
         public int GetInt(string key) => Values.TryGetValue(key, out var v) && v is int i ? i : 0;
         public void PutLong(string key, long value) => Values[key] = value;
         public long GetLong(string key) => Values.TryGetValue(key, out var v) && v is long l ? l : 0L;
+        public void PutBoolean(string key, bool value) => Values[key] = value;
+        public bool GetBoolean(string key, bool defaultValue) => Values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
         public void PutStringArray(string key, string[] value) => Values[key] = value?.ToArray();
         public string[] GetStringArray(string key) => Values.TryGetValue(key, out var v) ? (v as string[])?.ToArray() : null;
         public bool ContainsKey(string key) => Values.ContainsKey(key);
