@@ -92,8 +92,11 @@ namespace SmartSCAN
             DestoryAbstract();
 
             // The selected pick job is cleared from the shared Database when this screen is
-            // destroyed, so the caller cannot read it afterwards.
-            _database.SelectedPickJob = null;
+            // finishing, so the caller cannot read it afterwards.
+            if (IsFinishing)
+            {
+                _database.SelectedPickJob = null;
+            }
             _pickJob = null;
         }
 

@@ -66,6 +66,7 @@ namespace Android.App
         public Activity() { Window = new Window(this); }
         public Intent Intent { get; set; }
         public Activity Parent { get; internal set; }
+        public bool IsFinishing => Finishing;
         public Application Application => Droid.App;
         public Window Window { get; }
         public View CurrentFocus => Window.Focused;
