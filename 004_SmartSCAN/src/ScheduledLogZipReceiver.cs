@@ -39,13 +39,14 @@ namespace SmartSCAN
                     DataListFileStore.Instance.PurgeStockCompletedLocations(db);
                 }
                 // The alarm fires once, so it is re-armed on each receive to keep the run nightly.
-                // If an earlier step throws, SetAlarm is skipped and the chain stops.
+                // If an earlier step throws, the catch below re-arms it instead.
                 SetAlarm();
             }
             catch (System.Exception e)
             {
                 var properties = HelperFunctions.AppCenterBasics("ScheduledLogZipReceiver.OnReceive");
                 Crashes.TrackError(e, properties);
+                SetAlarm();
             }
         }
 
@@ -88,9 +89,10 @@ namespace SmartSCAN
                 DebugLogWriter.Instance.WriteLog("ScheduledLogZipReceiver.CancelAlarm");
                 var context = SmartSCANApp.Instance;
                 // Cancel matches a PendingIntent with the same action, data, type, class and
-                // categories. This intent has no "ScheduledLogZipReceiver" action, unlike the one
+                // categories. This intent has the same "ScheduledLogZipReceiver" action as the one
                 // built in SetAlarm.
                 Intent sender = new Intent(context, this.Class);
+                sender.SetAction("ScheduledLogZipReceiver");
                 PendingIntent operation = PendingIntent.GetBroadcast(context, 0, sender, PendingIntentFlags.Immutable);
                 var alarm = (AlarmManager)context.GetSystemService(Context.AlarmService);
                 alarm.Cancel(operation);
