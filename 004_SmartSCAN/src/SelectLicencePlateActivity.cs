@@ -167,11 +167,14 @@ namespace SmartSCAN
                 _scanButton.Visibility = ViewStates.Gone;
 
                 // A null bundle means a fresh start, so the hardware scanner is switched on in the
-                // first OnResume. On re-creation the value stays false until OnPause records the
-                // real state.
+                // first OnResume. On re-creation the state saved by the previous instance is used.
                 if (savedInstanceState == null)
                 {
                     _wasEnabled = true;
+                }
+                else
+                {
+                    _wasEnabled = savedInstanceState.GetBoolean("_wasEnabled", false);
                 }
             }
             else
@@ -181,6 +184,11 @@ namespace SmartSCAN
             }
         }
 
+        protected override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutBoolean("_wasEnabled", _wasEnabled);
+        }
 
         protected override void OnDestroy()
         {
