@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 using Android.App;
@@ -97,8 +98,7 @@ namespace SmartSCAN
 
             DebugLogWriter.Instance.WriteLog($"StockTakeActivity.OnCreate - License:{_selectedStock.LicensePlate.Number}, PCode:{_selectedStock.Product.Code}");
 
-            // Setup failures are logged and reported rather than closing the screen, which may
-            // then be left partly filled.
+            // Setup failures are logged and reported, and the screen is then closed.
             try
             {
                 CreateControlObjects();
@@ -111,6 +111,7 @@ namespace SmartSCAN
                 new RestServiceFunctions().LogError(ex, category);
                 var properties = HelperFunctions.AppCenterBasics(category);
                 Crashes.TrackError(ex, properties);
+                Finish();
             }
         }
 
@@ -677,7 +678,15 @@ namespace SmartSCAN
                 // do a query for the possible new location if it has changed
                 if (!_lastLocationText.Equals(_location.Text, StringComparison.OrdinalIgnoreCase))
                 {
-                    await QueryLocationBarcodeAsync(_location.Text);
+                    // The lookup shows its own dialog, and a failed one leaves the previous bin, so
+                    // nothing is sent then and the same text is looked up again on the next confirm.
+                    DismissSeachDialog();
+                    if (!await QueryLocationBarcodeAsync(_location.Text))
+                    {
+                        _lastLocationText = "";
+                        return;
+                    }
+                    ShowSearchingDialog("Confirming Stock Details ... ");
                 }
 
                 // Get decimal value if there is one
@@ -685,7 +694,8 @@ namespace SmartSCAN
                 decimal.TryParse(_quantity.Text, out quantity);
 
                 // Validate DateRequirement DateTime
-                DateTime? dateRequirement = DateTime.TryParse(_dateRequirement.Text, out DateTime outDateRequirement)
+                DateTime? dateRequirement = DateTime.TryParseExact(_dateRequirement.Text, "dd/MM/yy", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime outDateRequirement)
+                    || DateTime.TryParse(_dateRequirement.Text, out outDateRequirement)
                     ? (DateTime?)outDateRequirement
                     : null;
 
@@ -958,7 +968,7 @@ namespace SmartSCAN
             }
         }
 
-        private async Task QueryLocationBarcodeAsync(string barcode)
+        private async Task<bool> QueryLocationBarcodeAsync(string barcode)
         {
             IdleLogoutMonitor.Instance.ResetAlarm();
 
@@ -1008,6 +1018,7 @@ namespace SmartSCAN
                     _selectedStorageBinId = result.StorageBinId;
                     _location.Text = result.fullName;
                     ShowSuccessMessage("Location Exists");
+                    return true;
                 }
             }
             catch (Exception ex)
@@ -1025,7 +1036,7 @@ namespace SmartSCAN
                     LocationHasFocus();
                 }
             }
-            return;
+            return false;
         }
 
         private void HandleQueryLocationException(Exception ex, string barcode)
