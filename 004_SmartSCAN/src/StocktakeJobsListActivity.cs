@@ -44,6 +44,7 @@ namespace SmartSCAN
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            _searchDate = "";
 
             if (_listView != null)
             {
