@@ -74,9 +74,9 @@ namespace SmartSCAN
         {
             switch (position)
             {
-                case 1:
+                case 0:
                     return new String("Scanning");
-                case 2:
+                case 1:
                     return new String("Items");
             }
 
