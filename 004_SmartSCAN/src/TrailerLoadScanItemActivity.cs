@@ -261,9 +261,9 @@ namespace SmartSCAN
 
                 ShowSearchingDialog();
                 
-                // ConfigureAwait(false) means UI work after the request must be posted to the UI
-                // thread, as SendDepartingTrailerLoadScanAsync does.
-                await SendDepartingTrailerLoadScanAsync(scannedBarcode).ConfigureAwait(false);
+                // Resumes on the UI context so the catch and finally can touch views; UI work inside
+                // SendDepartingTrailerLoadScanAsync is posted to the UI thread.
+                await SendDepartingTrailerLoadScanAsync(scannedBarcode);
             }
             catch (Exception ex)
             {
