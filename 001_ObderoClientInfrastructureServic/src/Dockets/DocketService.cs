@@ -347,7 +347,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.Dockets
 
                 return DTResult<DTDocketDetailedPickAllocationCollection>.Fail("No Docket Id has been specified");
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 return DTResult<DTDocketDetailedPickAllocationCollection>.Succeed(new DTDocketDetailedPickAllocationCollection());
             }

@@ -112,7 +112,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.LinehaulManifests
 
                 result = await response.ToResultAsync<IEnumerable<DTDriverChecklistForManifestReturned>>().ConfigureAwait(false);
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 result = DTResult<IEnumerable<DTDriverChecklistForManifestReturned>>.Succeed(null);
             }
@@ -139,7 +139,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.LinehaulManifests
 
                 result = await response.ToResultAsync<IEnumerable<DTDriverChecklistSelectionForManifestReturned>>().ConfigureAwait(false);
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 result = DTResult<IEnumerable<DTDriverChecklistSelectionForManifestReturned>>.Succeed(null);
             }
@@ -192,7 +192,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.LinehaulManifests
                     result = await response.ToResultAsync<DTLinehaulManifestsForDriver>().ConfigureAwait(false);
                 }
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
             {
                 result = DTResult<DTLinehaulManifestsForDriver>.Succeed(null);
             }

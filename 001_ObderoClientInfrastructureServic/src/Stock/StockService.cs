@@ -94,7 +94,7 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
                     nameof(StockService), nameof(GetProductSohConsolidatedAsync));
             }
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
             result = DTResult<DTProductConsolidatedStock>
                 .Succeed(new DTProductConsolidatedStock());
@@ -204,7 +204,7 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
                 result = DTResult<DTStocktakeStock>.Fail("No Warehouse Id has been specified");
             }
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
             result = DTResult<DTStocktakeStock>.Succeed(new DTStocktakeStock());
         }
@@ -568,7 +568,7 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
                 result = await response.ToResultAsync<DTStockOnHandForAdjustmentCollection>().ConfigureAwait(false);
             }
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
             result = DTResult<DTStockOnHandForAdjustmentCollection>.Succeed(new DTStockOnHandForAdjustmentCollection());
         }
@@ -736,7 +736,7 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
             }
 
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
             result = DTResult<DTPickAllocationStockLocations>
                 .Succeed(new DTPickAllocationStockLocations());
@@ -1001,7 +1001,7 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
                 result = DTResult<DTRelocationStock>.Fail("storageBinId is required");
             }
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
             result = DTResult<DTRelocationStock>.Succeed(new DTRelocationStock
             {

@@ -284,13 +284,13 @@ internal sealed class EntityService : IEntityService
                 return DTResult<DTLicensePlateReferences>.Fail("The supplied Entity Id (" + entityId + ") was not valid. It must be greater than 0.");
             }
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
-            // Cancellation is reported as success carrying an empty reference set, so callers that
-            // abandon a lookup see no error. HttpClient also signals its own timeout with
-            // TaskCanceledException, which derives from OperationCanceledException, so a timed-out
-            // request lands here too and is never logged. This catch must stay above the general
-            // one or it would never be reached.
+            // The caller's own cancellation is reported as success carrying an empty reference set,
+            // so callers that abandon a lookup see no error. HttpClient also signals its own timeout
+            // with TaskCanceledException, which derives from OperationCanceledException; the token
+            // is not cancelled then, so a timed-out request falls to the general catch and is
+            // logged. This catch must stay above the general one or it would never be reached.
             return DTResult<DTLicensePlateReferences>.Succeed(new DTLicensePlateReferences());
         }
         catch (Exception ex)
@@ -318,11 +318,11 @@ internal sealed class EntityService : IEntityService
                 return DTResult<IWarehouseSettings>.Fail("The supplied Entity Id (" + entityId + ") was not valid. It must be greater than 0.");
             }
         }
-        catch (OperationCanceledException)
+        catch (OperationCanceledException) when (cancelToken.IsCancellationRequested)
         {
-            // Same rule as the licence plate lookup: a cancelled or timed-out read yields a
-            // succeeded result holding a default DTWarehouseSettings rather than a failure.
-            // Callers cannot tell that from settings that really are at their defaults.
+            // Same rule as the licence plate lookup: a read cancelled by the caller yields a
+            // succeeded result holding a default DTWarehouseSettings rather than a failure, and a
+            // timed-out read fails.
             return DTResult<IWarehouseSettings>.Succeed(new DTWarehouseSettings());
         }
         catch (Exception ex)
