@@ -124,7 +124,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.PickAllocations
             {
                 var client = _httpClientFactory.CreateClient();
 
-                var getResult = await client.PostAsJsonAsync(_SEARCH_PICK_ALLOCATIONS_DETAILED, request).ConfigureAwait(false);
+                var getResult = await client.PostAsJsonAsync(_SEARCH_PICK_ALLOCATIONS_DETAILED, request, cancelToken).ConfigureAwait(false);
 
                 result = await getResult.ToResultAsync<DTPickAllocationSearchResults>().ConfigureAwait(false);
             }
@@ -345,7 +345,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.PickAllocations
 
                 // The override is interpolated directly. For example, 5 gives
                 // "...?overrideMinimumAvailableBaseQuantity=5".
-                var getResult = await client.GetAsync($"pick-allocations/{pickAllocationId}/substitutable-stock?overrideMinimumAvailableBaseQuantity={overrideMinimumAvailableBaseQuantity}").ConfigureAwait(false);
+                var getResult = await client.GetAsync($"pick-allocations/{pickAllocationId}/substitutable-stock?overrideMinimumAvailableBaseQuantity={overrideMinimumAvailableBaseQuantity}", cancelToken).ConfigureAwait(false);
 
                 // Deserializes to the concrete internal type. The result is assigned to the
                 // interface-typed variable, which relies on the result type being covariant.

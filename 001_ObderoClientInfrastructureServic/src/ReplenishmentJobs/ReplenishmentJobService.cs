@@ -259,8 +259,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
         }
 
         /// <summary>
-        /// The cancellation token is accepted but not passed to the HTTP call, so cancelling does
-        /// not stop the request.
+        /// The cancellation token is passed to the HTTP call, so cancelling stops the request.
         /// </summary>
         public async Task<IResult<DTAllocatableStockCollection>> GetAllocatableStockAsync(int replenishmentJobId, CancellationToken cancelToken = default)
         {
@@ -273,7 +272,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                 }
 
                 var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
-                var httpResponse = await httpClient.GetAsync($"replenishment-jobs/{replenishmentJobId}/allocatable-stock").ConfigureAwait(false);
+                var httpResponse = await httpClient.GetAsync($"replenishment-jobs/{replenishmentJobId}/allocatable-stock", cancelToken).ConfigureAwait(false);
 
                 return await httpResponse.ToResultAsync<DTAllocatableStockCollection>().ConfigureAwait(false);
             }
@@ -285,7 +284,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
         }
 
         /// <summary>
-        /// The cancellation token is accepted but not passed to the HTTP call. Unlike the other
+        /// The cancellation token is passed to the HTTP call. Unlike the other
         /// methods, the failure message here omits the invalid id, which only appears in the log.
         /// </summary>
         public async Task<IResult<DTDetailedReplenishmentJob>> GetReplenishmentJobByIdAsync(int replenishmentJobId, CancellationToken cancelToken = default)
@@ -299,7 +298,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.ReplenishmentJobs
                 }
 
                 var httpClient = _httpClientFactory.CreateClient(HttpClientNames.AUTHENTICATED_ERP);
-                var httpResponse = await httpClient.GetAsync($"replenishment-jobs/{replenishmentJobId}").ConfigureAwait(false);
+                var httpResponse = await httpClient.GetAsync($"replenishment-jobs/{replenishmentJobId}", cancelToken).ConfigureAwait(false);
 
                 return await httpResponse.ToResultAsync<DTDetailedReplenishmentJob>().ConfigureAwait(false);
             }

@@ -630,10 +630,9 @@ internal sealed class StockService(IServiceProvider serviceProvider) : IStockSer
             {
                 var client = _httpClientFactory.CreateClient();
 
-                // No cancellation token is passed in, so the OperationCanceledException handler
-                // below can only catch cancellation coming from inside HttpClient, such as a
-                // timeout.
-                var content = await client.PostAsJsonAsync(_STOCK_SEARCH_ENDPOINT, stockSearch).ConfigureAwait(false);
+                // The OperationCanceledException handler below catches both the caller's
+                // cancellation and cancellation coming from inside HttpClient, such as a timeout.
+                var content = await client.PostAsJsonAsync(_STOCK_SEARCH_ENDPOINT, stockSearch, cancelToken).ConfigureAwait(false);
                 result = await content.ToResultAsync<DTStockSearchResult>().ConfigureAwait(false);
             }
         }
