@@ -142,8 +142,8 @@ namespace SmartSCAN
 		private bool _wasEnabled = false;
 		private bool _isResumed = false;
 		/// <summary>
-		/// Marks the scanner for enabling on first creation only; after a recreate, _wasEnabled
-		/// keeps whatever value OnPause last recorded.
+		/// Marks the scanner for enabling on first creation; after a recreate, _wasEnabled is the
+		/// value that the previous instance saved.
 		/// </summary>
 		private async Task InitialiseScanner(Bundle savedInstanceState)
 		{
@@ -158,6 +158,16 @@ namespace SmartSCAN
 				if (_isResumed)
 					EnableScanner();
 			}
+			else if (savedInstanceState != null)
+			{
+				_wasEnabled = savedInstanceState.GetBoolean("_wasEnabled", false);
+			}
+		}
+
+		protected override void OnSaveInstanceState(Bundle outState)
+		{
+			base.OnSaveInstanceState(outState);
+			outState.PutBoolean("_wasEnabled", _wasEnabled);
 		}
 
 		protected override void OnResume()
