@@ -35,6 +35,7 @@ public class FreightScanTests
         new("PUT", F + "DockTake?fBarcode=LP8&dBarcode=D9", """{"errMsg":"Unknown dock"}"""),
         new("PUT", F + "ConnoteSearch?connote=C5", """{"itemLocnList":[{"locn":"D1","LocationName":"Dock 1","items":["1","2"]}]}"""),
         new("PUT", F + "QueryConNo?number=C5", $$"""{"cn":{{Cn}}}"""),
+        new("PUT", F + "QueryConNo?number=C6", """{"cn":{"id":6,"number":"C6","totalQty":1000,"packageCount":1000}}"""),
         new("PUT", F + "LinkLicence", """{"successMsg":"LP linked","packageCount":3}"""),
         new("PUT", F + "QueryConsignmentDetailLines?consignmentNo=C5", """[{"LineId":51,"ConsignmentID":5,"ConsignmentNo":"C5","Qty":2,"ReceiverName":"Rae"}]"""),
         new("PUT", "api/DataLists/LicensePlates?consignmentDetailID=51", """[{"Barcode":"LP1","BarcodedPackageID":91,"ConsignmentID":5,"ConsignmentDetailLineID":51,"PalletNumber":"P1"}]"""),
@@ -229,6 +230,17 @@ public class FreightScanTests
     }
 
     [Fact]
+    public async Task DoneWithAnUnreadableReadingKeepsTheScreen()
+    {
+        await using var app = await FreightAsync();
+        app.Start<RecordTemperatureActivity>(i => i.PutExtra("ConsignmentID", 5).PutExtra("SaveOnDone", true).PutExtra("TakenAt", 2).PutExtra("BarcodedPackageID", 9));
+        app.Send("type fromTempEditText 2");
+        app.Send("type toTempEditText .");
+        Assert.StartsWith("RecordTemperatureActivity", app.Send("click temperatureDoneButton"));
+        Assert.Equal(0, Count(app, F + "Save"));
+    }
+
+    [Fact]
     public async Task DockTakeSendsTheLabelWithTheDock()
     {
         await using var app = await FreightAsync(Lp);
@@ -280,6 +292,10 @@ public class FreightScanTests
         Assert.Contains("hint \"Scan Consignment Number\"", app.Send("click nextConsignmentButton"));
         Assert.DoesNotContain("not read", app.Send("scan C5"));
         Assert.Equal(2, Count(app, F + "QueryConNo?number=C5"));
+        app.Send("click nextConsignmentButton");
+        Assert.Contains($"lpnQtyField TextView \"{1000:n0}\"", app.Send("scan C6"));
+        Assert.Contains("responseText TextView \"LP limit cannot exceed the total freight quantity\"", app.Send("scan LP9"));
+        Assert.Equal(1, Count(app, F + "LinkLicence"));
     }
 
     [Fact]

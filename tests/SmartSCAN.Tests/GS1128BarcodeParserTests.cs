@@ -15,6 +15,7 @@ public class GS1128BarcodeParserTests
     [InlineData("(21)SN-1", "21 Serial Number SN-1")]
     [InlineData("(20)02(240)ABC", "20 Product Variant 02 | 240 Product Code ABC")]
     [InlineData("(3103)000150(10)B1", "10 Batch B1")]
+    [InlineData("(3102)001234(01)09312345678907", "01 GTIN 09312345678907")]
     public void ReadsEachAiKind(string barcode, string rows) => Assert.Equal(rows, Rows(barcode));
 
     [Theory]

@@ -108,6 +108,17 @@ public class HomeTests
     }
 
     [Fact]
+    public async Task ScanUnknownToFreightShowsTheWarehouseBin()
+    {
+        await using var app = await LicensedHomeAsync(QueryScan("X3", "NotFound", null), QueryScan("BIN-A2", "NotFound", null));
+        Assert.Contains("responseText TextView \"Scanned barcode not recognised in the database\"", app.Send("scan X3"));
+        app.Server.Answer("POST", "erp/stock/search", """{"matchedStorageBins":[{"fullName":"A-01-02"}],"stock":[]}""");
+        var bin = app.Send("scan BIN-A2");
+        Assert.Contains("locationValue TextView \"A-01-02\"", bin);
+        Assert.DoesNotContain("responseText", bin);
+    }
+
+    [Fact]
     public async Task TypedLicencePlateShowsItsProduct()
     {
         await using var app = await LicensedHomeAsync(Stock("""{"stock":[{"licensePlateId":905}],"matchedConsolidations":[{"number":"C7"}]}""",
@@ -174,7 +185,6 @@ public class HomeTests
     }
 
     [Theory]
-    [InlineData("NotFound", null, "Scanned barcode not recognised in the database")]
     [InlineData("RetrieveError", "Server is busy", "Server is busy")]
     [InlineData("DocketIsCancelled", null, "This docket has been cancelled")]
     [InlineData("EmptyFleetQuery", """{"type":"Truck","code":"T9"}""", "Truck 'T9' scanned, but has no current manifest")]

@@ -92,7 +92,7 @@ public class PickTests
         Assert.Contains("[  0/0] comshipRow_ourReferenceValue=\"LP100\"", pick);
 
         app.Send("back");
-        app.Send("click putRadioButton");
+        Assert.DoesNotContain("PK502", app.Send("click putRadioButton"));
         Assert.Contains("[0] docketsearch_docketnumberLabel=\"PT601\"", app.Send("click searchButton"));
         Assert.True(app.Sent("PUT", "api/SmartSCAN/QueryDocketList2?type=Put&queryDate=2025-03-02T00:00:00"));
         Assert.StartsWith("PutDocketTabbedActivity", app.Send("item listView 0"));

@@ -174,6 +174,14 @@ public class StockTakeTests
         Assert.False(app.Sent("PATCH", "erp/stocktakes"));
     }
 
+    [Fact]
+    public async Task CountInALocationThatIsNotFoundIsNotSaved()
+    {
+        await using var app = await MenuAsync(new A("PUT", "api/SmartSCAN/WmsLocationName", """{"fullName":null}"""));
+        Assert.Contains("responseText TextView \"No location can be found for scanned barcode ZZ\"", Count(app, "type locationValue ZZ"));
+        Assert.False(app.Sent("PATCH", "erp/stocktakes"));
+    }
+
     [Theory]
     [InlineData(1, true)]
     [InlineData(3, false)]
