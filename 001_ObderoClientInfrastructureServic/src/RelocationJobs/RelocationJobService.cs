@@ -66,7 +66,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
                 // Any exception, including cancellation through cancelToken, comes back as a
                 // failed result carrying the exception message.
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(GetRelocationJobByIdAsync));
-                return (IResult<DTRelocationJob>) DTResult<DTRelocationJob>.Fail(e.Message);
+                return DTResult<DTRelocationJob>.Fail(e.Message);
             }
         }
 
@@ -109,7 +109,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
             catch (Exception e)
             {
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(SearchRelocationJobsAsync));
-                return (IResult<DTRelocationJobCollection>) DTResult<DTRelocationJobCollection>.Fail(e.Message);
+                return DTResult<DTRelocationJobCollection>.Fail(e.Message);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
             catch (Exception e)
             {
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(GetUnconfirmedRelocationJobDetailsAsync));
-                return (IResult<DTRelocationJobDetails>) DTResult<DTRelocationJobDetails>.Fail(e.Message);
+                return DTResult<DTRelocationJobDetails>.Fail(e.Message);
             }
         }
         
@@ -181,7 +181,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
             catch (Exception e)
             {
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(GetRelocationJobDetailsAsync));
-                return (IResult<DTRelocationJobDetails>) DTResult<DTRelocationJobDetails>.Fail(e.Message);
+                return DTResult<DTRelocationJobDetails>.Fail(e.Message);
             }
         }
         
@@ -256,7 +256,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
             catch (Exception e)
             {
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(CreateJobAsync));
-                return (IResult<DTCreatedRelocationJob>) DTResult<DTCreatedRelocationJob>.Fail(e.Message);
+                return DTResult<DTCreatedRelocationJob>.Fail(e.Message);
             }
         }
         
@@ -297,7 +297,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
             catch (Exception e)
             {
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(CreateJobDetailsAsync));
-                return (IResult<DTCreatedRelocationJobDetails>) DTResult<DTCreatedRelocationJobDetails>.Fail(e.Message);
+                return DTResult<DTCreatedRelocationJobDetails>.Fail(e.Message);
             }
         }
         
@@ -364,7 +364,7 @@ namespace Obdero.Client.Infrastructure.Services.Api.RelocationJobs
             catch (Exception e)
             {
                 _logger.LogError(e, "Exception in {class}.{method}", nameof(RelocationJobService), nameof(DeleteJobDetailAsync));
-                return (IResult<DTCreatedRelocationJobDetails>) DTResult<DTCreatedRelocationJobDetails>.Fail(e.Message);
+                return DTResult<DTCreatedRelocationJobDetails>.Fail(e.Message);
             }
         }
 
