@@ -349,7 +349,7 @@ namespace SmartSCAN
 
                     // From API 23 this exact, allow-while-idle form lets the alarm fire in Doze;
                     // older versions use plain Set.
-                    if ((int)Build.VERSION.SdkInt >= 23)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         mgr.SetExactAndAllowWhileIdle(AlarmType.ElapsedRealtimeWakeup, elapsedMilliSeconds, alarmIntent);
                     else
                         mgr.Set(AlarmType.ElapsedRealtimeWakeup, elapsedMilliSeconds, alarmIntent);

@@ -720,7 +720,7 @@ namespace SmartSCAN
             {
                 // GetColor(int, Theme) exists only from API 23. Older devices use the older
                 // overload.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.M)
                 {
                     e.SetTextColor(Application.Context.Resources.GetColor(id, null));
                 }
@@ -739,7 +739,7 @@ namespace SmartSCAN
         {
             try
             {
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.M)
                 {
                     t.SetTextColor(Application.Context.Resources.GetColor(id, null));
                 }

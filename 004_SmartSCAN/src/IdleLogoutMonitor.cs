@@ -128,7 +128,7 @@ namespace SmartSCAN
 
                 // API 23 added Doze, so SetExactAndAllowWhileIdle is used there to let the alarm
                 // fire while the device is idle.
-                if ((int)Build.VERSION.SdkInt >= 23)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                 {
                     _am.SetExactAndAllowWhileIdle(AlarmType.ElapsedRealtimeWakeup, triggerTime, _pi);
                 }

@@ -618,7 +618,7 @@ namespace SmartSCAN
 			{
 				var lps = (RelativeLayout.LayoutParams)_responseText.LayoutParameters;
 				// SDK 16 and below crash when attempting to remove a rule that hasn't been added yet
-				if ((int)global::Android.OS.Build.VERSION.SdkInt >= 17) // JELLY_BEAN_MR1
+				if (global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.JellyBeanMr1)
 					lps.RemoveRule(LayoutRules.Below);
 				else
 					lps.AddRule(LayoutRules.Below, 0);

@@ -410,7 +410,7 @@ namespace SmartSCAN
                     layoutParams.LeftMargin = 0;
                     // RemoveRule needs API 17. On older versions, adding the rule with anchor 0
                     // clears it instead.
-                    if ((int)Android.OS.Build.VERSION.SdkInt < 17)
+                    if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.JellyBeanMr1)
                     {
                         layoutParams.AddRule(LayoutRules.RightOf, 0);
                     }
@@ -439,7 +439,7 @@ namespace SmartSCAN
                 layoutParams = (RelativeLayout.LayoutParams)holder.SSCCLabel.LayoutParameters;
                 // From API 17, Below is removed before being added again, so the anchor
                 // from a recycled row does not stay.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 17)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.JellyBeanMr1)
                 {
                     layoutParams.RemoveRule(LayoutRules.Below);
                 }

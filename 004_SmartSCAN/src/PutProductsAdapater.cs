@@ -254,7 +254,7 @@ namespace SmartSCAN
                     serialLabelLayoutParams.LeftMargin = 0;
                     // RemoveRule needs API 17 or later. On older versions, setting the anchor to 0
                     // clears the rule instead.
-                    if ((int)Build.VERSION.SdkInt < 17)
+                    if (Build.VERSION.SdkInt < BuildVersionCodes.JellyBeanMr1)
                         serialLabelLayoutParams.AddRule(LayoutRules.RightOf, 0);
                     else
                         serialLabelLayoutParams.RemoveRule(LayoutRules.RightOf);
@@ -274,7 +274,7 @@ namespace SmartSCAN
                 holder.ssccValue.Visibility = ViewStates.Visible;
                 var ssccLabelLayoutParams = (RelativeLayout.LayoutParams)holder.ssccLabel.LayoutParameters;
                 // This runs only on API 17 or later, where RemoveRule is available.
-                if ((int)Build.VERSION.SdkInt >= 17)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.JellyBeanMr1)
                     ssccLabelLayoutParams.RemoveRule(LayoutRules.Below);
                 ssccLabelLayoutParams.AddRule(LayoutRules.Below, lastID);
                 lastID = Resource.Id.ssccLabel;

@@ -67,7 +67,7 @@ namespace SmartSCAN
                 sender.SetAction("ScheduledLogZipReceiver");
                 PendingIntent operation = PendingIntent.GetBroadcast(context, 0, sender, PendingIntentFlags.Immutable);
                 // From API 23, SetExactAndAllowWhileIdle lets the alarm fire during Doze.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.M)
                 {
                     alarm.SetExactAndAllowWhileIdle(AlarmType.ElapsedRealtimeWakeup, startIn, operation);
                 }

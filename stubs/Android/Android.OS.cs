@@ -71,7 +71,7 @@ namespace Android.OS
         }
     }
 
-    public enum BuildVersionCodes { JellyBeanMr1 = 17, P = 28 }
+    public enum BuildVersionCodes { JellyBeanMr1 = 17, M = 23, P = 28 }
 
     public class Build : Java.Lang.Object
     {
