@@ -3,7 +3,7 @@ using System.Text.Json.Nodes;
 
 namespace SmartSCAN.Tests;
 
-/// <summary>Issue 17: forced update, log upload, remote logging, battery and network notices.</summary>
+/// <summary>Forced update, log upload, remote logging, battery and network notices.</summary>
 public class BackgroundTests
 {
     const string ZipUpload = "api/ZippedLogFiles/SmartSCANZip";

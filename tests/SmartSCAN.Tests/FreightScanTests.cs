@@ -5,7 +5,7 @@ using VELVATRO.DTO.SmartSCAN.Freight;
 
 namespace SmartSCAN.Tests;
 
-/// <summary>Issue 15: consignment label scan, dock take, connote search, licence plates, temperatures.</summary>
+/// <summary>Consignment label scan, dock take, connote search, licence plates, temperatures.</summary>
 public class FreightScanTests
 {
     const string F = "api/SmartSCAN/Freight/", Dest = F + "ItemDestinationScan", Save = "api/FleetAllocatedJobs/ProcessProductReadingPacket";

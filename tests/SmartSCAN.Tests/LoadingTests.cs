@@ -2,7 +2,7 @@ using Android.Content;
 
 namespace SmartSCAN.Tests;
 
-/// <summary>Issue 16: loading manifests, trailer/container loads and runsheets (freight licence).</summary>
+/// <summary>Loading manifests, trailer/container loads and runsheets (freight licence).</summary>
 public class LoadingTests
 {
     const string Fr = "api/SmartSCAN/Freight/", Lh = Fr + "Linehaul/";

@@ -3,7 +3,7 @@ using Android.Content;
 
 namespace SmartSCAN.Tests;
 
-/// <summary>Issue 11: docket search, picking a pick docket with its sub-screens, group pick, docket service charges.</summary>
+/// <summary>Docket search, picking a pick docket with its sub-screens, group pick, docket service charges.</summary>
 public class PickTests
 {
     const string Gtin = "9312345678907", Sscc = "093123450000000017";
