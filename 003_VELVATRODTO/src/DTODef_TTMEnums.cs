@@ -1,4 +1,3 @@
-using Newtonsoft.Json;
 using System.Runtime.Serialization;
 
 namespace VELVATRO.DTO {

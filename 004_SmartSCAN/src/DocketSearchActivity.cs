@@ -304,22 +304,22 @@ namespace SmartSCAN
         /// </summary>
         void OnPickClick(object sender, EventArgs e)
         {
-            if (_searchDocketType != DocketType.Pick)
-            {
-                _responseText.Text = "";
-                _adapter.ClearList();
-            }
-            _searchDocketType = DocketType.Pick;
+            SetSearchDocketType(DocketType.Pick);
         }
 
         void OnPutClick(object sender, EventArgs e)
         {
-            if (_searchDocketType != DocketType.Put)
+            SetSearchDocketType(DocketType.Put);
+        }
+
+        void SetSearchDocketType(DocketType docketType)
+        {
+            if (_searchDocketType != docketType)
             {
                 _responseText.Text = "";
                 _adapter.ClearList();
             }
-            _searchDocketType = DocketType.Put;
+            _searchDocketType = docketType;
         }
 
         private void ShowErrorResponse(string errorMessage)
