@@ -58,12 +58,13 @@ namespace SmartSCAN
         }
 
         /// <summary>
-        /// Scan handling is dropped while paused so scans do not reach a hidden fragment. OnResume
-        /// registers it again.
+        /// Scan handling and network notices are dropped while paused so they do not reach a hidden
+        /// screen. OnResume registers them again.
         /// </summary>
         protected override void OnPause()
         {
             base.OnPause();
+            NetworkStateReceiver.Instance.UnregisterConnectionChange();
 
             // Unregister scan
             if (HelperFunctions.HasBuiltinScanner && HelperFunctions.IsScanningAllowed)

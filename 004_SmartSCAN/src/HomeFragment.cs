@@ -801,8 +801,7 @@ namespace SmartSCAN
         /// <summary>
         /// The summary uses the largest pick/put unit that divides the group total exactly. For
         /// example, a total of 24 with lines in units of 5, 6 and 12 chooses 12, giving 2 complete
-        /// units. When no unit divides the total, First throws and the bin handler's catch reports
-        /// it.
+        /// units. When no unit divides the total, such as a partial case, the smallest unit is used.
         /// </summary>
         private string GetGroupQuantitySummary(IEnumerable<Obdero.Client.Infrastructure.Services.Api.Stock.DTClasses.DTDetailedStockOnHand> stock)
         {
@@ -812,7 +811,7 @@ namespace SmartSCAN
             var smartestProductPackaging = stock
                 .Where(s => totalBaseQuantity % s.PickPutProductUom.BaseConversion == 0)
                 .OrderByDescending(s => s.PickPutProductUom.BaseConversion)
-                .First();
+                .FirstOrDefault() ?? stock.OrderBy(s => s.PickPutProductUom.BaseConversion).First();
 
             return HelperFunctions.GetPickPutQuantitySummary(
                 totalBaseQuantity,

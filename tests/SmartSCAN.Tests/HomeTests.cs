@@ -55,6 +55,18 @@ public class HomeTests
     }
 
     [Fact]
+    public async Task NetworkNoticesReachHomeOnlyWhileItIsShown()
+    {
+        await using var app = await AppHarness.LoggedInAsync();
+        const string Off = "broadcast android.net.conn.CONNECTIVITY_CHANGE noConnectivity=true";
+        Assert.Contains("toast: Network ", app.Send(Off));
+        app.Send("menu action_main_menu");
+        Assert.DoesNotContain("toast: Network ", app.Send("broadcast android.net.conn.CONNECTIVITY_CHANGE networkType=0"));
+        app.Send("back");
+        Assert.Contains("toast: Network ", app.Send(Off));
+    }
+
+    [Fact]
     public async Task MainMenuLicensedOffersFreightAndWarehouse()
     {
         await using var app = await LicensedHomeAsync();
@@ -221,11 +233,11 @@ public class HomeTests
         Assert.Equal("Group Pick GP1", i.GetStringExtra("_customHeading"));
     }
 
-    /// <summary>A bin's product line sums its stock in the largest unit that divides the total, a measure unit taking precedence.</summary>
+    /// <summary>A bin's product line sums its stock in the largest unit that divides the total, else the smallest, a measure unit taking precedence.</summary>
     [Theory]
     [InlineData(12, 1, 18, "", "qtyValue=\"18 x Units\"")]
     [InlineData(12, 1, 2500, ""","measureUom":{"name":"kg","baseFactor":1000}""", "qtyValue=\"2.5 x kgs\"")]
-    [InlineData(5, 7, 12, "", "responseText TextView \"HandleBinQueryResponse\\nSequence contains no elements\"")]
+    [InlineData(5, 7, 12, "", "qtyValue=\"2.4 x Cartons\"")]
     public async Task BinQuantitySumsInTheLargestWholeUnit(int carton, int unit, int total, string measure, string shown)
     {
         await using var app = await LicensedHomeAsync(Stock("""{"matchedStorageBins":[{"fullName":"A-01-01"}],"stock":[{"licensePlateId":1},{"licensePlateId":2}]}""",
