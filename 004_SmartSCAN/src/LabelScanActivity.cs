@@ -961,7 +961,7 @@ namespace SmartSCAN
 					UpdateState(DataEntryState.FreightLabel);
 					return;
 				}
-                else if (response.loads != null)
+                else if (response.loads != null && response.loads.Count > 0)
                 {
                     // A single load is shown directly. Two or more are handed to a list screen
                     // through the shared database, and the chosen one comes back through
@@ -987,7 +987,7 @@ namespace SmartSCAN
                     }
                 }
 
-                else if (response.TrailerLoadsList != null)
+                else if (response.TrailerLoadsList != null && response.TrailerLoadsList.Count > 0)
                 {
                     if (response.TrailerLoadsList.Count == 1)
                     {

@@ -27,6 +27,7 @@ public class FreightScanTests
         new("PUT", Dest + "?destBarcode=D1", """{"dockLocation":"D1","DockLocationName":"Dock 1"}"""),
         new("PUT", Dest + "?destBarcode=TD", """{"TrailerLoadsList":[{"number":"TD","trailerLoadType":0}]}"""),
         new("PUT", Dest + "?destBarcode=TA", """{"TrailerLoadsList":[{"number":"TA","trailerLoadType":1}]}"""),
+        new("PUT", Dest + "?destBarcode=TE", """{"loads":[],"TrailerLoadsList":[{"number":"TE","trailerLoadType":0}]}"""),
         new("PUT", Dest + "?destBarcode=M2", """{"RequiresTranshipApproval":true,"loads":[{"number":"M2","to":"Darwin"}]}"""),
         new("PUT", Dest + "?destBarcode=M2&TranshipApprovalGranted=true", """{"loads":[{"number":"M2","type":0}],"successMsg":"Loaded onto M2"}"""),
         new("PUT", Dest + "?destBarcode=MM", """{"loads":[{"number":"M1"},{"number":"M2"}]}"""),
@@ -203,6 +204,7 @@ public class FreightScanTests
     [InlineData("scan MR", 5)]
     [InlineData("scan D1", 23)]
     [InlineData("scan TD", 2)]
+    [InlineData("scan TE", 2)]
     [InlineData("scan TA", null)]
     [InlineData("back", -1)]
     public async Task WhereTheLabelGoesSetsWhenItsReadingsWereTaken(string command, int? takenAt)

@@ -20,18 +20,17 @@ namespace VELVATRO.DTO.SmartSCAN.Freight {
         public ManifestScanType type { get; set; }
         public string Rego { get; set; }
 
-        /// <summary>
-        /// Leaves out fleetId and Rego, so a copy has fleetId 0 and Rego null.
-        /// </summary>
         public DTOManifest Copy() => new DTOManifest() {
             id = id,
             number = number,
             fleetCode = fleetCode,
+            fleetId = fleetId,
             from = from,
             to = to,
             trailers = trailers,
             manifestDate = manifestDate,
-            type = type
+            type = type,
+            Rego = Rego
         };
     }
 }
