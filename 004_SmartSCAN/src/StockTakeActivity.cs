@@ -521,11 +521,11 @@ namespace SmartSCAN
             }
             else
             {
-                // Without a measure unit this is integer division, so a base quantity that is not
-                // a whole number of the chosen unit is truncated, e.g. 25 base over a conversion
-                // of 12 shows 2.
-                int obsQty = _observableStock.ObservedBaseQuantity / _selectedProductUom.BaseConversion;
-                _quantity.Text = obsQty.ToString();
+                // Without a measure unit a base quantity that is not a whole number of the chosen
+                // unit keeps its fraction to four places, e.g. 25 base over a conversion of 12
+                // shows 2.0833, and a whole number shows no decimals.
+                decimal obsQty = (decimal)_observableStock.ObservedBaseQuantity / _selectedProductUom.BaseConversion;
+                _quantity.Text = obsQty.ToString("0.####");
             }
 
             if (_observableStock.OriginalBaseQuantity != _observableStock.ObservedBaseQuantity)
@@ -710,7 +710,7 @@ namespace SmartSCAN
                         new DTObservableStockToUpdate
                         {
                             LicensePlateId = _observableStock.LicensePlateId,
-                            BaseQuantity = (int)(quantity * uomConversion),
+                            BaseQuantity = (int)Math.Round(quantity * uomConversion),
                             StorageBinId = _selectedStorageBinId,
                             PickPutProductUomId = _selectedProductUom.Id,
                             Batch = _batch.Text.Trim(),

@@ -151,7 +151,8 @@ public class StockTakeTests
     }
 
     [Theory]
-    [InlineData("null", 23, 25, "4", "3", 18)]
+    [InlineData("null", 23, 25, "4.1667", "3", 18)]
+    [InlineData("null", 23, 23, "3.8333", "3.8333", 23)]
     [InlineData("""{"id":30,"name":"KG","baseFactor":1000}""", 21, 2500, "2.5000", "1.25", 1250)]
     public async Task QuantityIsShownAndSavedInItsUnit(string measure, int uom, int observed, string shown, string typed, int saved)
     {
