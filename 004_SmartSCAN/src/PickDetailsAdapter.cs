@@ -17,7 +17,7 @@ namespace SmartSCAN
         /// <summary>
         /// Control the first detail row is placed below
         /// </summary>
-        private const int ProductRowAnchorId = 2131231190;
+        private const int ProductRowAnchorId = Resource.Id.pickExpander_productValue;
 
         /// <summary>
         /// Used both to inflate row layouts and, for the list view, to scroll and expand groups;

@@ -52,6 +52,9 @@ namespace SmartSCAN
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            // Retained across configuration changes, so the dockets set by the constructor are not
+            // lost on rotation.
+            RetainInstance = true;
             var fragmentView = inflater.Inflate(Resource.Layout.TabsLayout, container, false);
             // The true flag keeps only one tab activity resumed at a time.
             _localActivityManager = new LocalActivityManager(Activity, true);

@@ -172,7 +172,7 @@ namespace SmartSCAN
             ShowSearchingDialog();
             // Snapshot of the token that ShowSearchingDialog just stamped. Cancelling clears
             // _searchDate, and a newer query restamps it, so a late response no longer matches and
-            // is dropped.
+            // is dropped, as is one that arrives after OnDestroy has released the fragment.
             string searchPress = string.Copy(_searchDate);
 
 
@@ -188,7 +188,7 @@ namespace SmartSCAN
                 // DismissSearchDialog nulls the field.
                 DismissSearchDialog();
 
-                if (!_searchDate.Equals(searchPress))
+                if (_pdtf is null || !_searchDate.Equals(searchPress))
                 {
                     string s = $"PutDocketActivity.QueryJobDetails - Response Received IS STALE. _search={_searchDate} : check:{searchPress}";
                     DebugLogWriter.Instance.WriteLog(s);
@@ -216,6 +216,8 @@ namespace SmartSCAN
                 var customerSettings = docket.AccountOwnerRecordTypeId == RecordType.Debtor.Id
                     ? await _debtorApiService!.GetDebtorWmsSettingsAsync(docket.AccountOwnerId)
                     : Obdero.Client.Infrastructure.DTClasses.DTResult<Obdero.Contracts.Frontend.Debtors.GetWmsSettings.IDebtorWmsSettings>.Succeed(null);
+                if (_pdtf is null)
+                    return;
 
                 if (!customerSettings.HasSucceeded)
                 {
